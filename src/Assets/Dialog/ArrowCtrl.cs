@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ArrowCtrl : MonoBehaviour {
+	
+	void Start () {
+		
+	}
+	
+	void Update () {
+	
+	}
+	
+	public void KillMe()
+	{
+		Destroy(gameObject);
+	}
+}

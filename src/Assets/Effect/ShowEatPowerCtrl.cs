@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class ShowEatPowerCtrl : MonoBehaviour {
+	
+	public string text;
+
+	public DiamondCore Diamond_core;
+	
+	void Start () {
+		
+		GetComponentInChildren<TextMesh>().text = text;
+		
+		
+
+	}
+	
+	void Update () {
+	
+	
+	}
+	
+	public void StartOK()
+	{
+		Bejeweled.pausegame = false;
+		Diamond_core.SetGamePause(false);
+		KillMe();
+	}
+	
+	private void KillMe()
+	{
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class NatureFire : MonoBehaviour {
+	private Color mColor = new Color();
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		//使自然光随机变化
+		if (Random.Range(0,255) == 0) {//随机变化目标颜色值
+			int rgb =Random.Range(0,255);
+			mColor.r = rgb/255f;
+			mColor.g = rgb/255f;
+			mColor.b = rgb/255f;
+		}
+		if (mColor != Color.Lerp(GetComponent<Light>().color,mColor,0.001f)){	//变化到目标颜色
+			GetComponent<Light>().color = Color.Lerp(mColor,Color.Lerp(GetComponent<Light>().color,mColor,0.001f),0.001f);
+		}else{//变化黑体色
+			GetComponent<Light>().color = Color.Lerp(mColor,Color.black,0.001f);
+		}
+	}
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class OpenMysticalLevel : MonoBehaviour {
+	
+	public	int	SelfLevel;
+	// Use this for initialization
+	void Start () {
+		if (PlayerPrefs.GetInt("MysticalLevel"+SelfLevel) == 0) {
+			if (isGrade()) {
+				PlayerPrefs.SetInt("MysticalLevel"+SelfLevel,1);
+				Play();
+			}
+		}else {
+			transform.localScale *= 0;
+		}
+	}
+	
+	bool isGrade(){
+		for (int i = 0; i < 8; i++) {
+			int a = PlayerPrefs.GetInt("GameGrade"+(SelfLevel * 10 + i + 1));
+			if (a < 3) {
+				return false;
+			}
+		}
+		return true;
+	}
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	void Play(){
+		GetComponent<Animation>().enabled = true;
+		PackedSprite a = GetComponent<PackedSprite>();
+		if (a) {
+			a.enabled = true;
+		}
+	}
+}

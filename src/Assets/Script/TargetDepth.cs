@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class TargetDepth : MonoBehaviour {
+	public	Texture[] Number;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	public void SetScore(long mScore){//显示目标深度
+		
+		for (int j = 0; j < 10; j++) {
+			Transform mTransform;
+			mTransform = transform.FindChild("Score_"+j);
+			if (mTransform) {
+				mTransform.renderer.material.mainTexture = Number[0];
+			}
+		}
+		
+		string TargetDepth = mScore.ToString();
+		int strLength = TargetDepth.Length - 1;
+		int tiem = 0;
+		foreach (char ch  in TargetDepth) {
+			int a = ch - 48;
+			Transform mTransform = transform.FindChild("Score_"+(strLength - tiem));
+			if (mTransform) {
+				mTransform.renderer.material.mainTexture = Number[a];
+			}
+			tiem++;
+		}
+	}
+}

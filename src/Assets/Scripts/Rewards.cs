@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Rewards : MonoBehaviour {
+	
+	void Start () {
+	}
+	
+	void Update () {
+		
+	}
+}
