@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public class Dialog : MonoBehaviour {
+	public enum DialogMode { PERFORMANCE = 1 }	//只有一个按钮的对话框
 	
 	public				GameObject	ScriptWithMethodToInvoke;//所属的脚本
 	public				string		Metoth_Cancel; //返回方法

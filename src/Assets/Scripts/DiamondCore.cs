@@ -520,6 +520,7 @@ public partial class DiamondCore : MonoBehaviour {
 
 	
 	private int gameState =0;
+	public enum GameState { GameIng = 0, PLAYFINISH = 1, SUCCESS = 2 }
 	
 	static public int NORMALDIAMONDNUM = REWARDSNUM -4;
 	
@@ -728,6 +729,7 @@ public partial class DiamondCore : MonoBehaviour {
 	
 	
 	private int addTimeStatus = 0;
+	public enum AddTimeStatus { CALCULATE_SCORE_ADD_TIME = 1, SPECIAL_PROPS_ADD_90 = 2 }
 	private int addTimeStatusFinish = 0;
 	
 	private bool finishClickHint = false;

@@ -81,7 +81,7 @@ public class PauseCtrol : MonoBehaviour {
 	
 	private void PopDialog() {
 		DisableAllBtn();
-		if(PlayerPrefs.GetInt(StringTable.EquipIndex[index]) >= StringTable.EquipMAxCount[index]) {
+		if(PlayerPrefs.GetInt(Gear.EquipIndex[index]) >= Gear.EquipMAxCount[index]) {
 			GameObject dialog = (GameObject)Instantiate(mDialog[PlayerPrefs.GetInt("Language")]);
 			dialog.GetComponent<Dialog>().ScriptWithMethodToInvoke = this.gameObject;
 			dialog.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;

@@ -2,6 +2,8 @@ using UnityEngine;
 using System;
 
 public partial class DiamondCore : MonoBehaviour {
+		public const int M = LINENUM;
+		public const long SHAPEARRAY = GETSHAPE;
 		public bool SetHint () {
 				if (isGuideing) {
 						if (digGuide >= 0) {

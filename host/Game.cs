@@ -1,0 +1,114 @@
+// The host's commands: frames, mouse, messages by name, scene loading, and what the scene shows.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public static class Game
+{
+	public static void Start(string prefsFile, string scene)
+	{
+		PlayerPrefs.Load(prefsFile);
+		UnityEngine.Random.seed = 1;
+		Engine.BuildScene = Scenes.Build;
+		Engine.LoadScene(scene);
+	}
+
+	public static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+			Engine.Frame();
+	}
+
+	static Vector3 Screen(float x, float y) { return Camera.mainCamera.WorldToScreenPoint(new Vector3(x, y, 0)); }
+
+	// A press in one frame and the release in the next, at world coordinates.
+	public static void Drag(float x1, float y1, float x2, float y2)
+	{
+		Engine.SetMouse(Screen(x1, y1), true, false);
+		Engine.Frame();
+		Engine.SetMouse(Screen(x2, y2), false, true);
+		Engine.Frame();
+	}
+
+	// To one object by name or path, or to every object whose scripts have the method.
+	public static void Send(string target, string method, object arg)
+	{
+		var targets = new List<GameObject>();
+		if (target != null)
+			targets.Add(GameObject.Find(target));
+		else
+			foreach (GameObject go in Engine.Scene())
+				foreach (MonoBehaviour s in go.GetComponentsInChildren<MonoBehaviour>())
+					if (s.gameObject == go && HasMethod(s.GetType(), method) && !targets.Contains(go))
+						targets.Add(go);
+		foreach (GameObject go in targets)
+			if (arg == null)
+				go.SendMessage(method);
+			else
+				go.SendMessage(method, arg);
+	}
+
+	static bool HasMethod(Type t, string method)
+	{
+		for (; t != typeof(MonoBehaviour); t = t.BaseType)
+			if (t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null)
+				return true;
+		return false;
+	}
+
+	static string Path(GameObject go)
+	{
+		string path = go.name;
+		for (Transform t = go.transform.parent; t != null; t = t.parent)
+			path = t.name + "/" + path;
+		return path;
+	}
+
+	// The texts on the text meshes that are shown and, in PlayScene, the board: one shape number a cell.
+	public static string Show()
+	{
+		var s = new StringBuilder("scene " + Engine.SceneName + "\n");
+		foreach (GameObject root in Engine.Roots.ToArray())
+			foreach (TextMesh text in root.GetComponentsInChildren<TextMesh>())
+				if (text.text != "" && text.renderer.enabled)
+					s.Append(Path(text.gameObject) + ": " + text.text + "\n");
+		if (Engine.SceneName == "PlayScene" && Bejeweled.Diamond_core != null)
+		{
+			long[,] m = Bejeweled.Diamond_core.GetArray();
+			for (int i = 0; i < 8; i++)
+			{
+				for (int j = 0; j < 8; j++)
+					s.Append((m[i, j] & DiamondCore.GETSHAPE).ToString().PadLeft(3));
+				s.Append("\n");
+			}
+		}
+		return s.ToString();
+	}
+
+	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	public static string Command(string line)
+	{
+		string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (a.Length == 0 || a[0].StartsWith("#"))
+			return "";
+		int errors = Engine.Errors.Count;
+		switch (a[0])
+		{
+			case "frames": Frames(a.Length > 1 ? int.Parse(a[1]) : 1); break;
+			case "tap": Drag(F(a[1]), F(a[2]), F(a[1]), F(a[2])); break;
+			case "drag": Drag(F(a[1]), F(a[2]), F(a[3]), F(a[4])); break;
+			case "send": Send(null, a[1], a.Length > 2 ? (object)int.Parse(a[2]) : null); break;
+			case "sendto": Send(a[1], a[2], a.Length > 3 ? (object)int.Parse(a[3]) : null); break;
+			case "load": Engine.LoadScene(a[1]); break;
+			case "show": return Show();
+			case "pref": return a[1] + "=" + (PlayerPrefs.HasKey(a[1]) ? PlayerPrefs.GetString(a[1]) : "(none)") + "\n";
+			case "seed": UnityEngine.Random.seed = int.Parse(a[1]); break;
+			default: return "unknown command: " + a[0] + "\n";
+		}
+		return "";
+	}
+}

@@ -1,0 +1,29 @@
+// Stand-in for the EZGUI UI plugin (buttons, radio buttons, packed sprites, the UI manager): state only, it draws nothing.
+using UnityEngine;
+
+public abstract class AutoSpriteBase : MonoBehaviour
+{
+	public int state;
+	public void SetState(int s) { state = s; }
+}
+
+public class PackedSprite : AutoSpriteBase
+{
+	public string anim = "";
+	public bool animating;
+	public void PlayAnim(string name) { anim = name; animating = true; }
+	public void DoAnim(string name) { PlayAnim(name); }
+	public void StopAnim() { animating = false; }
+	public void PauseAnim() { animating = false; }
+}
+
+public class UIButton : AutoSpriteBase
+{
+	public bool controlIsEnabled = true;
+	public MonoBehaviour scriptWithMethodToInvoke;
+	public string methodToInvoke = "";
+}
+
+public class UIRadioBtn : AutoSpriteBase { }
+
+public class UIManager : MonoBehaviour { }
