@@ -11,7 +11,12 @@ public static partial class Scenes
 	static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
 	{
 		{ "GUI_1", MainMenuScene },
+		{ "Setting", SettingScene },
+		{ "Help", HelpScene },
+		{ "levelSelect", LevelSelectScene },
 		{ "PlayScene", PlayScene },
+		{ "Shop", ShopScene },
+		{ "Reward", RewardScene },
 	};
 
 	public static void Build(string name)
@@ -104,9 +109,5 @@ public static partial class Scenes
 		Get<Dialog>(dialog).Metoth_Ok = "OnOK";
 		Get<Dialog>(dialog).Metoth_Cancel = "OnCancel";
 		return dialog;
-	}
-
-	static void MainMenuScene()
-	{
 	}
 }

@@ -1,0 +1,9 @@
+// The Reward builder.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void RewardScene()
+	{
+	}
+}
