@@ -51,7 +51,7 @@ public class RewardsSystem : MonoBehaviour {
 	// 约定
 	public void Treaty() {
 		int count = 0;
-		int cion = PlayerPrefs.GetInt("Cion");
+		int cion = PlayerPrefs.GetInt("Coin");
 		for(int i = 0;i < REWARDSNUM;i++) {
 			int Number = PlayerPrefs.GetInt("Rewards"+i,0);
 			int bRewards = PlayerPrefs.GetInt("Rewards_Flag"+i,0);
@@ -100,7 +100,7 @@ public class RewardsSystem : MonoBehaviour {
 		UpdateBtn();
 		float value = (count / 28.0f) * 100;
 		PlayerPrefs.SetInt("Rewards_Finish_Percent",(int)value);
-		PlayerPrefs.SetInt("Cion",cion);
+		PlayerPrefs.SetInt("Coin",cion);
 	}
 	
 	public void Chest() {
