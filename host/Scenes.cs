@@ -100,6 +100,21 @@ public static partial class Scenes
 		return all;
 	}
 
+	// The plain fade, one a language: its frames end with LoadAnimationFinish, which loads Ganeral_Event's SceneName.
+	static GameObject[] FadeLoading()
+	{
+		var all = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			all[i] = Prefab("Fade" + i);
+			LoadAnimation anim = Get<LoadAnimation>(Child(all[i], "Animation", typeof(LoadAnimation)));
+			anim.ScriptWithMethodToInvoke = Child(all[i], "Event", typeof(Ganeral_Event));
+			anim.MethodToInvoke = "LoadAnimationFinish";
+			anim.frames = Textures(10);
+		}
+		return all;
+	}
+
 	// A dialog with its text and its buttons: Mode 0 keeps OK and Cancel, Mode 1 one button only.
 	static GameObject DialogPrefab(string name)
 	{
