@@ -54,7 +54,7 @@ public static class Game
 	static bool HasMethod(Type t, string method)
 	{
 		for (; t != typeof(MonoBehaviour); t = t.BaseType)
-			if (t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null)
+			if (t.GetMember(method, MemberTypes.Method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Length > 0)
 				return true;
 		return false;
 	}

@@ -40,6 +40,15 @@ public static partial class Scenes
 		return With(parent.transform.FindChild(path).gameObject, scripts);
 	}
 
+	// Children by name, each with these scripts (a row of buttons or switches).
+	static GameObject[] Children(GameObject parent, string[] paths, params Type[] scripts)
+	{
+		var all = new GameObject[paths.Length];
+		for (int i = 0; i < paths.Length; i++)
+			all[i] = Child(parent, paths[i], scripts);
+		return all;
+	}
+
 	static GameObject Prefab(string name, params Type[] scripts)
 	{
 		return With(Engine.Prefab(name), scripts);

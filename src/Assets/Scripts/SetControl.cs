@@ -11,7 +11,7 @@ public class SetControl : MonoBehaviour {
 	
 	void Start () {
 		M_State = new int[]{PlayerPrefs.GetInt("GameMusic",0),PlayerPrefs.GetInt("GameSound",0),
-							PlayerPrefs.GetInt("Reminder",0)};
+							PlayerPrefs.GetInt("Reminder",0),PlayerPrefs.GetInt("Share",0)};
 		for(int i = 0;i<M_State.Length;i++)
 			ObjectUI[i].GetComponent<UIRadioBtn>().SetState(M_State[i]);
 	}
@@ -90,10 +90,10 @@ public class SetControl : MonoBehaviour {
 	
 	// 是否分享游戏数据到微信朋友圈
 	public void ShareState() {
-		int state = M_State[4];
+		int state = M_State[3];
 		state = state > 0 ? 0 : 1 ;
-		ObjectUI[4].GetComponent<UIRadioBtn>().SetState(state);
-		M_State[4] = state;
+		ObjectUI[3].GetComponent<UIRadioBtn>().SetState(state);
+		M_State[3] = state;
 		PlayerPrefs.SetInt("Share",state);
 		SetSound("Sound26");
 	}

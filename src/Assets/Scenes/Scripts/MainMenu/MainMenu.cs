@@ -142,7 +142,7 @@ public class MainMenu : MonoBehaviour
     public void Collection()
     {
         SetSound("Sound02");
-        PlayerPrefs.SetString("BackTO", "GUI_1");
+        PlayerPrefs.SetString("BackTo", "GUI_1");
         GameObject tmp = (GameObject)Instantiate(Ganeral_load);
         //渐变场景
         Ganeral_Event ge = tmp.GetComponentInChildren<Ganeral_Event>();
