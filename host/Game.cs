@@ -24,11 +24,16 @@ public static class Game
 
 	static Vector3 Screen(float x, float y) { return Camera.mainCamera.WorldToScreenPoint(new Vector3(x, y, 0)); }
 
-	// A press in one frame and the release in the next, at world coordinates.
-	public static void Drag(float x1, float y1, float x2, float y2)
+	// A press in one frame and the release in the next, at world coordinates; held: a frame held at (x2, y2) between.
+	public static void Drag(float x1, float y1, float x2, float y2, bool held = false)
 	{
 		Engine.SetMouse(Screen(x1, y1), true, false);
 		Engine.Frame();
+		if (held)
+		{
+			Engine.SetMouse(Screen(x2, y2), false, false);
+			Engine.Frame();
+		}
 		Engine.SetMouse(Screen(x2, y2), false, true);
 		Engine.Frame();
 	}
@@ -101,6 +106,7 @@ public static class Game
 			case "frames": Frames(a.Length > 1 ? int.Parse(a[1]) : 1); break;
 			case "tap": Drag(F(a[1]), F(a[2]), F(a[1]), F(a[2])); break;
 			case "drag": Drag(F(a[1]), F(a[2]), F(a[3]), F(a[4])); break;
+			case "swipe": Drag(F(a[1]), F(a[2]), F(a[3]), F(a[4]), true); break;
 			case "send": Send(null, a[1], a.Length > 2 ? (object)int.Parse(a[2]) : null); break;
 			case "sendto": Send(a[1], a[2], a.Length > 3 ? (object)int.Parse(a[3]) : null); break;
 			case "load": Engine.LoadScene(a[1]); break;

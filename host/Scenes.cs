@@ -100,6 +100,12 @@ public static partial class Scenes
 		return all;
 	}
 
+	// The plain fade loader, one a language: its animation ends with LoadAnimationFinish, which loads SceneName.
+	static GameObject[] GaneralLoading()
+	{
+		return Prefabs(2, "GaneralLoading", typeof(Ganeral_Event));
+	}
+
 	// A dialog with its text and its buttons: Mode 0 keeps OK and Cancel, Mode 1 one button only.
 	static GameObject DialogPrefab(string name)
 	{

@@ -80,10 +80,13 @@ namespace UnityEngine
 				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x, a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 		}
 
+		// The rotation matrix of a unit quaternion: a component along the rotation's axis stays exact.
 		public static Vector3 operator *(Quaternion q, Vector3 v)
 		{
-			Quaternion r = q * new Quaternion(v.x, v.y, v.z, 0) * Inverse(q);
-			return new Vector3(r.x, r.y, r.z);
+			float x = q.x, y = q.y, z = q.z, w = q.w;
+			return new Vector3((1 - 2 * (y * y + z * z)) * v.x + 2 * (x * y - w * z) * v.y + 2 * (x * z + w * y) * v.z,
+				2 * (x * y + w * z) * v.x + (1 - 2 * (x * x + z * z)) * v.y + 2 * (y * z - w * x) * v.z,
+				2 * (x * z - w * y) * v.x + 2 * (y * z + w * x) * v.y + (1 - 2 * (x * x + y * y)) * v.z);
 		}
 	}
 
