@@ -37,7 +37,7 @@ public static partial class Scenes
 			buttons.Add(stage.Airplane);
 		}
 		Get<LevelManeg>(map).AllButton = buttons.ToArray();
-		Get<LevelManeg>(map).Loading = PlainLoading();
+		Get<LevelManeg>(map).Loading = Fade();
 	}
 
 	static GameObject Stars(GameObject star)

@@ -39,7 +39,7 @@ public static partial class Scenes
 	{
 		Obj("MenuMusic", typeof(SetMenuMusic));
 		GameObject[] pages = Prefabs(2, "Setting", typeof(SetControl));
-		GameObject[] fades = Prefabs(2, "Fade", typeof(Ganeral_Event));
+		GameObject[] fades = Fade();
 		foreach (GameObject go in new[] { Obj("Setting", typeof(SetControl)), pages[0], pages[1] })
 		{
 			SetControl page = Get<SetControl>(go);
@@ -54,7 +54,7 @@ public static partial class Scenes
 	static void HelpScene()
 	{
 		Help_Main help = Get<Help_Main>(Obj("Help", typeof(Help_Main)));
-		help.Loading = Prefabs(2, "Fade", typeof(Ganeral_Event));
+		help.Loading = Fade();
 		help.Element = new[] { Prefab("About"), Prefab("SuperKill"), Prefab("Items") };
 	}
 }

@@ -6,7 +6,7 @@ public static partial class Scenes
 {
 	static void RewardScene()
 	{
-		GameObject[] loading = PlainLoading();
+		GameObject[] loading = Fade();
 		Collection_main collection = Get<Collection_main>(Obj("Collection", typeof(Collection_main)));
 		collection.Loading = loading;
 		collection.DefferenceDialog = Prefabs(7, "RelicExplain", typeof(DialogExplain));
