@@ -75,7 +75,10 @@ public static class Game
 	// The texts on the text meshes that are shown and, in PlayScene, the board: one shape number a cell.
 	public static string Show()
 	{
-		var s = new StringBuilder("scene " + Engine.SceneName + "\n");
+		var s = new StringBuilder("scene " + Engine.SceneName + "\nobjects:");
+		foreach (GameObject root in Engine.Roots)
+			s.Append(" " + root.name);
+		s.Append("\n");
 		foreach (GameObject root in Engine.Roots.ToArray())
 			foreach (TextMesh text in root.GetComponentsInChildren<TextMesh>())
 				if (text.text != "" && text.renderer.enabled)

@@ -74,7 +74,9 @@ namespace Dig.Tests
 			Game.Frames(1);
 			Assert.Contains(StringTable.TravellExpence[0, 0], Game.Show());
 			Game.Send("Dialog(Clone)", "OK", null);
-			Game.Frames(60);
+			Game.Frames(1);
+			Game.Send(null, "LoadAnimationFinish", null);
+			Game.Frames(1);
 			Assert.Equal("GlodExchange", Engine.SceneName);
 			Assert.Equal(100, PlayerPrefs.GetInt("Coin"));
 			Assert.Empty(Engine.Errors);

@@ -1,11 +1,12 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Dig.Tests
 {
-	// Starts the host on a scene with its own PlayerPrefs file, as `dotnet run --project host` does.
+	// Starts the host on a scene with its own PlayerPrefs file, as `dotnet run --project host` does, and plays.
 	static class Play
 	{
 		public static void Start(string scene, params string[] prefs)
@@ -14,6 +15,87 @@ namespace Dig.Tests
 			File.WriteAllLines(file, prefs);
 			Engine.Errors.Clear();
 			Game.Start(file, scene);
+		}
+
+		// The core's board as it stands, read without stepping the core.
+		public static long[,] Board()
+		{
+			return (long[,])typeof(DiamondCore).GetField("m", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Bejeweled.Diamond_core);
+		}
+
+		public static int Shape(long[,] m, int i, int j)
+		{
+			return i < 0 || j < 0 || i > 7 || j > 7 ? -1 : (int)(m[i, j] & DiamondCore.GETSHAPE);
+		}
+
+		static bool Gem(long[,] m, int i, int j) { return Shape(m, i, j) > 0 && Shape(m, i, j) < 7; }
+
+		static bool Line(long[,] m, int i, int j)
+		{
+			int s = Shape(m, i, j), h = 1, v = 1;
+			for (int k = j - 1; Shape(m, i, k) == s; k--) h++;
+			for (int k = j + 1; Shape(m, i, k) == s; k++) h++;
+			for (int k = i - 1; Shape(m, k, j) == s; k--) v++;
+			for (int k = i + 1; Shape(m, k, j) == s; k++) v++;
+			return Gem(m, i, j) && (h >= 3 || v >= 3);
+		}
+
+		// The lowest swap of two neighbouring gems that makes a line (or none), as {line, column, line2, column2}.
+		public static int[] FindSwap(bool makesLine)
+		{
+			long[,] m = (long[,])Board().Clone();
+			for (int i = 7; i >= 0; i--)
+				for (int j = 0; j < 8; j++)
+					foreach (int[] d in new[] { new[] { 0, 1 }, new[] { -1, 0 } })
+					{
+						int i2 = i + d[0], j2 = j + d[1];
+						if (!Gem(m, i, j) || !Gem(m, i2, j2) || Shape(m, i, j) == Shape(m, i2, j2))
+							continue;
+						long t = m[i, j]; m[i, j] = m[i2, j2]; m[i2, j2] = t;
+						bool line = Line(m, i, j) || Line(m, i2, j2);
+						t = m[i, j]; m[i, j] = m[i2, j2]; m[i2, j2] = t;
+						if (line == makesLine)
+							return new[] { i, j, i2, j2 };
+					}
+			return null;
+		}
+
+		// Drags the gem at {line, column} onto its neighbour, then lets the board come to rest.
+		public static void Swap(int[] move)
+		{
+			Game.Drag(move[1] * 4, -move[0] * 4, move[3] * 4, -move[2] * 4);
+			Settle();
+		}
+
+		// Frames until the board takes input again; the time bonus's animation ends as a person would send it.
+		public static void Settle()
+		{
+			for (int f = 0, calm = 0; f < 600 && calm < 3; f++)
+			{
+				bool rest = Bejeweled.Diamond_core.isAccept && Bejeweled.DiamondAction == 0 && !Bejeweled.SuperEnergyPlaying
+					&& !Bejeweled.clearFlag && !Bejeweled.BigPlaying && !Bejeweled.MysteriousPlaying && !Bejeweled.SuperStarPlaying;
+				calm = rest ? calm + 1 : 0;
+				if (f % 60 == 59)
+					Event("PlusTime(Clone)", "KillMe");
+				Game.Frames(1);
+			}
+		}
+
+		// An animation's end event, sent to the object if it is there.
+		public static bool Event(string name, string method)
+		{
+			foreach (GameObject go in Engine.Scene())
+				if (go.name == name)
+				{
+					go.SendMessage(method);
+					return true;
+				}
+			return false;
+		}
+
+		public static bool Has(string name)
+		{
+			return Engine.Scene().Exists(go => go.name == name);
 		}
 	}
 }

@@ -52,7 +52,9 @@ namespace Dig.Tests
 		{
 			Play.Start("Reward", "BackTo=GUI_1");
 			Game.Send("Collection", "Back", null);
-			Game.Frames(40);
+			Game.Frames(1);
+			Game.Send(null, "LoadAnimationFinish", null);
+			Game.Frames(1);
 			Assert.Equal("GUI_1", Engine.SceneName);
 		}
 	}
