@@ -17,6 +17,7 @@ public static partial class Scenes
 		{ "PlayScene", PlayScene },
 		{ "Shop", ShopScene },
 		{ "Reward", RewardScene },
+		{ "GlodExchange", () => Obj("Back", typeof(returnmain)) },
 	};
 
 	public static void Build(string name)

@@ -122,6 +122,15 @@ namespace Dig.Tests
 		}
 
 		[Fact]
+		public void ReturnMainMenuLoadsSceneZero()
+		{
+			Play.Start("GlodExchange");
+			Send("ReturnMainMenu");
+			Game.Frames(1);
+			Assert.Equal("GUI_1", Engine.SceneName);
+		}
+
+		[Fact]
 		public void HelpShowsTheChosenPage()
 		{
 			Play.Start("Help", "DebugAddTime=60");
