@@ -72,6 +72,8 @@ namespace Dig.Tests
 			Assert.True(Play.Has("StageDialog(Clone)"));
 			Assert.Equal(12, PlayerPrefs.GetInt("MaxLevel"));
 			Assert.Equal(0, PlayerPrefs.GetInt("GameGrade12"));
+			PackedSprite face = GameObject.Find("Bejeweled/MenuSystem/MenuGB/Dialog_bg").GetComponentInChildren<PackedSprite>();
+			Assert.Equal("Animation" + new Tool().GetExpression(3), face.anim);
 			Assert.Empty(Engine.Errors);
 		}
 	}

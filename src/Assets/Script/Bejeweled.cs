@@ -1954,6 +1954,15 @@ public partial class Bejeweled : MonoBehaviour {
 
     void ShowExpression()
     {
+        Expression expression = MenuSystem.GetComponentInChildren<Expression>();
+        if (Diamond_core.GetIsChangeExpression())
+        {
+            expression.ChangeExpression(Diamond_core.GetExpression());
+        }
+        if (Diamond_core.GetIsChangeWord())
+        {
+            expression.ChangeWord(Diamond_core.GetWord());
+        }
     }
 
     void Initialize()
