@@ -86,14 +86,33 @@ public static class Game
 		if (Engine.SceneName == "PlayScene" && Bejeweled.Diamond_core != null)
 		{
 			long[,] m = Bejeweled.Diamond_core.GetArray();
+			int[,] dust = Bejeweled.Diamond_core.GetBossArray();
 			for (int i = 0; i < 8; i++)
 			{
 				for (int j = 0; j < 8; j++)
-					s.Append((m[i, j] & DiamondCore.GETSHAPE).ToString().PadLeft(3));
+				{
+					// After the shape: i an insect; over a relic, the dust left on it (r when none).
+					string mark = (m[i, j] & DiamondCore.WITHMONSTER) != 0 ? "i" : dust == null || (dust[i, j] & DiamondCore.WITHRELIC) == 0 ? " "
+						: (dust[i, j] & DiamondCore.GETDUSTSHAPE) == 0 ? "r" : (dust[i, j] & DiamondCore.GETDUSTSHAPE).ToString();
+					s.Append((m[i, j] & DiamondCore.GETSHAPE).ToString().PadLeft(3) + mark);
+				}
 				s.Append("\n");
 			}
 		}
 		return s.ToString();
+	}
+
+	// Where the objects of this name stand (world x y), and whether one is turned upright (a guide's arrow).
+	static string Where(string name)
+	{
+		var s = new StringBuilder();
+		foreach (GameObject go in Engine.Scene())
+			if (go.name == name)
+			{
+				Vector3 p = go.transform.position, r = go.transform.rotation * new Vector3(1, 0, 0);
+				s.Append(string.Format(CultureInfo.InvariantCulture, "{0} at {1} {2}{3}\n", name, p.x, p.y, Math.Abs(r.y) > 0.5f ? " upright" : ""));
+			}
+		return s.Length > 0 ? s.ToString() : name + ": none\n";
 	}
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -114,6 +133,7 @@ public static class Game
 			case "sendto": Send(a[1], a[2], a.Length > 3 ? (object)int.Parse(a[3]) : null); break;
 			case "load": Engine.LoadScene(a[1]); break;
 			case "show": return Show();
+			case "where": return Where(a[1]);
 			case "pref": return a[1] + "=" + (PlayerPrefs.HasKey(a[1]) ? PlayerPrefs.GetString(a[1]) : "(none)") + "\n";
 			case "seed": UnityEngine.Random.seed = int.Parse(a[1]); break;
 			default: return "unknown command: " + a[0] + "\n";

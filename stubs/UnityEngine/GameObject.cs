@@ -44,10 +44,11 @@ namespace UnityEngine
 						return go;
 				return new GameObject(path);
 			}
-			foreach (GameObject root in Engine.Roots)
-				if (root.name == parts[0] && !root.destroyed)
+			// A path's first name may be any object's, as in Unity (only "/A/B" starts at a top object).
+			foreach (GameObject go in Engine.Scene())
+				if (go.name == parts[0] && !go.destroyed)
 				{
-					found = root;
+					found = go;
 					break;
 				}
 			found = found ?? new GameObject(parts[0]);

@@ -30,7 +30,7 @@ namespace Dig.Tests
 
 		static bool Gem(long[,] m, int i, int j) { return Shape(m, i, j) > 0 && Shape(m, i, j) < 7; }
 
-		static bool Line(long[,] m, int i, int j)
+		public static bool Line(long[,] m, int i, int j)
 		{
 			int s = Shape(m, i, j), h = 1, v = 1;
 			for (int k = j - 1; Shape(m, i, k) == s; k--) h++;

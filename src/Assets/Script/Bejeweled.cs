@@ -1657,7 +1657,7 @@ public partial class Bejeweled : MonoBehaviour {
     }
     public void AnimationFinish()
     {
-        if (PlayerPrefs.GetInt("ChellengeMode", 0) > 0)
+        if (PlayerPrefs.GetInt("ChallengeMode", 0) > 0)
             Application.LoadLevel("GUI_1");
         else
             Application.LoadLevel("levelSelect");
@@ -1992,7 +1992,7 @@ public partial class Bejeweled : MonoBehaviour {
         //get tool coins
         int[] toolCoin = new int[]{PlayerPrefs.GetInt("MagicalJewel"),
             PlayerPrefs.GetInt("JumpExchange"),
-            PlayerPrefs.GetInt("AddTine"),
+            PlayerPrefs.GetInt("AddTime"),
             PlayerPrefs.GetInt("DoubleCoin"),
             PlayerPrefs.GetInt("UpgradeGroundCollapse"),
             PlayerPrefs.GetInt("UpgradeSilverCoinGem"),
