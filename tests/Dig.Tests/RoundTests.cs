@@ -145,6 +145,12 @@ namespace Dig.Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("StageBouns"));
 			foreach (int cell in dust)
 				Assert.False(Dusty(cell));
+			int dustLeft = 0, dustShown = 0;
+			foreach (int cell in dust)
+				dustLeft += (cell & DiamondCore.GETDUSTSHAPE) != 0 ? 1 : 0;
+			foreach (GameObject d in Engine.Scene())
+				dustShown += d.name == "Dust(Clone)" && d.transform.FindChild("Dust").renderer.enabled ? 1 : 0;
+			Assert.Equal(dustLeft, dustShown);
 			Assert.False(Play.Has("SuccessDialog0(Clone)"));
 			Assert.Equal(28, PlayerPrefs.GetInt("MaxLevel"));
 			Play.Event("Relic(Clone)", "KillMe");
