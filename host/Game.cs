@@ -45,10 +45,10 @@ public static class Game
 		if (target != null)
 			targets.Add(GameObject.Find(target));
 		else
-			foreach (GameObject go in Engine.Scene())
-				foreach (MonoBehaviour s in go.GetComponentsInChildren<MonoBehaviour>())
-					if (s.gameObject == go && HasMethod(s.GetType(), method) && !targets.Contains(go))
-						targets.Add(go);
+			foreach (GameObject root in Engine.Roots.ToArray())
+				foreach (MonoBehaviour s in root.GetComponentsInChildren<MonoBehaviour>())
+					if (HasMethod(s.GetType(), method) && !targets.Contains(s.gameObject))
+						targets.Add(s.gameObject);
 		foreach (GameObject go in targets)
 			if (arg == null)
 				go.SendMessage(method);
@@ -122,7 +122,6 @@ public static class Game
 		string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length == 0 || a[0].StartsWith("#"))
 			return "";
-		int errors = Engine.Errors.Count;
 		switch (a[0])
 		{
 			case "frames": Frames(a.Length > 1 ? int.Parse(a[1]) : 1); break;

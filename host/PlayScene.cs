@@ -11,19 +11,6 @@ public static partial class Scenes
 		return effect;
 	}
 
-	static GameObject[] Effects(int count, string name, int type)
-	{
-		var all = new GameObject[count];
-		for (int i = 0; i < count; i++)
-			all[i] = Effect(name + i, type);
-		return all;
-	}
-
-	static GameObject[] GemEffects(int count, string name)
-	{
-		return Prefabs(count, name, typeof(DiamondEffectCtrl));
-	}
-
 	static void PlayScene()
 	{
 		Obj("Main Camera", typeof(CameraCtrl));
@@ -51,21 +38,21 @@ public static partial class Scenes
 		for (int i = 0; i < 8; i++)
 			b.TextArray[i] = Child(menu, "GameUI/Text" + i);
 
-		ButtonCtrl buttons = Get<ButtonCtrl>(Child(menu, "GameUI/Diamond/BlackGroud", typeof(ButtonCtrl)));
-		string[] tools = { "Magical", "JumpChangeSingleMove", "Detonator", "Shuffle", "Bomber", "SetHint", "Pause" };
-		buttons.AllButton = new GameObject[tools.Length];
-		for (int i = 0; i < tools.Length; i++)
-			buttons.AllButton[i] = Child(menu, "GameUI/Diamond/BlackGroud/" + tools[i] + "/Button", typeof(UIButton));
+		GameObject black = Child(menu, "GameUI/Diamond/BlackGroud", typeof(ButtonCtrl));
+		ButtonCtrl buttons = Get<ButtonCtrl>(black);
+		string[] tools = { "Magical/Button", "JumpChangeSingleMove/Button", "Detonator/Button", "Shuffle/Button", "Bomber/Button",
+			"SetHint/Button", "Pause/Button" };
+		buttons.AllButton = Children(black, tools, typeof(UIButton));
 		buttons.MusicPrefab = Prefabs(3, "Music", typeof(AudioSource));
 		buttons.BoomPrefab1 = Effect("Boom", 0);
 		GameObject power = Prefab("Powergems", typeof(PowergemsCtrl2), typeof(Fly));
 		Get<PowergemsCtrl2>(power).PowergemsExplodePrefab3 = Effect("PowergemsExplode", 0);
 		Get<PowergemsCtrl2>(power).ChangeTiemPrefab = Prefab("ChangeTime", typeof(ChangeTimeCtrl));
 		buttons.PowergemsExplodePrefab = power;
-		buttons.DialogPausePrefab = PausePrefabs();
+		GameObject[] loading = Loading();
+		buttons.DialogPausePrefab = PausePrefabs(loading);
 
 		GameObject relic = Prefab("Relic", typeof(RelicCtrl), typeof(Fly));
-		GameObject[] loading = Loading();
 		b.DiamondAndSoilPrefab = Prefab("DiamondAndSoil", typeof(DiamondAndSoilCtrl), typeof(bejeweled_attribute), typeof(BigCtrl));
 		b.DustPrefab = Prefab("Dust", typeof(DustCtrl));
 		b.RelicPrefab = relic;
@@ -81,13 +68,13 @@ public static partial class Scenes
 		b.ChallengeScorePrefab = challengeScore;
 		b.LittleTimePrefab = Prefab("LittleTime", typeof(LittleTimeCtrl));
 		Get<LittleTimeCtrl>(b.LittleTimePrefab).SpiralSmogPrefab = b.SpiralSmogPrefab;
-		b.ToaskPrefab = Effects(2, "Toask", 0);
+		b.ToaskPrefab = new[] { Effect("Toask0", 0), Effect("Toask1", 0) };
 		b.BoomPrefab = new[] { Effect("Boom0", 0), Prefab("Boom1", typeof(BombCtrl2)) };
 		Get<BombCtrl2>(b.BoomPrefab[1]).BoomGamePrefab3 = Effect("Boom3", 0);
-		b.CataclysmgemExplodePrefab = new[] { GemEffects(1, "Cataclysmgem")[0], Effect("CataclysmgemLine", 4), Effect("CataclysmgemColumn", 4) };
-		b.CrossgemExplodePrefab = new[] { GemEffects(1, "Crossgem")[0], Effect("Crossgem1", 0), Effect("Crossgem2", 0), Effect("CrossgemClearAll", 5) };
-		b.FlamegemExplodePrefab = GemEffects(2, "Flamegem");
-		b.ShapedstonesExplodePrefab = new[] { GemEffects(1, "Shapedstones")[0], Effect("Shapedstones1", 0), Effect("Shapedstones2", 0),
+		b.CataclysmgemExplodePrefab = new[] { Prefab("Cataclysmgem", typeof(DiamondEffectCtrl)), Effect("CataclysmgemLine", 4), Effect("CataclysmgemColumn", 4) };
+		b.CrossgemExplodePrefab = new[] { Prefab("Crossgem", typeof(DiamondEffectCtrl)), Effect("Crossgem1", 0), Effect("Crossgem2", 0), Effect("CrossgemClearAll", 5) };
+		b.FlamegemExplodePrefab = Prefabs(2, "Flamegem", typeof(DiamondEffectCtrl));
+		b.ShapedstonesExplodePrefab = new[] { Prefab("Shapedstones", typeof(DiamondEffectCtrl)), Effect("Shapedstones1", 0), Effect("Shapedstones2", 0),
 			Effect("ShapedstonesLine", 3), Effect("ShapedstonesClearAll", 0) };
 		b.RarePrefab = Prefabs(3, "Rare", typeof(RareCtrl), typeof(Fly));
 		foreach (GameObject rare in b.RarePrefab)
@@ -95,18 +82,18 @@ public static partial class Scenes
 			Get<RareCtrl>(rare).CoinPrefab = Effect("Coin", 0);
 			Get<RareCtrl>(rare).ChallengeScorePrefab = challengeScore;
 		}
-		b.PowergemsExplodePrefab = new[] { GemEffects(1, "PowerBox")[0], Effect("Powergems1", 0), Prefab("PowerInsect", typeof(Fly)) };
+		b.PowergemsExplodePrefab = new[] { Prefab("PowerBox", typeof(DiamondEffectCtrl)), Effect("Powergems1", 0), Prefab("PowerInsect", typeof(Fly)) };
 		b.MysteriousExplodePrefab = new GameObject[6];
-		b.MysteriousExplodePrefab[0] = GemEffects(1, "Mysterious")[0];
+		b.MysteriousExplodePrefab[0] = Prefab("Mysterious", typeof(DiamondEffectCtrl));
 		for (int i = 1; i < 6; i++)
 			b.MysteriousExplodePrefab[i] = Effect("MysteriousLine" + i, 6);
-		b.InsectPrefab = GemEffects(7, "Insect");
+		b.InsectPrefab = Prefabs(7, "Insect", typeof(DiamondEffectCtrl));
 		foreach (GameObject insect in b.InsectPrefab)
 		{
 			Get<DiamondEffectCtrl>(insect).isInsect = true;
 			Get<DiamondEffectCtrl>(insect).InsectBoomPrefab = Prefab("InsectBoom", typeof(InsectBoomPSCtrl));
 		}
-		b.InsectEatPowerPrefab = GemEffects(1, "InsectEatPower")[0];
+		b.InsectEatPowerPrefab = Prefab("InsectEatPower", typeof(DiamondEffectCtrl));
 		b.ShowEatPower = Prefab("ShowEatPower", typeof(ShowEatPowerCtrl));
 		b.ShowWordPrefab = Prefab("ShowWord", typeof(ShowWordCtrl));
 		b.FullPowerPrefab = Prefab("FullPower", typeof(FullPower));
@@ -138,18 +125,15 @@ public static partial class Scenes
 	}
 
 	// The pause menu, one a language, with its buy dialogs and the leave-the-round question.
-	static GameObject[] PausePrefabs()
+	static GameObject[] PausePrefabs(GameObject[] loading)
 	{
 		var all = new GameObject[2];
-		GameObject[] loading = Loading();
 		for (int i = 0; i < 2; i++)
 		{
 			all[i] = Prefab("PauseDialog" + i, typeof(PauseCtrol), typeof(ObjectMove));
 			PauseCtrol pause = Get<PauseCtrol>(all[i]);
 			string[] names = { "MusicBtn", "SoundBtn", "BackToGame", "Replay", "BackToTitle", "JumpGem", "MagicGem", "PowerFlask" };
-			pause.AllButton = new GameObject[names.Length];
-			for (int j = 0; j < names.Length; j++)
-				pause.AllButton[j] = Child(all[i], names[j], typeof(UIButton));
+			pause.AllButton = Children(all[i], names, typeof(UIButton));
 			pause.Loading = loading;
 			pause.mDialog = new[] { DialogPrefab("Dialog"), DialogPrefab("Dialog") };
 			pause.IsExit = new GameObject[2];

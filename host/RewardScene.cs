@@ -1,5 +1,6 @@
 // The Reward builder: the relics (Collection_main), the achievements (RewardsSystem) with the completion bar, and the game
 // data page (Reward_Main) that the GameDate button copies in.
+using System;
 using UnityEngine;
 
 public static partial class Scenes
@@ -15,20 +16,12 @@ public static partial class Scenes
 		Reward_Main main = Get<Reward_Main>(data);
 		main.Loading = loading;
 		main.gameDataTitle = Child(data, "Title");
-		string[] names = { "BestDepth", "BestRecord", "MaxCombo", "ItemUse", "PlayTime" };
-		main.leftWord = new GameObject[5];
-		main.rightWord = new GameObject[5];
-		for (int i = 0; i < 5; i++)
-		{
-			main.leftWord[i] = Child(data, "Left" + i);
-			main.rightWord[i] = Child(data, names[i]);
-		}
+		main.leftWord = Children(data, new[] { "Left0", "Left1", "Left2", "Left3", "Left4" });
+		main.rightWord = Children(data, new[] { "BestDepth", "BestRecord", "MaxCombo", "ItemUse", "PlayTime" });
 
 		GameObject system = Obj("RewardsSystem", typeof(RewardsSystem));
 		RewardsSystem rewards = Get<RewardsSystem>(system);
-		rewards.Rewards = new GameObject[10];
-		for (int i = 0; i < 10; i++)
-			rewards.Rewards[i] = Child(system, ((StringTable.REWARDS)i).ToString());
+		rewards.Rewards = Children(system, Enum.GetNames(typeof(StringTable.REWARDS)));
 		rewards.DialogExplain = Prefabs(2, "RewardExplain", typeof(DialogExplain));
 		Get<PrecentCtrol>(Child(system, "Percent", typeof(PrecentCtrol))).Name = "Rewards_Finish_Percent";
 	}

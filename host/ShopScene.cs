@@ -22,10 +22,7 @@ public static partial class Scenes
 			Get<Grade>(Child(slot, "Grade", typeof(Grade))).Index = i;
 			Child(slot, "Glow", typeof(Glow));
 		}
-		string[] buttons = { "Up", "Down", "Buy", "Back" };
-		gear.BtnManage = new GameObject[buttons.Length];
-		for (int i = 0; i < buttons.Length; i++)
-			gear.BtnManage[i] = Child(shop, buttons[i], typeof(UIButton));
+		gear.BtnManage = Children(shop, new[] { "Up", "Down", "Buy", "Back" }, typeof(UIButton));
 		gear.BuyButton = gear.BtnManage[2];
 		gear.DialogPrefab = new[] { DialogPrefab("Dialog"), DialogPrefab("Dialog") };
 	}

@@ -152,9 +152,7 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				string error = c.GetType().Name + "." + method + ": " + e.InnerException;
-				Errors.Add(error);
-				Console.Error.WriteLine(error);
+				Error(c.GetType().Name + "." + method + ": " + e.InnerException);
 			}
 			return true;
 		}
@@ -168,11 +166,16 @@ namespace UnityEngine
 			return received;
 		}
 
-		static void NoReceiver(GameObject go, string method)
+		// Like Unity, an error is a line on the console and the frame goes on.
+		static void Error(string error)
 		{
-			string error = "SendMessage " + method + " has no receiver (" + go.name + ")";
 			Errors.Add(error);
 			Console.Error.WriteLine(error);
+		}
+
+		static void NoReceiver(GameObject go, string method)
+		{
+			Error("SendMessage " + method + " has no receiver (" + go.name + ")");
 		}
 
 		internal static void Send(GameObject go, string method, object value)

@@ -33,26 +33,13 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type t) { return Attach((Component)Activator.CreateInstance(t, true)); }
 
+		// A path's first name may be any object's, as in Unity (only "/A/B" starts at a top object); the rest is below it.
 		public static GameObject Find(string path)
 		{
-			string[] parts = path.Split('/');
-			GameObject found = null;
-			if (parts.Length == 1)
-			{
-				foreach (GameObject go in Engine.Scene())
-					if (go.name == path)
-						return go;
-				return new GameObject(path);
-			}
-			// A path's first name may be any object's, as in Unity (only "/A/B" starts at a top object).
-			foreach (GameObject go in Engine.Scene())
-				if (go.name == parts[0] && !go.destroyed)
-				{
-					found = go;
-					break;
-				}
-			found = found ?? new GameObject(parts[0]);
-			return found.transform.FindChild(path.Substring(parts[0].Length + 1)).gameObject;
+			int slash = path.IndexOf('/');
+			string first = slash < 0 ? path : path.Substring(0, slash);
+			GameObject found = Engine.Scene().Find(go => go.name == first) ?? new GameObject(first);
+			return slash < 0 ? found : found.transform.FindChild(path.Substring(slash + 1)).gameObject;
 		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }

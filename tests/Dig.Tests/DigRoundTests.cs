@@ -1,4 +1,3 @@
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -6,17 +5,10 @@ namespace Dig.Tests
 {
 	public class DigRoundTests
 	{
-		static void StartRound(params string[] prefs)
-		{
-			Play.Start("PlayScene", prefs);
-			Game.Frames(100);
-			Assert.True(Bejeweled.GameBeginFlag);
-		}
-
 		[Fact]
 		public void AMatchingSwapClearsAndRefills()
 		{
-			StartRound("Level=1", "chip=2");
+			Play.Round("Level=1", "chip=2");
 			long[,] before = (long[,])Play.Board().Clone();
 			int[] move = Play.FindSwap(true);
 			Play.Swap(move);
@@ -36,18 +28,16 @@ namespace Dig.Tests
 		[Fact]
 		public void ASwapThatMakesNoLineIsSwappedBack()
 		{
-			StartRound("Level=1", "chip=2");
+			Play.Round("Level=1", "chip=2");
 			long[,] before = (long[,])Play.Board().Clone();
 			Play.Swap(Play.FindSwap(false));
-			for (int i = 0; i < 8; i++)
-				for (int j = 0; j < 8; j++)
-					Assert.Equal(Play.Shape(before, i, j), Play.Shape(Play.Board(), i, j));
+			Assert.True(Play.Same(before));
 		}
 
 		[Fact]
 		public void ReachingTheDepthGoalWinsAndSaves()
 		{
-			StartRound("Level=1", "chip=2");
+			Play.Round("Level=1", "chip=2");
 			for (int moves = 0; moves < 300 && !PlayerPrefs.HasKey("MaxLevel"); moves++)
 				Play.Swap(Play.FindSwap(true));
 			Game.Frames(2);
@@ -63,12 +53,8 @@ namespace Dig.Tests
 		[Fact]
 		public void RunningOutOfTimeLosesAndKeepsMaxLevel()
 		{
-			StartRound("Level=1", "chip=2", "MaxLevel=12", "DebugAddTime=-98");
-			for (int i = 0; i < 400 && !Play.Has("StageDialog(Clone)"); i++)
-			{
-				Thread.Sleep(10);
-				Game.Frames(1);
-			}
+			Play.Round("Level=1", "chip=2", "MaxLevel=12", "DebugAddTime=-98");
+			Play.Wait(() => Play.Has("StageDialog(Clone)"));
 			Assert.True(Play.Has("StageDialog(Clone)"));
 			Assert.Equal(12, PlayerPrefs.GetInt("MaxLevel"));
 			Assert.Equal(0, PlayerPrefs.GetInt("GameGrade12"));

@@ -7,7 +7,6 @@ namespace Dig.Tests
 	public class MainMenuTests
 	{
 		static void Send(string method) { Game.Send(null, method, null); }
-		static bool Shown(string name) { return Engine.Scene().Exists(g => g.name == name); }
 		static bool PlayEnabled() { return GameObject.Find("MainMenu/Play").GetComponent<UIButton>().controlIsEnabled; }
 
 		[Theory]
@@ -82,8 +81,8 @@ namespace Dig.Tests
 			Send("Language_China");
 			Game.Frames(1);
 			Assert.Equal(1, PlayerPrefs.GetInt("Language"));
-			Assert.False(Shown(page));
-			Assert.True(Shown(page + "1(Clone)"));
+			Assert.False(Play.Has(page));
+			Assert.True(Play.Has(page + "1(Clone)"));
 			Assert.Empty(Engine.Errors);
 		}
 
@@ -96,12 +95,12 @@ namespace Dig.Tests
 			typeof(MainMenu).GetField("firstShow", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true); // a new run
 			Play.Start("GUI_1", "EvaluationShow=1", "EvaluationShowTimePeriod=30");
 			Game.Frames(10);
-			Assert.True(Shown("Evaluation0(Clone)"));
+			Assert.True(Play.Has("Evaluation0(Clone)"));
 			Assert.False(PlayEnabled());
 			Send(answer);
 			Game.Frames(10);
 			Assert.Equal(saved, PlayerPrefs.GetInt("EvaluationShow"));
-			Assert.False(Shown("Evaluation0(Clone)"));
+			Assert.False(Play.Has("Evaluation0(Clone)"));
 			Assert.True(PlayEnabled());
 			Assert.Empty(Engine.Errors);
 		}
@@ -136,11 +135,11 @@ namespace Dig.Tests
 			Play.Start("Help", "DebugAddTime=60");
 			Game.Frames(1);
 			Assert.Equal(0, PlayerPrefs.GetInt("DebugAddTime"));
-			Assert.True(Shown("About(Clone)"));
+			Assert.True(Play.Has("About(Clone)"));
 			Send("Items");
 			Game.Frames(1);
-			Assert.False(Shown("About(Clone)"));
-			Assert.True(Shown("Items(Clone)"));
+			Assert.False(Play.Has("About(Clone)"));
+			Assert.True(Play.Has("Items(Clone)"));
 			Assert.Empty(Engine.Errors);
 		}
 	}

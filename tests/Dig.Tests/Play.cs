@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -15,6 +17,27 @@ namespace Dig.Tests
 			File.WriteAllLines(file, prefs);
 			Engine.Errors.Clear();
 			Game.Start(file, scene);
+		}
+
+		// A round of PlayScene on this seed (the core lays out the board in the first frame), past its ready-go.
+		public static void Round(int seed, params string[] prefs)
+		{
+			Start("PlayScene", prefs);
+			UnityEngine.Random.seed = seed;
+			Game.Frames(100);
+			Xunit.Assert.True(Bejeweled.GameBeginFlag);
+		}
+
+		public static void Round(params string[] prefs) { Round(1, prefs); }
+
+		// Frames on the wall clock, until done.
+		public static void Wait(Func<bool> done)
+		{
+			for (int i = 0; i < 400 && !done(); i++)
+			{
+				Thread.Sleep(10);
+				Game.Frames(1);
+			}
 		}
 
 		// The core's board as it stands, read without stepping the core.
@@ -38,6 +61,16 @@ namespace Dig.Tests
 			for (int k = i - 1; Shape(m, k, j) == s; k--) v++;
 			for (int k = i + 1; Shape(m, k, j) == s; k++) v++;
 			return Gem(m, i, j) && (h >= 3 || v >= 3);
+		}
+
+		// Whether the board has the same shapes as this earlier copy.
+		public static bool Same(long[,] before)
+		{
+			for (int i = 0; i < 8; i++)
+				for (int j = 0; j < 8; j++)
+					if (Shape(before, i, j) != Shape(Board(), i, j))
+						return false;
+			return true;
 		}
 
 		// The lowest swap of two neighbouring gems that makes a line (or none), as {line, column, line2, column2}.

@@ -9,15 +9,6 @@ namespace Dig.Tests
 	{
 		static DiamondCore Core { get { return Bejeweled.Diamond_core; } }
 
-		// The seed is set before the first frame, when the core lays out the board.
-		static void StartRound(int seed, params string[] prefs)
-		{
-			Play.Start("PlayScene", prefs);
-			UnityEngine.Random.seed = seed;
-			Game.Frames(100);
-			Assert.True(Bejeweled.GameBeginFlag);
-		}
-
 		// The swap that lines up a wanted cell nearest the top, else the lowest swap that makes a line.
 		static int[] SwapFor(Func<long[,], int, int, bool> wanted)
 		{
@@ -66,7 +57,7 @@ namespace Dig.Tests
 		[Fact]
 		public void AMonsterRoundIsWonByKillingItsInsects()
 		{
-			StartRound(2, "Level=2", "chip=4");
+			Play.Round(2, "Level=2", "chip=4");
 			int smashes = 0;
 			for (int moves = 0; moves < 200 && !Play.Has("SuccessDialog0(Clone)"); moves++)
 			{
@@ -93,7 +84,7 @@ namespace Dig.Tests
 		[Fact]
 		public void InTheMonsterGuideTheFullPowerWaitsForTheBugKing()
 		{
-			StartRound(1, "Level=2", "chip=1", "AddTime=3");
+			Play.Round(1, "Level=2", "chip=1", "AddTime=3");
 			for (int step = 0; step < 2; step++)
 			{
 				Play.Swap(new[] { Core.lineArrow1, Core.columnArrow1, Core.lineArrow2, Core.columnArrow2 });
@@ -122,7 +113,7 @@ namespace Dig.Tests
 		[Fact]
 		public void AnInsectReachingTheTopRowLosesTheMonsterRound()
 		{
-			StartRound(1, "Level=2", "chip=4", "MaxLevel=24");
+			Play.Round(1, "Level=2", "chip=4", "MaxLevel=24");
 			for (int moves = 0; moves < 100 && !Play.Has("StageDialog(Clone)"); moves++)
 				Play.Swap(Play.FindSwap(true));
 			Assert.True(Play.Has("StageDialog(Clone)"));
@@ -138,7 +129,7 @@ namespace Dig.Tests
 		[Fact]
 		public void ABossRoundIsWonWithTheRelicOnceItsAnimationEnds()
 		{
-			StartRound(1, "Level=2", "chip=8", "MaxLevel=28");
+			Play.Round(1, "Level=2", "chip=8", "MaxLevel=28");
 			int[,] dust = Core.GetBossArray();
 			for (int moves = 0; moves < 100 && !PlayerPrefs.HasKey("StageBouns"); moves++)
 				Play.Swap(SwapFor((m, i, j) => Dusty(dust[i, j])));
@@ -163,7 +154,7 @@ namespace Dig.Tests
 		[Fact]
 		public void AChallengeRoundSavesItsBestScoreAndEndsAtTheTitle()
 		{
-			StartRound(1, "ChallengeMode=1", "LevelMode=2", "CurrentRecord2=7");
+			Play.Round(1, "ChallengeMode=1", "LevelMode=2", "CurrentRecord2=7");
 			for (int moves = 0; moves < 100 && !Play.Has("StageDialog(Clone)"); moves++)
 			{
 				Play.Event("ShowEatPower(Clone)", "StartOK");
@@ -184,7 +175,7 @@ namespace Dig.Tests
 		[InlineData("1", "8", "BossGuide")]
 		public void ATutorialsFirstStepTakesOnlyTheGuidedMove(string level, string chip, string guide)
 		{
-			StartRound(1, "Level=" + level, "chip=" + chip);
+			Play.Round(1, "Level=" + level, "chip=" + chip);
 			Assert.True(Play.Has(guide + "0(Clone)") && Play.Has("Arrow(Clone)") && Play.Has("SpotLight(Clone)"));
 			long[,] before = (long[,])Play.Board().Clone();
 			Game.Drag(0, 0, 4, 0);

@@ -1,4 +1,3 @@
-using System;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -7,13 +6,6 @@ namespace Dig.Tests
 {
 	public class ToolsAndPauseTests
 	{
-		static void StartRound(params string[] prefs)
-		{
-			Play.Start("PlayScene", prefs);
-			Game.Frames(100);
-			Assert.True(Bejeweled.GameBeginFlag);
-		}
-
 		// A tool's button (or a tap), its animation (a shuffle's takes 33 frames), then the board comes to rest.
 		static void Press(string command)
 		{
@@ -24,26 +16,7 @@ namespace Dig.Tests
 
 		static long[,] Copy() { return (long[,])Play.Board().Clone(); }
 
-		static bool Same(long[,] a)
-		{
-			for (int i = 0; i < 8; i++)
-				for (int j = 0; j < 8; j++)
-					if (Play.Shape(a, i, j) != Play.Shape(Play.Board(), i, j))
-						return false;
-			return true;
-		}
-
 		static bool Refused() { return GameObject.Find("Sound/Sound25").GetComponent<AudioSource>().isPlaying; }
-
-		// Frames on the wall clock, until done.
-		static void Wait(Func<bool> done)
-		{
-			for (int i = 0; i < 400 && !done(); i++)
-			{
-				Thread.Sleep(10);
-				Game.Frames(1);
-			}
-		}
 
 		static void Answer(string command)
 		{
@@ -54,15 +27,15 @@ namespace Dig.Tests
 		[Fact]
 		public void MagicalMakesAPowerGemThatGoesOff()
 		{
-			StartRound("Level=1", "chip=2", "MagicalJewel=1");
+			Play.Round("Level=1", "chip=2", "MagicalJewel=1");
 			long[,] before = Copy();
 			Press("send Magical");
 			Assert.Equal(0, PlayerPrefs.GetInt("MagicalJewel"));
-			Assert.False(Same(before));
+			Assert.False(Play.Same(before));
 			Assert.Equal(1, Bejeweled.Diamond_core.GetRewardsArray()[9]);
 			before = Copy();
 			Press("send Magical");
-			Assert.True(Same(before));
+			Assert.True(Play.Same(before));
 			Assert.Empty(Engine.Errors);
 		}
 
@@ -76,7 +49,7 @@ namespace Dig.Tests
 		[Fact]
 		public void JumpSwapsTheNextTwoTappedGemsOnce()
 		{
-			StartRound("Level=1", "chip=2", "JumpExchange=1");
+			Play.Round("Level=1", "chip=2", "JumpExchange=1");
 			long[,] before = Copy();
 			Jump();
 			Assert.Equal(Play.Shape(before, 3, 7), Play.Shape(Play.Board(), 0, 0));
@@ -85,14 +58,14 @@ namespace Dig.Tests
 			Assert.DoesNotContain("JumpChangeSingleMove/Text", Game.Show());
 			before = Copy();
 			Jump();
-			Assert.True(Same(before));
+			Assert.True(Play.Same(before));
 			Assert.Empty(Engine.Errors);
 		}
 
 		[Fact]
 		public void DetonatorsPowerGemAddsThirtySeconds()
 		{
-			StartRound("Level=1", "chip=2", "AddTime=1");
+			Play.Round("Level=1", "chip=2", "AddTime=1");
 			int time = Bejeweled.Diamond_core.GetGameTime();
 			Answer("send Detonator");
 			Game.Frames(50);
@@ -108,16 +81,16 @@ namespace Dig.Tests
 		[Fact]
 		public void BomberRemovesTheNextTappedGemOnce()
 		{
-			StartRound("Level=1", "chip=2");
+			Play.Round("Level=1", "chip=2");
 			long[,] before = Copy();
 			Press("send Bomber");
 			Press("tap 8 -8");
-			Assert.False(Same(before));
+			Assert.False(Play.Same(before));
 			Assert.Equal(0, Bejeweled.Diamond_core.GetClearSingleMove());
 			before = Copy();
 			Press("send Bomber");
 			Press("tap 8 -8");
-			Assert.True(Same(before));
+			Assert.True(Play.Same(before));
 			Assert.True(Refused());
 			Assert.Empty(Engine.Errors);
 		}
@@ -125,15 +98,15 @@ namespace Dig.Tests
 		[Fact]
 		public void ShuffleReshufflesOnce()
 		{
-			StartRound("Level=1", "chip=2");
+			Play.Round("Level=1", "chip=2");
 			long[,] before = Copy();
 			Press("send Shuffle");
-			Assert.False(Same(before));
+			Assert.False(Play.Same(before));
 			Assert.Equal(0, Bejeweled.Diamond_core.GetShuffleNum());
 			Assert.Contains("Shuffle/Text: 0", Game.Show());
 			before = Copy();
 			Press("send Shuffle");
-			Assert.True(Same(before));
+			Assert.True(Play.Same(before));
 			Assert.True(Refused());
 			Assert.Empty(Engine.Errors);
 		}
@@ -141,7 +114,7 @@ namespace Dig.Tests
 		[Fact]
 		public void SetHintMarksAMoveAndCountsOnlyANewSpot()
 		{
-			StartRound("Level=1", "chip=2");
+			Play.Round("Level=1", "chip=2");
 			Press("send SetHint");
 			Press("send SetHint");
 			Assert.Equal(1, Bejeweled.Diamond_core.GetHintSingleMove());
@@ -162,7 +135,7 @@ namespace Dig.Tests
 		[Fact]
 		public void PauseStopsTheClockAndSavesTheSwitches()
 		{
-			StartRound("Level=1", "chip=2", "DebugAddTime=-98");
+			Play.Round("Level=1", "chip=2", "DebugAddTime=-98");
 			Answer("send Pause");
 			Answer("send MusicBtn");
 			Answer("send SoundBtn");
@@ -173,7 +146,7 @@ namespace Dig.Tests
 			Game.Frames(30);
 			Assert.False(Play.Has("StageDialog(Clone)"));
 			Answer("send BackToGame");
-			Wait(() => Play.Has("StageDialog(Clone)"));
+			Play.Wait(() => Play.Has("StageDialog(Clone)"));
 			Assert.True(Play.Has("StageDialog(Clone)"));
 			Assert.Empty(Engine.Errors);
 		}
@@ -181,7 +154,7 @@ namespace Dig.Tests
 		[Fact]
 		public void BuyingInThePauseMenuCostsCoinsAndStopsAtTheLimit()
 		{
-			StartRound("Level=1", "chip=2", "Coin=2000", "MagicalJewel=5");
+			Play.Round("Level=1", "chip=2", "Coin=2000", "MagicalJewel=5");
 			Answer("send Pause");
 			Answer("send MagicGem");
 			Assert.Contains(StringTable.MerchandiseUpperLimit[0], Game.Show());
@@ -198,7 +171,7 @@ namespace Dig.Tests
 		[Fact]
 		public void TooFewCoinsInThePauseMenuOfferTheGoldExchange()
 		{
-			StartRound("Level=1", "chip=2", "Coin=2000");
+			Play.Round("Level=1", "chip=2", "Coin=2000");
 			Answer("send Pause");
 			Answer("send PowerFlask");
 			Answer("send OK");
@@ -215,7 +188,7 @@ namespace Dig.Tests
 		[Fact]
 		public void ReplayInThePauseMenuStartsTheChipAgain()
 		{
-			StartRound("Level=1", "chip=2");
+			Play.Round("Level=1", "chip=2");
 			DiamondCore core = Bejeweled.Diamond_core;
 			Answer("send Pause");
 			Answer("send Replay");
@@ -228,7 +201,7 @@ namespace Dig.Tests
 		[Fact]
 		public void BackToTitleSavesTheRoundAndGoesToLevelSelect()
 		{
-			StartRound("Level=1", "chip=2");
+			Play.Round("Level=1", "chip=2");
 			Play.Swap(Play.FindSwap(true));
 			Answer("send Pause");
 			Answer("send BackToTitle");
@@ -246,8 +219,8 @@ namespace Dig.Tests
 		[InlineData(2, "Shop", "Shop", 2, "PlayScene")]
 		public void TheResultDialogLeadsOn(int chip, string button, string scene, int chipAfter, string backTo)
 		{
-			StartRound("Level=1", "chip=" + chip, "DebugAddTime=-98");
-			Wait(() => Play.Has("StageDialog(Clone)"));
+			Play.Round("Level=1", "chip=" + chip, "DebugAddTime=-98");
+			Play.Wait(() => Play.Has("StageDialog(Clone)"));
 			Answer("send " + button);
 			Game.Frames(50);
 			Assert.Equal(scene, Engine.SceneName);
