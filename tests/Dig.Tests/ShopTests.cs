@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Dig.Tests
 {
-	// The shop's wheel starts on Double Potion (2500 coins); one slot up is Ground Collapse.
+	// The shop's wheel starts on Double Potion (2500 coins); one slot up is Ground Collapse, two Silver Coin Gem.
 	public class ShopTests
 	{
 		static void Open(params string[] prefs)
@@ -60,13 +60,18 @@ namespace Dig.Tests
 		[Fact]
 		public void AnUpgradeCostsItsLevelsPrice()
 		{
-			Open("Coin=20000", "UpgradeGroundCollapse=1");
+			Open("Coin=20000", "UpgradeSilverCoinGem=1");
+			Game.Drag(-2, 0, 2, 0, true);
+			Game.Frames(3);
 			Game.Drag(-2, 0, 2, 0, true);
 			Assert.Contains("Price: 15000", Game.Show());
 			Buy();
 			Assert.Equal(5000, PlayerPrefs.GetInt("Coin"));
-			Assert.Equal(2, PlayerPrefs.GetInt("UpgradeGroundCollapse"));
+			Assert.Equal(2, PlayerPrefs.GetInt("UpgradeSilverCoinGem"));
 			Assert.Contains(StringTable.UpgradeSuccess[0], Game.Show());
+			Game.Send("Dialog(Clone)", "OnCancel", null);
+			Game.Frames(8);
+			Assert.Contains("at least " + new Tool().GetCoinValue(2) + " coins.", Game.Show());
 			Assert.Empty(Engine.Errors);
 		}
 

@@ -42,8 +42,8 @@ public static class StringTable
 
 	// 商店物品说明，按 Gear.EquipIndex 的顺序
 	public static readonly string[,] EquipExplain = {
-		{ "Swap any two gems\non the board.", "Turns a gem into a fire,\nthunder or energy gem.", "Adds 30 seconds.", "Doubles the coins of\nyour next round.", "Full power makes the\nground collapse.", "Silver coin gems give\ncoins when cleared.", "Electric gems add time\nwhen cleared.", "Mystery gems clear\ngems of one colour.", "Gold ore in the soil\nis worth coins.", "Crystals in the soil\nare worth coins.", "Fossils in the soil\nare worth coins.", "Trains your skills." },
-		{ "任意交换\n两颗宝石。", "把一颗宝石变成火焰、\n雷电或能量宝石。", "增加30秒时间。", "下一局获得的\n金币翻倍。", "能量满时\n地面塌陷。", "消除银币宝石\n可获得金币。", "消除电能宝石\n可增加时间。", "神秘宝石能消除\n同一种颜色的宝石。", "土中的金矿\n可以换成金币。", "土中的晶钻\n可以换成金币。", "土中的化石\n可以换成金币。", "修炼你的技能。" }
+		{ "Swap any two gems\non the board.", "Turns a gem into a fire,\nthunder or energy gem.", "Adds 30 seconds.", "Doubles the coins of\nyour next round." },
+		{ "任意交换\n两颗宝石。", "把一颗宝石变成火焰、\n雷电或能量宝石。", "增加30秒时间。", "下一局获得的\n金币翻倍。" }
 	};
 
 	// 昆虫关卡目标前缀，后接数量
@@ -250,27 +250,28 @@ public static class StringTable
 		{ "消除宝石向下挖，\n金矿就在下面。", "这里出现了昆虫！\n还有晶钻。", "宝石变成六种颜色，\n神秘宝石出现了。", "电能宝石可以\n增加时间。", "土里藏着化石。", "这里的宝藏\n更值钱。", "最深的地层，\n祝你好运！" }
 	};
 
-	// 商店物品在该等级的效果（数值来自 DiamondCore 构造函数和 Tool 的取值）
+	// 商店物品在该等级的效果（数值来自 DiamondCore 构造函数和 Tool 的取值，0 级为第1区所给）
 	public static string EquipExpainFunction(int lang, int equip, int level)
 	{
+		Tool tool = new Tool();
 		string text;
 		string next;
 		switch (equip)
 		{
 		case 4:
-			text = string.Format(lang == 0 ? "Full power clears\nthe bottom {0} rows." : "能量满时清除\n底部{0}行。", level + 2);
-			next = string.Format(lang == 0 ? "{0} rows" : "{0}行", level + 3);
+			text = string.Format(lang == 0 ? "Full power clears\nthe bottom {0} rows." : "能量满时清除\n底部{0}行。", level > 0 ? level + 1 : 2);
+			next = string.Format(lang == 0 ? "{0} rows" : "{0}行", level + 2);
 			break;
 		case 5:
-			text = string.Format(lang == 0 ? "Silver coin gems give\nat least {0} coins." : "银币宝石至少\n价值{0}金币。", (level + 1) * 100);
-			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", (level + 2) * 100);
+			text = string.Format(lang == 0 ? "Silver coin gems give\nat least {0} coins." : "银币宝石至少\n价值{0}金币。", tool.GetCoinValue(level > 0 ? level : 1));
+			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", tool.GetCoinValue(level + 1));
 			break;
 		case 6:
 			if (level == 0)
 				text = lang == 0 ? "Electric gems appear\nfrom area 4 on." : "电能宝石从\n第4区开始出现。";
 			else
-				text = string.Format(lang == 0 ? "Electric gems add at\nleast {0} seconds." : "电能宝石至少\n增加{0}秒。", (level + 1) * 5);
-			next = string.Format(lang == 0 ? "{0} seconds" : "{0}秒", (level + 2) * 5);
+				text = string.Format(lang == 0 ? "Electric gems add at\nleast {0} seconds." : "电能宝石至少\n增加{0}秒。", tool.GetPowerDiamondValue(level));
+			next = string.Format(lang == 0 ? "{0} seconds" : "{0}秒", tool.GetPowerDiamondValue(level + 1));
 			break;
 		case 7:
 			if (level == 0)
@@ -285,22 +286,22 @@ public static class StringTable
 				next = lang == 0 ? "all of two colours" : "消除两种颜色";
 			break;
 		case 8:
-			text = string.Format(lang == 0 ? "Gold ore is worth\nat least {0} coins." : "金矿至少\n价值{0}金币。", 100 + level * 50);
-			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", 150 + level * 50);
+			text = string.Format(lang == 0 ? "Gold ore is worth\nat least {0} coins." : "金矿至少\n价值{0}金币。", tool.GetGoldoreValue(level > 0 ? level : 1));
+			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", tool.GetGoldoreValue(level + 1));
 			break;
 		case 9:
 			if (level == 0)
 				text = lang == 0 ? "Crystals are worth\ncoins from area 2 on." : "晶钻从第2区起\n可以换成金币。";
 			else
-				text = string.Format(lang == 0 ? "Crystals are worth\nat least {0} coins." : "晶钻至少\n价值{0}金币。", 200 + level * 50);
-			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", 250 + level * 50);
+				text = string.Format(lang == 0 ? "Crystals are worth\nat least {0} coins." : "晶钻至少\n价值{0}金币。", tool.GetCrystlcveValue(level));
+			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", tool.GetCrystlcveValue(level + 1));
 			break;
 		case 10:
 			if (level == 0)
 				text = lang == 0 ? "Fossils are worth\ncoins from area 5 on." : "化石从第5区起\n可以换成金币。";
 			else
-				text = string.Format(lang == 0 ? "Fossils are worth\nat least {0} coins." : "化石至少\n价值{0}金币。", 300 + level * 50);
-			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", 350 + level * 50);
+				text = string.Format(lang == 0 ? "Fossils are worth\nat least {0} coins." : "化石至少\n价值{0}金币。", tool.GetFossilValue(level));
+			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", tool.GetFossilValue(level + 1));
 			break;
 		case 11:
 			text = string.Format(lang == 0 ? "Trains your skills.\nSkill level {0}/{1}." : "修炼你的技能。\n技能等级{0}/{1}。", level, Gear.EquipMAxCount[equip]);
