@@ -34,15 +34,19 @@ namespace Dig.Tests
 		}
 
 		[Fact]
-		public void AchievementAndRelicPressesShowTheirTexts()
+		public void AchievementAndRelicPressesShowTheirTextsUntilTheNextTap()
 		{
 			Play.Start("Reward", "Language=1", "Rewards7=20000");
 			Game.Frames(1);
 			Game.Send(null, "Kakon", null);
+			Game.Frames(1);
+			Assert.Contains(StringTable.RewardExpain[1, 7, 1], Game.Show());
+			// The next tap closes the note, so one shows at a time.
+			Game.Command("tap 0 0");
 			Game.Send(null, "Titanice", null);
 			Game.Frames(1);
 			string shown = Game.Show();
-			Assert.Contains(StringTable.RewardExpain[1, 7, 1], shown);
+			Assert.DoesNotContain(StringTable.RewardExpain[1, 7, 1], shown);
 			Assert.Contains(StringTable.CollectionExplain[1, 4], shown);
 			Assert.Empty(Engine.Errors);
 		}

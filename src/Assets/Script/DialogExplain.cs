@@ -6,4 +6,9 @@ public class DialogExplain : MonoBehaviour {
 	void Start () {
 		GetComponentInChildren<TextMesh>().text = Text;//设置显示文本
 	}
+
+	void Update () {
+		if (Input.GetMouseButtonDown(0))
+			Destroy(gameObject);//再点一下屏幕，关闭说明
+	}
 }
