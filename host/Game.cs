@@ -43,7 +43,13 @@ public static class Game
 	{
 		var targets = new List<GameObject>();
 		if (target != null)
-			targets.Add(GameObject.Find(target));
+		{
+			GameObject found = Engine.Scene().Find(go => go.name == target || Path(go) == target);
+			if (found == null)
+				Console.WriteLine(target + ": none");
+			else
+				targets.Add(found);
+		}
 		else
 			foreach (GameObject root in Engine.Roots.ToArray())
 				foreach (MonoBehaviour s in root.GetComponentsInChildren<MonoBehaviour>())
@@ -72,6 +78,12 @@ public static class Game
 		return path;
 	}
 
+	// A private field of the round's core, read without stepping it (GetArray() is the core's step).
+	public static T Core<T>(string field)
+	{
+		return (T)typeof(DiamondCore).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Bejeweled.Diamond_core);
+	}
+
 	// The texts on the text meshes that are shown and, in PlayScene, the board: one shape number a cell.
 	public static string Show()
 	{
@@ -85,14 +97,17 @@ public static class Game
 					s.Append(Path(text.gameObject) + ": " + text.text + "\n");
 		if (Engine.SceneName == "PlayScene" && Bejeweled.Diamond_core != null)
 		{
-			long[,] m = Bejeweled.Diamond_core.GetArray();
+			long[,] m = Core<long[,]>("m");
 			int[,] dust = Bejeweled.Diamond_core.GetBossArray();
+			// The relic's cells, laid out when the round starts (the core drops their mark from the dust left on them).
+			int line = Core<int>("beginDustL"), column = Core<int>("beginDustC"), lines = Core<int>("dustLineNum"), columns = Core<int>("dustColumnNum");
 			for (int i = 0; i < 8; i++)
 			{
 				for (int j = 0; j < 8; j++)
 				{
 					// After the shape: i an insect; over a relic, the dust left on it (r when none).
-					string mark = (m[i, j] & DiamondCore.WITHMONSTER) != 0 ? "i" : dust == null || (dust[i, j] & DiamondCore.WITHRELIC) == 0 ? " "
+					bool relic = i >= line && i < line + lines && j >= column && j < column + columns;
+					string mark = (m[i, j] & DiamondCore.WITHMONSTER) != 0 ? "i" : !relic ? " "
 						: (dust[i, j] & DiamondCore.GETDUSTSHAPE) == 0 ? "r" : (dust[i, j] & DiamondCore.GETDUSTSHAPE).ToString();
 					s.Append((m[i, j] & DiamondCore.GETSHAPE).ToString().PadLeft(3) + mark);
 				}

@@ -43,7 +43,8 @@ public static partial class Scenes
 		string[] tools = { "Magical/Button", "JumpChangeSingleMove/Button", "Detonator/Button", "Shuffle/Button", "Bomber/Button",
 			"SetHint/Button", "Pause/Button" };
 		buttons.AllButton = Children(black, tools, typeof(UIButton));
-		buttons.MusicPrefab = Prefabs(3, "Music", typeof(AudioSource));
+		buttons.MusicPrefab = new[] { Prefab("NormalBackground", typeof(AudioSource)), Prefab("BossBackground", typeof(AudioSource)),
+			Prefab("InsectBackground", typeof(AudioSource)) };
 		buttons.BoomPrefab1 = Effect("Boom", 0);
 		GameObject power = Prefab("Powergems", typeof(PowergemsCtrl2), typeof(Fly));
 		Get<PowergemsCtrl2>(power).PowergemsExplodePrefab3 = Effect("PowergemsExplode", 0);
@@ -135,10 +136,12 @@ public static partial class Scenes
 			string[] names = { "MusicBtn", "SoundBtn", "BackToGame", "Replay", "BackToTitle", "JumpGem", "MagicGem", "PowerFlask" };
 			pause.AllButton = Children(all[i], names, typeof(UIButton));
 			pause.Loading = loading;
-			pause.mDialog = new[] { DialogPrefab("Dialog"), DialogPrefab("Dialog") };
+			pause.mDialog = new GameObject[2];
 			pause.IsExit = new GameObject[2];
 			for (int j = 0; j < 2; j++)
 			{
+				pause.mDialog[j] = DialogPrefab("Dialog");
+				Get<Dialog>(pause.mDialog[j]).Text = StringTable.DialogLanguage[j];
 				GameObject exit = pause.IsExit[j] = Prefab("IsExit" + j, typeof(IsExit_Main), typeof(ObjectMove));
 				IsExit_Main question = Get<IsExit_Main>(exit);
 				question.TitleObject = Child(exit, "Title");

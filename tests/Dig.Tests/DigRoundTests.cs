@@ -51,11 +51,13 @@ namespace Dig.Tests
 		}
 
 		[Fact]
-		public void RunningOutOfTimeLosesAndKeepsMaxLevel()
+		public void RunningOutOfTimeLosesKeepsMaxLevelAndEndsTheMusic()
 		{
 			Play.Round("Level=1", "chip=2", "MaxLevel=12", "DebugAddTime=-98");
+			Assert.True(Play.Has("NormalBackground(Clone)"));
 			Play.Wait(() => Play.Has("StageDialog(Clone)"));
 			Assert.True(Play.Has("StageDialog(Clone)"));
+			Assert.False(Play.Has("NormalBackground(Clone)"));
 			Assert.Equal(12, PlayerPrefs.GetInt("MaxLevel"));
 			Assert.Equal(0, PlayerPrefs.GetInt("GameGrade12"));
 			PackedSprite face = GameObject.Find("Bejeweled/MenuSystem/MenuGB/Dialog_bg").GetComponentInChildren<PackedSprite>();

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -43,7 +42,7 @@ namespace Dig.Tests
 		// The core's board as it stands, read without stepping the core.
 		public static long[,] Board()
 		{
-			return (long[,])typeof(DiamondCore).GetField("m", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Bejeweled.Diamond_core);
+			return Game.Core<long[,]>("m");
 		}
 
 		public static int Shape(long[,] m, int i, int j)
