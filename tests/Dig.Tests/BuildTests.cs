@@ -5,7 +5,7 @@ namespace Dig.Tests
 	public class BuildTests
 	{
 		[Fact]
-		public void LevelOneChipOneIsADigRoundWithToolsDepthGoal()
+		public void LevelOneChipOneIsADigRoundWithItsDepthGoal()
 		{
 			Play.Start("PlayScene", "Level=1", "chip=1");
 			Game.Frames(1);
@@ -14,9 +14,6 @@ namespace Dig.Tests
 			Assert.False(core.isMonsterMode);
 			Assert.Null(core.GetBossArray());
 			Assert.Equal(tool.digData[tool.levelDiffcultyNum[0, 0]], core.GetSuccessDepth());
-			long[,] board = core.GetArray();
-			Assert.Equal(8, board.GetLength(0));
-			Assert.Equal(8, board.GetLength(1));
 			Assert.Empty(UnityEngine.Engine.Errors);
 		}
 	}

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -10,15 +12,16 @@ namespace Dig.Tests
 		static bool PlayEnabled() { return GameObject.Find("MainMenu/Play").GetComponent<UIButton>().controlIsEnabled; }
 
 		[Theory]
-		[InlineData("Play", "levelSelect", 0)]
-		[InlineData("Collection", "Reward", 1)]
-		[InlineData("OnShop", "Shop", 1)]
-		[InlineData("OnHelp", "Help", 1)]
-		[InlineData("OnSetting", "Setting", 1)]
-		public void MenuButtonFadesToItsScene(string button, string scene, int challengeMode)
+		[InlineData("Play", "levelSelect", 0, "PlayScene")]
+		[InlineData("Collection", "Reward", 1, "GUI_1")]
+		[InlineData("OnShop", "Shop", 1, "GUI_1")]
+		[InlineData("OnHelp", "Help", 1, "PlayScene")]
+		[InlineData("OnSetting", "Setting", 1, "PlayScene")]
+		public void MenuButtonFadesToItsScene(string button, string scene, int challengeMode, string backTo)
 		{
-			Play.Start("GUI_1", "ChallengeMode=1", "BackTo=PlayScene");
+			Play.Start("GUI_1", "ChallengeMode=1");
 			Game.Frames(1);
+			PlayerPrefs.SetString("BackTo", "PlayScene"); // as a round left it: the press itself writes GUI_1 where it goes to the menu
 			Send(button);
 			Game.Frames(1);
 			Assert.False(PlayEnabled());
@@ -27,7 +30,7 @@ namespace Dig.Tests
 			Game.Frames(1);
 			Assert.Equal(scene, Engine.SceneName);
 			Assert.Equal(challengeMode, PlayerPrefs.GetInt("ChallengeMode"));
-			Assert.Equal("GUI_1", PlayerPrefs.GetString("BackTo"));
+			Assert.Equal(backTo, PlayerPrefs.GetString("BackTo"));
 			Assert.Empty(Engine.Errors);
 		}
 
@@ -118,6 +121,27 @@ namespace Dig.Tests
 			Game.Frames(1);
 			Assert.Equal("GUI_1", Engine.SceneName);
 			Assert.Empty(Engine.Errors);
+		}
+
+		[Theory]
+		[InlineData(0, "com.jb.spikeBear")]
+		[InlineData(1, "com.jb.spikeBear.china")]
+		public void LinkAdHandsThePhoneThePackageOfTheLanguage(int language, string package)
+		{
+			Play.Start("GUI_1", "Language=" + language);
+			Game.Frames(1);
+			TextWriter console = Console.Out;
+			var printed = new StringWriter();
+			Console.SetOut(printed);
+			try
+			{
+				Send("LinkAd");
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			Assert.Contains(", " + package + " not opened", printed.ToString());
 		}
 
 		[Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Dig.Tests
 {
-	// Monster, boss and challenge rounds and the three tutorials (issue 5). None waits on the wall clock: each takes a second or less.
+	// Monster, boss and challenge rounds and the three tutorials. None waits on the wall clock: each takes a second or less.
 	public class RoundTests
 	{
 		static DiamondCore Core { get { return Bejeweled.Diamond_core; } }

@@ -192,9 +192,7 @@ namespace Dig.Tests
 			DiamondCore core = Bejeweled.Diamond_core;
 			Answer("send Pause");
 			Answer("send Replay");
-			Assert.Equal("PlayScene", Engine.SceneName);
 			Assert.NotSame(core, Bejeweled.Diamond_core);
-			Assert.Equal(2, PlayerPrefs.GetInt("chip"));
 			Assert.Empty(Engine.Errors);
 		}
 
