@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class AirplaneCtrl : MonoBehaviour {
-	public Vector3 Target;	// where the airplane flies once the stage is paid
+	public Vector3 Target;	//付费开启大关后，飞机飞往的位置
 	
 	void AriplaneLaunch()
 	{

@@ -3,7 +3,7 @@ using UnityEngine;
 public class LevelManeg : MonoBehaviour {
 	public GameObject[] AllButton;
 	public GameObject[] Loading;
-	// Tells the stage pieces which stage is shown: the one the player has reached
+	//告诉各个大关物体当前显示哪一关：玩家已到达的那一关
 	void Start () {
 		int CurrentLevel = PlayerPrefs.GetInt("MaxLevel",11)/10 - 1;
 		BroadcastMessage("SetLevel",Mathf.Min(CurrentLevel,6));

@@ -10,11 +10,10 @@ public abstract class AutoSpriteBase : MonoBehaviour
 public class PackedSprite : AutoSpriteBase
 {
 	public string anim = "";
-	public bool animating;
-	public void PlayAnim(string name) { anim = name; animating = true; }
+	public void PlayAnim(string name) { anim = name; }
 	public void DoAnim(string name) { PlayAnim(name); }
-	public void StopAnim() { animating = false; }
-	public void PauseAnim() { animating = false; }
+	public void StopAnim() { }
+	public void PauseAnim() { }
 }
 
 public class UIButton : AutoSpriteBase

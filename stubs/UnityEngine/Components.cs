@@ -59,11 +59,9 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public bool isPlaying;
-		public string clip = "";
-		public bool Play() { isPlaying = true; return true; }
-		public bool Play(string name) { clip = name; return Play(); }
-		public void Stop() { isPlaying = false; }
+		public bool Play() { return true; }
+		public bool Play(string name) { return true; }
+		public void Stop() { }
 	}
 
 	public class Camera : Behaviour

@@ -8,15 +8,15 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public static readonly List<GameObject> Roots = new List<GameObject>();
-		public static readonly string[] SceneNames = { "GUI_1" };
+		internal static readonly string[] SceneNames = { "GUI_1" };
 		public static string SceneName;
-		public static string PendingScene;
+		internal static string PendingScene;
 		public static Action<string> BuildScene = name => { };
 		public static readonly List<string> Errors = new List<string>();
 		internal static readonly object NoArg = new object();
 		static readonly List<Object> doomed = new List<Object>();
 
-		public static IEnumerable<GameObject> Tree(GameObject top)
+		internal static IEnumerable<GameObject> Tree(GameObject top)
 		{
 			var stack = new Stack<GameObject>();
 			stack.Push(top);

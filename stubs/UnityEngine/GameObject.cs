@@ -11,7 +11,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, null) { }
 		internal GameObject(string name, Transform parent)
 		{

@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum ThreadPriority { Low, BelowNormal, Normal, High }
+	public enum ThreadPriority { Low, Normal }
 
 	public class AsyncOperation { }
 
@@ -21,7 +21,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, string> values = new Dictionary<string, string>();
-		public static string path;
+		static string path;
 
 		public static void Load(string file)
 		{

@@ -17,82 +17,82 @@ public static class StringTable
 	}
 
 	// 金币不足，是否去兑换（确定 -> 兑换金币）
-	public static readonly string[] BackChange = { "Not enough coins!\nGet more coins?", "金币不足！\n是否去兑换金币？" };
+	static public string[] BackChange = { "Not enough coins!\nGet more coins?", "金币不足！\n是否去兑换金币？" };
 
 	// 购买成功，xxxx = 还能再买的数量
-	public static readonly string[] SuccessBuy = { "Bought! You can buy\nxxxx more.", "购买成功！\n还可以再买xxxx个。" };
+	static public string[] SuccessBuy = { "Bought! You can buy\nxxxx more.", "购买成功！\n还可以再买xxxx个。" };
 
 	// 商店升级成功
-	public static readonly string[] UpgradeSuccess = { "Upgrade complete!", "升级成功！" };
+	static public string[] UpgradeSuccess = { "Upgrade complete!", "升级成功！" };
 
 	// 暂停菜单：道具已带满 5 个
-	public static readonly string[] ItemOver = { "You can't carry more\nof this item (max 5).", "该道具最多携带5个，\n不能再买了。" };
+	static public string[] ItemOver = { "You can't carry more\nof this item (max 5).", "该道具最多携带5个，\n不能再买了。" };
 
 	// 暂停菜单：道具已达上限
-	public static readonly string[] MerchandiseUpperLimit = { "This item is full.\nUse some first.", "该道具已满，\n请先使用再购买。" };
+	static public string[] MerchandiseUpperLimit = { "This item is full.\nUse some first.", "该道具已满，\n请先使用再购买。" };
 
 	// 商店：确认购买
-	public static readonly string[] DialogLanguage = { "Buy this item?", "确定购买吗？" };
+	static public string[] DialogLanguage = { "Buy this item?", "确定购买吗？" };
 
 	// 商店物品名，按 Gear.EquipIndex 的顺序
-	public static readonly string[,] EquipName = {
+	static public string[,] EquipName = {
 		{ "Jump Jade", "Magic Jade", "Power Flask", "Double Potion", "Ground Collapse", "Silver Coin Gem", "Electric Gem", "Mystery Gem", "Gold Smelting", "Crystal Mining", "Fossil Study", "Infinite Skill" },
 		{ "跳跃玉", "魔法玉", "力量之瓶", "双倍药水", "地面塌陷", "银币宝石", "电能宝石", "神秘宝石", "金矿冶炼", "晶钻开采", "化石研究", "无限技能" }
 	};
 
 	// 商店物品说明，按 Gear.EquipIndex 的顺序
-	public static readonly string[,] EquipExplain = {
+	static public string[,] EquipExplain = {
 		{ "Swap any two gems\non the board.", "Turns a gem into a fire,\nthunder or energy gem.", "Adds 30 seconds.", "Doubles the coins of\nyour next round." },
 		{ "任意交换\n两颗宝石。", "把一颗宝石变成火焰、\n雷电或能量宝石。", "增加30秒时间。", "下一局获得的\n金币翻倍。" }
 	};
 
 	// 昆虫关卡目标前缀，后接数量
-	public static readonly string[] InsectTargetTip = { "Bugs: ", "昆虫：" };
+	static public string[] InsectTargetTip = { "Bugs: ", "昆虫：" };
 
 	// 挑战模式最佳深度前缀，后接深度和 M
-	public static readonly string[] BestDepthTip = { "Best: ", "最佳：" };
+	static public string[] BestDepthTip = { "Best: ", "最佳：" };
 
 	// 挖掘关卡目标前缀，后接深度和 M
-	public static readonly string[] TargetTip = { "Goal: ", "目标：" };
+	static public string[] TargetTip = { "Goal: ", "目标：" };
 
 	// Boss 关目标，[语言, 大关-1]
-	public static readonly string[,] GameLevelTip = {
+	static public string[,] GameLevelTip = {
 		{ "Find relic 1/7", "Find relic 2/7", "Find relic 3/7", "Find relic 4/7", "Find relic 5/7", "Find relic 6/7", "Find relic 7/7" },
 		{ "寻找遗物 1/7", "寻找遗物 2/7", "寻找遗物 3/7", "寻找遗物 4/7", "寻找遗物 5/7", "寻找遗物 6/7", "寻找遗物 7/7" }
 	};
 
 	// 开局提示：0 Boss 关，1 挑战，2 昆虫关；3 吃能量的虫子
-	public static readonly string[,] ReadGoTip = {
+	static public string[,] ReadGoTip = {
 		{ "Dig out the relic!", "Dig as deep as you can!", "Kill the bugs!", "This bug eats your power!\nKill it fast!" },
 		{ "挖出遗物！", "尽可能挖得更深！", "消灭昆虫！", "这只虫子会吃掉能量！\n快消灭它！" }
 	};
 
 	// 挖掘教学超时，重来
-	public static readonly string[,] digGuideAgain = {
+	static public string[,] digGuideAgain = {
 		{ "Time's up! Let's try\nthe tutorial again." },
 		{ "时间到了！\n再练习一次吧。" }
 	};
 
 	// 昆虫教学中虫子爬到顶，重来
-	public static readonly string[,] monsterGuideAgain = {
+	static public string[,] monsterGuideAgain = {
 		{ "A bug reached the top!\nLet's try again." },
 		{ "有虫子爬到顶了！\n再试一次吧。" }
 	};
 
 	// 昆虫教学：能量满了先别用
-	public static readonly string[,] monsterGuideFallGround = {
+	static public string[,] monsterGuideFallGround = {
 		{ "Save your full power\nfor the Bug King!" },
 		{ "把满满的能量\n留给虫王吧！" }
 	};
 
 	// 挑战模式退出确认：0 标题，1 提示
-	public static readonly string[,] IsExitTip = {
+	static public string[,] IsExitTip = {
 		{ "Quit Challenge", "Leave this challenge\nand go back to the title?" },
 		{ "退出挑战", "确定退出挑战\n返回主菜单吗？" }
 	};
 
 	// 读取界面的小提示，随机取 0..39
-	public static readonly string[,] tips = {
+	static public string[,] tips = {
 		{
 			"Match 3 or more gems of the\nsame colour to clear them.",
 			"Clear the soil under the\ngems to dig deeper.",
@@ -180,19 +180,19 @@ public static class StringTable
 	};
 
 	// 表情旁的话：0 提示，1 Boss 关挖开土层，2 Boss 关剩 30 秒，3 Boss 关剩 5 秒，4..8 连击 5/10/15/20/25
-	public static readonly string[,] ExpressionAndWordArray = {
+	static public string[,] ExpressionAndWordArray = {
 		{ "Try here!", "Nice dig!", "30 seconds left!", "Hurry up!", "Good!", "Great!", "Excellent!", "Amazing!", "Unstoppable!" },
 		{ "试试这里！", "挖得好！", "还剩30秒！", "快点！", "不错！", "很好！", "太棒了！", "惊人！", "势不可挡！" }
 	};
 
 	// 收藏室里 7 件遗物的说明
-	public static readonly string[,] CollectionExplain = {
+	static public string[,] CollectionExplain = {
 		{ "Resource of Hope\nA warm stone that\nnever stops glowing.", "Romance of the Road\nAn old traveller's\ncompass.", "Mystery Crystal\nNobody knows what\nshines inside it.", "Suffering Heat\nStill hot from the\nheart of the earth.", "Titanic\nA piece of a ship\nlost long ago.", "Diamond of Wisdom\nSaid to make its\nowner wise.", "Sigh of the Warrior\nA broken blade from\nan ancient battle." },
 		{ "希望之源\n一块永不熄灭的\n温暖石头。", "路之浪漫\n古老旅人的\n罗盘。", "神秘水晶\n没人知道里面\n闪耀着什么。", "灼热之苦\n仍带着地心的\n余温。", "泰坦尼克\n一艘古老沉船\n的残片。", "智慧钻石\n据说能让主人\n变得聪明。", "勇士的叹息\n古战场上的\n一把断剑。" }
 	};
 
 	// 奖杯说明，[语言, 奖杯, 等级 Rewards_Flag 0..4]
-	public static readonly string[,,] RewardExpain = {
+	static public string[,,] RewardExpain = {
 		{
 			{ "Flame\nExplode 50 fire gems.", "Flame Lv.1\nNext: explode 250 fire gems.", "Flame Lv.2\nNext: explode 1000 fire gems.", "Flame Lv.3\nNext: explode 5000 fire gems.", "Flame Lv.4\nAll goals reached!" },
 			{ "Swirl\nSet off 10 thunder gems.", "Swirl Lv.1\nNext: set off 50 thunder gems.", "Swirl Lv.2\nNext: set off 200 thunder gems.", "Swirl Lv.3\nNext: set off 1000 thunder gems.", "Swirl Lv.4\nAll goals reached!" },
@@ -220,32 +220,32 @@ public static class StringTable
 	};
 
 	// 飞往下一区域，[0 金币不足 | 1 确认花费 XXX 金币, 语言]
-	public static readonly string[,] TravellExpence = {
+	static public string[,] TravellExpence = {
 		{ "Not enough coins\nfor the flight.", "金币不足，\n无法乘飞机前往。" },
 		{ "Spend XXX coins to fly\nto the next area?", "花费XXX金币\n乘飞机前往下一区域？" }
 	};
 
 	// 区域未解锁
-	public static readonly string[] OnLock = { "Clear the previous area\nto unlock this one.", "通关前一个区域\n才能解锁这里。" };
+	static public string[] OnLock = { "Clear the previous area\nto unlock this one.", "通关前一个区域\n才能解锁这里。" };
 
 	// 神秘关卡未开启
-	public static readonly string[] TipMystical = { "Get 3 stars on all 8 levels\nto open the mystery level.", "本区8关全部获得3星\n才能开启神秘关卡。" };
+	static public string[] TipMystical = { "Get 3 stars on all 8 levels\nto open the mystery level.", "本区8关全部获得3星\n才能开启神秘关卡。" };
 
 	// 小关未解锁
-	public static readonly string[] LittleLevelTip = { "Clear the previous level\nto unlock this one.", "请先通过前一关\n才能解锁本关。" };
+	static public string[] LittleLevelTip = { "Clear the previous level\nto unlock this one.", "请先通过前一关\n才能解锁本关。" };
 
 	// 关卡面板标题
-	public static readonly string[] MaxCombo = { "Max Combo", "最大连击" };
-	public static readonly string[] Besttime = { "Best Time", "最佳时间" };
+	static public string[] MaxCombo = { "Max Combo", "最大连击" };
+	static public string[] Besttime = { "Best Time", "最佳时间" };
 
 	// 关卡地图上 7 个区域的名字，[语言, 区域 0..6]
-	public static readonly string[,] LevelName = {
+	static public string[,] LevelName = {
 		{ "Topsoil", "Clay Layer", "Sandstone", "Limestone Caves", "Fossil Beds", "Crystal Depths", "Molten Core" },
 		{ "表土层", "黏土层", "砂岩层", "石灰岩洞", "化石层", "水晶深处", "熔岩地心" }
 	};
 
 	// 关卡地图上 7 个区域的提示，[语言, 区域 0..6]
-	public static readonly string[,] LevelTip = {
+	static public string[,] LevelTip = {
 		{ "Match gems to dig down.\nGold ore waits below.", "Bugs appear here!\nCrystals too.", "Six gem colours now.\nMystery gems appear.", "Electric gems give\nextra time.", "Fossils hide in\nthe soil.", "Treasures are worth\nmore down here.", "The deepest layer.\nGood luck!" },
 		{ "消除宝石向下挖，\n金矿就在下面。", "这里出现了昆虫！\n还有晶钻。", "宝石变成六种颜色，\n神秘宝石出现了。", "电能宝石可以\n增加时间。", "土里藏着化石。", "这里的宝藏\n更值钱。", "最深的地层，\n祝你好运！" }
 	};
