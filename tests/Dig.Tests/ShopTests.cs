@@ -71,7 +71,14 @@ namespace Dig.Tests
 			Assert.Contains(StringTable.UpgradeSuccess[0], Game.Show());
 			Game.Send("Dialog(Clone)", "OnCancel", null);
 			Game.Frames(8);
-			Assert.Contains("at least " + new Tool().GetCoinValue(2) + " coins.", Game.Show());
+			string shown = Game.Show();
+			// A round at the level bought gets the coins the text names (the core counts a bought level one up in Tool).
+			PlayerPrefs.SetInt("Level", 1);
+			PlayerPrefs.SetInt("chip", 2);
+			Game.Command("load PlayScene");
+			Game.Frames(1);
+			Assert.Equal(new Tool().GetCoinValue(3), Bejeweled.Diamond_core.coinValue);
+			Assert.Contains("at least " + Bejeweled.Diamond_core.coinValue + " coins.", shown);
 			Assert.Empty(Engine.Errors);
 		}
 

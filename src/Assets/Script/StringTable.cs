@@ -250,7 +250,7 @@ public static class StringTable
 		{ "消除宝石向下挖，\n金矿就在下面。", "这里出现了昆虫！\n还有晶钻。", "宝石变成六种颜色，\n神秘宝石出现了。", "电能宝石可以\n增加时间。", "土里藏着化石。", "这里的宝藏\n更值钱。", "最深的地层，\n祝你好运！" }
 	};
 
-	// 商店物品在该等级的效果（数值来自 DiamondCore 构造函数和 Tool 的取值，0 级为第1区所给）
+	// 商店物品在该等级的效果（数值取自 Tool：DiamondCore 构造函数把买过的等级加 1 再取值；0 级为第1区所给）
 	public static string EquipExpainFunction(int lang, int equip, int level)
 	{
 		Tool tool = new Tool();
@@ -259,19 +259,19 @@ public static class StringTable
 		switch (equip)
 		{
 		case 4:
-			text = string.Format(lang == 0 ? "Full power clears\nthe bottom {0} rows." : "能量满时清除\n底部{0}行。", level > 0 ? level + 1 : 2);
-			next = string.Format(lang == 0 ? "{0} rows" : "{0}行", level + 2);
+			text = string.Format(lang == 0 ? "Full power clears\nthe bottom {0} rows." : "能量满时清除\n底部{0}行。", level + 2);
+			next = string.Format(lang == 0 ? "{0} rows" : "{0}行", level + 3);
 			break;
 		case 5:
-			text = string.Format(lang == 0 ? "Silver coin gems give\nat least {0} coins." : "银币宝石至少\n价值{0}金币。", tool.GetCoinValue(level > 0 ? level : 1));
-			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", tool.GetCoinValue(level + 1));
+			text = string.Format(lang == 0 ? "Silver coin gems give\nat least {0} coins." : "银币宝石至少\n价值{0}金币。", tool.GetCoinValue(level + 1));
+			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", tool.GetCoinValue(level + 2));
 			break;
 		case 6:
 			if (level == 0)
 				text = lang == 0 ? "Electric gems appear\nfrom area 4 on." : "电能宝石从\n第4区开始出现。";
 			else
-				text = string.Format(lang == 0 ? "Electric gems add at\nleast {0} seconds." : "电能宝石至少\n增加{0}秒。", tool.GetPowerDiamondValue(level));
-			next = string.Format(lang == 0 ? "{0} seconds" : "{0}秒", tool.GetPowerDiamondValue(level + 1));
+				text = string.Format(lang == 0 ? "Electric gems add at\nleast {0} seconds." : "电能宝石至少\n增加{0}秒。", tool.GetPowerDiamondValue(level + 1));
+			next = string.Format(lang == 0 ? "{0} seconds" : "{0}秒", tool.GetPowerDiamondValue(level + 2));
 			break;
 		case 7:
 			if (level == 0)
@@ -286,22 +286,22 @@ public static class StringTable
 				next = lang == 0 ? "all of two colours" : "消除两种颜色";
 			break;
 		case 8:
-			text = string.Format(lang == 0 ? "Gold ore is worth\nat least {0} coins." : "金矿至少\n价值{0}金币。", tool.GetGoldoreValue(level > 0 ? level : 1));
-			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", tool.GetGoldoreValue(level + 1));
+			text = string.Format(lang == 0 ? "Gold ore is worth\nat least {0} coins." : "金矿至少\n价值{0}金币。", tool.GetGoldoreValue(level + 1));
+			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", tool.GetGoldoreValue(level + 2));
 			break;
 		case 9:
 			if (level == 0)
 				text = lang == 0 ? "Crystals are worth\ncoins from area 2 on." : "晶钻从第2区起\n可以换成金币。";
 			else
-				text = string.Format(lang == 0 ? "Crystals are worth\nat least {0} coins." : "晶钻至少\n价值{0}金币。", tool.GetCrystlcveValue(level));
-			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", tool.GetCrystlcveValue(level + 1));
+				text = string.Format(lang == 0 ? "Crystals are worth\nat least {0} coins." : "晶钻至少\n价值{0}金币。", tool.GetCrystlcveValue(level + 1));
+			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", tool.GetCrystlcveValue(level + 2));
 			break;
 		case 10:
 			if (level == 0)
 				text = lang == 0 ? "Fossils are worth\ncoins from area 5 on." : "化石从第5区起\n可以换成金币。";
 			else
-				text = string.Format(lang == 0 ? "Fossils are worth\nat least {0} coins." : "化石至少\n价值{0}金币。", tool.GetFossilValue(level));
-			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", tool.GetFossilValue(level + 1));
+				text = string.Format(lang == 0 ? "Fossils are worth\nat least {0} coins." : "化石至少\n价值{0}金币。", tool.GetFossilValue(level + 1));
+			next = string.Format(lang == 0 ? "{0} coins" : "{0}金币", tool.GetFossilValue(level + 2));
 			break;
 		case 11:
 			text = string.Format(lang == 0 ? "Trains your skills.\nSkill level {0}/{1}." : "修炼你的技能。\n技能等级{0}/{1}。", level, Gear.EquipMAxCount[equip]);
