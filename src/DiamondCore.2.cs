@@ -371,11 +371,11 @@ public partial class DiamondCore : MonoBehaviour {
 				}
 			} 
 		
-		int maxCon = 0 ;
+		int maxCon = int.MaxValue ;
 		int maxInd = 0 ;
 		for(int i = 0 ; i < NORMALDIAMONDNUM ;i++)
 		{
-			if(ess[i] < maxCon && i + 1 != 6) {
+			if(ess[i] < maxCon && ess[i] > 0 && i + 1 != 6) {
 				maxCon = ess[i];
 				maxInd = i;
 			}

@@ -378,7 +378,7 @@ public partial class DiamondCore : MonoBehaviour
             case 19:
                 int temp = CountChallenge(baseMarkNum, 0, 0);
                 markNum = temp + (50 * (currentComboHits * (currentComboHits - 1)) / 2);
-                markChallenge += markNum;
+                markChallenge += markNum - temp;
                 break;
             case 20:
                 markNum = 250 + ((finishDepth - 20) * finishDepth) / 2;

@@ -160,7 +160,7 @@ public partial class DiamondCore : MonoBehaviour {
 			}
 			else if (depth <= 320) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 1, 2, 4, 6, 15, WITHSOILDIAMONMOVE, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 1, 2, 4, 6, 25, WITHSOILDIAMONMOVE, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 1, 2, 4, 6, 15, WITHSOILDIAMONMOVE, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 360) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 1, 2, 5, 7, 15, 26, fossilS, crystlcvS, goldoreS);

@@ -51,6 +51,47 @@ namespace Dig.Tests
 		}
 
 		[Fact]
+		public void TheGradeWeighsTheTimeLeftAgainstTheDepthGoal()
+		{
+			// 45 seconds left on a 60 m goal: 61 + 45 - (480 - 60) * 12 / 480 = 96, one star.
+			Play.Round("Level=1", "chip=2", "DebugAddTime=-55");
+			Assert.Equal(1, Bejeweled.Diamond_core.GetGameGrade());
+		}
+
+		[Fact]
+		public void AThunderGemsCellSweptByItsLineAndColumnFliesItsCoinOnce()
+		{
+			Play.Round("Level=1", "chip=2");
+			long[,] m = Play.Lay();
+			m[3, 3] = 2 | DiamondCore.WITHTHUNDER | DiamondCore.WITHCOINDIAMOND;
+			int shown = Game.Core<int>("showCoinNum");
+			Play.Call("ThunderClear", 3, 3);
+			Assert.Equal(shown - 1, Game.Core<int>("showCoinNum"));
+		}
+
+		[Fact]
+		public void AMysteryOfValueThreeTakesTheRarestAndTheCommonestGems()
+		{
+			Play.Round("Level=1", "chip=2");
+			Bejeweled.Diamond_core.mysterDiamondValue = 3;
+			long[,] m = Play.Lay();
+			// Of the 32 gems: 2 of shape 2 (the rarest), 16 of shape 3 (the commonest), 7 each of shapes 1 and 4.
+			for (int j = 0; j < 8; j++)
+			{
+				m[0, j] = m[1, j] = 3;
+				m[2, j] = j < 2 ? 2 : j < 5 ? 1 : 4;
+				m[3, j] = j < 4 ? 1 : 4;
+			}
+			Play.Call("SymbolMystery", 0, 0);
+			for (int i = 0; i < 4; i++)
+				for (int j = 0; j < 8; j++)
+				{
+					bool taken = (m[i, j] & DiamondCore.MYSTERYDIAMONDMENBER) != 0;
+					Assert.Equal(Play.Shape(m, i, j) == 2 || Play.Shape(m, i, j) == 3, taken);
+				}
+		}
+
+		[Fact]
 		public void RunningOutOfTimeLosesKeepsMaxLevelAndEndsTheMusic()
 		{
 			Play.Round("Level=1", "chip=2", "MaxLevel=12", "DebugAddTime=-98");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -43,6 +44,27 @@ namespace Dig.Tests
 		public static long[,] Board()
 		{
 			return Game.Core<long[,]>("m");
+		}
+
+		// For the tests of the core's rules: a private field of the round's core set, or one of its private steps called.
+		public static void Set(string field, object value)
+		{
+			typeof(DiamondCore).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Bejeweled.Diamond_core, value);
+		}
+
+		public static object Call(string method, params object[] args)
+		{
+			return typeof(DiamondCore).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Bejeweled.Diamond_core, args);
+		}
+
+		// The top four lines laid with gems that make no line; the soil below stays.
+		public static long[,] Lay()
+		{
+			long[,] m = Board();
+			for (int i = 0; i < 4; i++)
+				for (int j = 0; j < 8; j++)
+					m[i, j] = (i + 2 * j) % 3 + 2;
+			return m;
 		}
 
 		public static int Shape(long[,] m, int i, int j)

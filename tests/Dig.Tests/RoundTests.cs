@@ -82,6 +82,69 @@ namespace Dig.Tests
 		}
 
 		[Fact]
+		public void CellsTwoFireBlastsClearTogetherCountOnce()
+		{
+			Play.Round(1, "Level=2", "chip=4");
+			long[,] m = Play.Lay();
+			m[3, 3] = 2 | DiamondCore.WITHFIRE;
+			m[3, 4] = 3 | DiamondCore.WITHFIRE;
+			m[2, 3] = 4 | DiamondCore.WITHMONSTER | DiamondCore.WITHMONSTEREATPOWER;
+			m[4, 4] = 4 | DiamondCore.WITHCOINDIAMOND;
+			Play.Set("showEatPowerMonsterNum", 1);
+			int coins = Game.Core<int>("showCoinNum"), kills = Core.GetKillMonsterNum();
+			Play.Call("FireClear", 3, 3);
+			Assert.Equal(0, Game.Core<int>("showEatPowerMonsterNum"));
+			Assert.Equal(800, Game.Core<int>("monsterAddMark"));
+			Assert.Equal(kills + 1, Core.GetKillMonsterNum());
+			Assert.Equal(coins - 1, Game.Core<int>("showCoinNum"));
+		}
+
+		// Gems that make no line, but the bottom line: these cells.
+		static long[,] Bottom(params long[] cells)
+		{
+			long[,] m = Play.Lay();
+			for (int i = 4; i < 8; i++)
+				for (int j = 0; j < 8; j++)
+					m[i, j] = i < 7 ? (i + 2 * j) % 3 + 2 : cells[j];
+			return m;
+		}
+
+		static int Insects(long[,] m, int i)
+		{
+			int n = 0;
+			for (int j = 0; j < 8; j++)
+				n += Insect(m, i, j) ? 1 : 0;
+			return n;
+		}
+
+		[Fact]
+		public void NewInsectsComeUpOnTheLowestFreeCellsEachOnItsOwn()
+		{
+			// 80 insects, a crazy attack from the 64th, an eat-power insect every 8 killed.
+			Play.Round(1, "Level=4", "chip=4");
+			const long I = 2 | DiamondCore.WITHMONSTER, F = 2 | DiamondCore.WITHFIRE;
+			// One insect, on the bottom line's only free cell, a fire gem.
+			Play.Set("monsterSpace", 0);
+			long[,] m = Bottom(I, I, I, I, I, F, I, I);
+			Play.Call("MakeNewMonster", false);
+			Assert.True(Insect(m, 7, 5));
+			// In a crazy attack two: the bottom line's only free cell, then one a line up.
+			Play.Set("newMonsterNum", Game.Core<int>("crazyAttackMonsterNum"));
+			m = Bottom(I, I, 2, I, I, I, I, I);
+			Play.Call("MakeNewMonster", false);
+			Assert.True(Insect(m, 7, 2));
+			Assert.Equal(1, Insects(m, 6));
+			// A stored eat-power insect comes with an ordinary one once three eat-power insects show.
+			Play.Set("willAddEatPowerMonsterNum", 1);
+			Play.Set("showEatPowerMonsterNum", 2);
+			m = Bottom(I, I, 2, I, I, 2, I, I);
+			Play.Call("MakeNewMonster", false);
+			Assert.Equal(8, Insects(m, 7));
+			foreach (long cell in m)
+				Assert.NotEqual(DiamondCore.MONSTERBOSSDIAMOND, cell & DiamondCore.GETSHAPE);
+		}
+
+		[Fact]
 		public void InTheMonsterGuideTheFullPowerWaitsForTheBugKing()
 		{
 			Play.Round(1, "Level=2", "chip=1", "AddTime=3");
@@ -167,6 +230,22 @@ namespace Dig.Tests
 			Game.Frames(60);
 			Assert.Equal("GUI_1", Engine.SceneName);
 			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
+		public void AComboScoresTheMarksItShows()
+		{
+			Play.Round(1, "ChallengeMode=1", "LevelMode=1");
+			long[,] m = Play.Lay();
+			m[0, 0] = m[0, 1] = m[0, 2] = 1;
+			Play.Set("currentComboHits", 1);
+			int score = Core.GetMarkChallenge();
+			Play.Call("TotalCheckAndClear");
+			int shown = 0;
+			foreach (int mark in Game.Core<int[,]>("challengeMarkArray"))
+				shown += mark;
+			Assert.Equal(250, shown);
+			Assert.Equal(score + shown, Core.GetMarkChallenge());
 		}
 
 		[Theory]

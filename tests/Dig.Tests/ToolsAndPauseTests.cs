@@ -104,6 +104,8 @@ namespace Dig.Tests
 			Assert.False(Play.Same(before));
 			Assert.Equal(0, Bejeweled.Diamond_core.GetShuffleNum());
 			Assert.Contains("Shuffle/Text: 0", Game.Show());
+			// Lines the new board makes clear on while the board takes input (up to about 100 frames).
+			Game.Frames(60);
 			before = Copy();
 			Press("send Shuffle");
 			Assert.True(Play.Same(before));

@@ -127,7 +127,7 @@ public partial class DiamondCore : MonoBehaviour {
 				}
 				
 				if(fallGroundTime != -1L){
-					int fallGroundPassTime = (int)(DateTime.Now.ToFileTime() - fallGroundTime) / 10000000;
+					int fallGroundPassTime = (int)((DateTime.Now.ToFileTime() - fallGroundTime) / 10000000);
 					if(fallGroundPassTime >= REWARDSNUM){
 						isShowFingerOnPower = true;
 						fallGroundTime = DateTime.Now.ToFileTime();
@@ -564,11 +564,10 @@ public partial class DiamondCore : MonoBehaviour {
 			for(int j = beginDustC;j < beginDustC + dustColumnNum;j++ ){
 				if((bossArray[i,j] & GETDUSTSHAPE) != 0){
 					return false;
-				}else{
-					SetExpressionAndWordArray(13);
 				}
 			}
 		}
+		SetExpressionAndWordArray(13);
 		return true;
 	}
 	

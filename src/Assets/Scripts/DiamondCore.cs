@@ -1025,7 +1025,7 @@ public partial class DiamondCore : MonoBehaviour {
 			}
 			else
 			{
-				int remainDepth = (int)gameTime - (480 - successDepth) / 480 * 12;
+				int remainDepth = (int)gameTime - (480 - successDepth) * 12 / 480;
 				if(remainDepth > 0)
 				{
 					comboHitsMark = comboHitsMark + remainDepth;

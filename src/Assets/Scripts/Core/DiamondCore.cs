@@ -107,14 +107,14 @@ public partial class DiamondCore : MonoBehaviour {
 	}
 	private void LatentDiamondFly(int line,int column)
 	{
-		if ((m [line, column] & WITHCOINDIAMOND) == WITHCOINDIAMOND) {
+		if ((m [line, column] & WITHCOINDIAMOND) == WITHCOINDIAMOND && (m [line, column] & WITHFLY) != WITHFLY) {
 
 			m [line, column] = (m [line, column] & CLEARWITHFLY) | WITHFLY;
 
 				showCoinNum--;
 
 		} 
-		if ((m [line, column] & WITHPOWERDIAMOND) == WITHPOWERDIAMOND) {
+		if ((m [line, column] & WITHPOWERDIAMOND) == WITHPOWERDIAMOND && (m [line, column] & WITHFLY) != WITHFLY) {
 			m [line, column] = (m [line, column] & CLEARWITHFLY) | WITHFLY;
 				showPowerNum--;
 		} 
@@ -122,7 +122,7 @@ public partial class DiamondCore : MonoBehaviour {
 
 	private void MonsterDiamondFly(int line, int column)
 	{
-		if ((m [line, column] & WITHMONSTER) == WITHMONSTER) {
+		if ((m [line, column] & WITHMONSTER) == WITHMONSTER && (m [line, column] & WITHFLY) != WITHFLY) {
 			if((m [line, column] & WITHFLY)!=WITHFLY){
 				killMonsterNum++;
 				gameTime=gameTime+1;

@@ -534,7 +534,7 @@ public partial class DiamondCore : MonoBehaviour {
 						}
 				}
 				for (int i = addNum - 1; i >= 0; i--) {
-						int tempRandom = UnityEngine.Random.Range (0, i);
+						int tempRandom = UnityEngine.Random.Range (0, i + 1);
 						long tempValue = arrayTemp [i];
 						arrayTemp [i] = arrayTemp [tempRandom];
 						arrayTemp [tempRandom] = tempValue;
@@ -690,13 +690,13 @@ public partial class DiamondCore : MonoBehaviour {
 										else if ((m [i, j] & WITHSUPERENERGY) == WITHSUPERENERGY) {
 												int tempLine = i;
 												int tempColumn = j;
-												if (i > 1 && ((m [i - 1, j] & SHAPEARRAY) < 9 || (m [i - 1, j] & SHAPEARRAY) > 9)) {
+												if (i > 0 && ((m [i - 1, j] & SHAPEARRAY) < 9 || (m [i - 1, j] & SHAPEARRAY) > 9)) {
 														tempLine = i - 1;
 												}
 												else if (i < M - 1 && ((m [i + 1, j] & SHAPEARRAY) < 9 || (m [i + 1, j] & SHAPEARRAY) > 9)) {
 														tempLine = i + 1;
 												}
-												else if (j > 1 && ((m [i, j - 1] & SHAPEARRAY) < 9 || (m [i, j - 1] & SHAPEARRAY) > 9)) {
+												else if (j > 0 && ((m [i, j - 1] & SHAPEARRAY) < 9 || (m [i, j - 1] & SHAPEARRAY) > 9)) {
 														tempColumn = j - 1;
 												}
 												else if (j < M - 1 && ((m [i, j + 1] & SHAPEARRAY) < 9 || (m [i, j + 1] & SHAPEARRAY) > 9)) {

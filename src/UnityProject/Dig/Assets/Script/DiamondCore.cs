@@ -85,13 +85,15 @@ public partial class DiamondCore : MonoBehaviour
                 }
                 for (int countLine = 7; countLine >= 0 && !isSpecial; countLine--)
                 {
+                    erowOneCnt = 0;
+                    erowTwoCnt = 0;
                     for (int countColumn = 0; countColumn <= 7; countColumn++)
                     {
                         if (!CheckEmptyPosition(countLine, countColumn))
                         {
                             if ((m[countLine, countColumn] & WITHMONSTER) != WITHMONSTER)
                             {
-                                if ((m[countLine, countColumn] & WITHFIRE) == WITHFIRE || (m[countLine, countColumn] & WITHFIRE) == WITHFIRE)
+                                if ((m[countLine, countColumn] & WITHFIRE) == WITHFIRE || (m[countLine, countColumn] & WITHTHUNDER) == WITHTHUNDER)
                                 {
                                     erowTwo[erowTwoCnt++] = countColumn;
                                 }
@@ -117,7 +119,7 @@ public partial class DiamondCore : MonoBehaviour
                                 }
                                 else
                                 {
-                                    lineGuidePos = erowTwo[erowOneCnt + erowTwoCnt - canmakedPosition];
+                                    lineGuidePos = erowTwo[canmakedPosition - erowOneCnt];
                                 }
                                 if (erowOneCnt + erowTwoCnt > 1)
                                 {
@@ -127,9 +129,13 @@ public partial class DiamondCore : MonoBehaviour
                                         {
                                             canmakedPosition = 1;
                                         }
-                                        else if (canmakedPosition == 1)
+                                        else if (canmakedPosition == 1 && erowOneCnt + erowTwoCnt > 2)
                                         {
                                             canmakedPosition = 2;
+                                        }
+                                        else
+                                        {
+                                            canmakedPosition = 0;
                                         }
 
                                         if (canmakedPosition < erowOneCnt)
@@ -138,7 +144,7 @@ public partial class DiamondCore : MonoBehaviour
                                         }
                                         else
                                         {
-                                            remainSpace = erowTwo[erowOneCnt + erowTwoCnt - canmakedPosition];
+                                            remainSpace = erowTwo[canmakedPosition - erowOneCnt];
                                         }
                                     }
                                 }
@@ -153,7 +159,7 @@ public partial class DiamondCore : MonoBehaviour
                                     }
                                     else
                                     {
-                                        remainSpace = erowTwo[erowOneCnt + erowTwoCnt - canmakedPosition];
+                                        remainSpace = erowTwo[canmakedPosition - erowOneCnt];
                                     }
                                 }
                             }//end if (lineGuidePos == -1) ... else ...
@@ -180,7 +186,7 @@ public partial class DiamondCore : MonoBehaviour
                             }
                             else
                             {
-                                if (remainSpace == -1)
+                                if (remainSpace == -1 && erowOneCnt + erowTwoCnt > 1)
                                 {
                                     remainSpace = erowOne[UnityEngine.Random.Range(0, erowOneCnt)];
                                 }
@@ -207,7 +213,7 @@ public partial class DiamondCore : MonoBehaviour
                             }
                             else
                             {
-                                if (remainSpace == -1)
+                                if (remainSpace == -1 && erowOneCnt + erowTwoCnt > 1)
                                 {
                                     remainSpace = erowTwo[UnityEngine.Random.Range(0, erowTwoCnt)];
                                 }
@@ -326,7 +332,7 @@ public partial class DiamondCore : MonoBehaviour
                                 }
                                 else
                                 {
-                                    m[isHave3Row, isHave3Column] = (m[isHave3Row, isHave3Column] & CLEARWITHPOWERDIAMOND & CLEARWITHTHUNDER & CLEARWITHFIRE & CLEARWITHMONSTER & CLEARSHAPE) | WITHMONSTER | MONSTERBOSSDIAMOND;
+                                    m[isHave3Row, isHave3Column] = (m[isHave3Row, isHave3Column] & CLEARWITHPOWERDIAMOND & CLEARWITHTHUNDER & CLEARWITHFIRE & CLEARWITHMONSTER) | WITHMONSTER;
                                 }
                             }
                         }
