@@ -12,8 +12,8 @@ namespace Dig.Tests
 			Game.Frames(1);
 			Assert.Equal(2, PlayerPrefs.GetInt("Rewards_Flag1"));
 			Assert.Equal(2100, PlayerPrefs.GetInt("Coin"));
-			Assert.Equal(7, PlayerPrefs.GetInt("Rewards_Finish_Percent"));
-			Assert.Equal(0.07f, GameObject.Find("RewardsSystem/Percent").transform.localScale.x, 3);
+			Assert.Equal(5, PlayerPrefs.GetInt("Rewards_Finish_Percent"));
+			Assert.Equal(0.05f, GameObject.Find("RewardsSystem/Percent").transform.localScale.x, 3);
 			Game.Command("load Reward");
 			Game.Frames(1);
 			Assert.Equal(2100, PlayerPrefs.GetInt("Coin"));

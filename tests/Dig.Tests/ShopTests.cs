@@ -83,6 +83,21 @@ namespace Dig.Tests
 		}
 
 		[Fact]
+		public void TheWheelStopsOnTheNearestSlotAndFillsEachSlotItPasses()
+		{
+			Open();
+			// 12 pixels back, short of half a slot: the wheel turns back to where it stood.
+			Game.Drag(0.5f, 0, 0, 0, true);
+			Assert.Contains("Name: " + StringTable.EquipName[0, 3], Game.Show());
+			// 175 pixels in one frame: two slots on, then one more.
+			Game.Drag(-2, 0, 5, 0, true);
+			Assert.Contains("Name: " + StringTable.EquipName[0, 5], Game.Show());
+			Game.Drag(-2, 0, 2, 0, true);
+			Assert.Contains("Name: " + StringTable.EquipName[0, 6], Game.Show());
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
 		public void BackGoesToBackTo()
 		{
 			Open("BackTo=PlayScene");

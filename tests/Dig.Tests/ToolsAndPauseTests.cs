@@ -87,6 +87,9 @@ namespace Dig.Tests
 			Press("tap 8 -8");
 			Assert.False(Play.Same(before));
 			Assert.Equal(0, Bejeweled.Diamond_core.GetClearSingleMove());
+			// The bomb goes off near the gem it flew to.
+			Vector3 boom = GameObject.Find("Boom3(Clone)").transform.position;
+			Assert.True(Vector3.Distance(boom, new Vector3(8, -8, 0)) < 1.5f);
 			before = Copy();
 			Press("send Bomber");
 			Press("tap 8 -8");

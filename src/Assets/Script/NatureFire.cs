@@ -18,7 +18,7 @@ public class NatureFire : MonoBehaviour {
 			mColor.b = rgb/255f;
 		}
 		if (mColor != Color.Lerp(GetComponent<Light>().color,mColor,0.001f)){	//变化到目标颜色
-			GetComponent<Light>().color = Color.Lerp(mColor,Color.Lerp(GetComponent<Light>().color,mColor,0.001f),0.001f);
+			GetComponent<Light>().color = Color.Lerp(GetComponent<Light>().color,mColor,0.001f);
 		}else{//变化黑体色
 			GetComponent<Light>().color = Color.Lerp(mColor,Color.black,0.001f);
 		}

@@ -98,7 +98,7 @@ public class RewardsSystem : MonoBehaviour {
 			}
 		}
 		UpdateBtn();
-		float value = (count / 28.0f) * 100;
+		float value = (count / (REWARDSNUM * 4.0f)) * 100;
 		PlayerPrefs.SetInt("Rewards_Finish_Percent",(int)value);
 		PlayerPrefs.SetInt("Coin",cion);
 	}

@@ -87,7 +87,7 @@ public class Gear : MonoBehaviour {
         if (Input.GetMouseButtonUp(0))
         {
             StartState = false;
-            Angle = (int)(Mathf.Abs((360 + Angle % 360) % 360) / 72) * 72;
+            Angle = (int)(Mathf.Abs((360 + Angle % 360) % 360) / 72 + 0.5f) * 72;
         }
 		
         if (StartState)
@@ -138,8 +138,10 @@ public class Gear : MonoBehaviour {
                 Quaternion.AngleAxis(360 - GAngle, Vector3.forward);
         }
         index = Mathf.Abs(index)%Count;
-        if (oldIndex != index)
+        int frontIndex = index;
+        while (oldIndex != frontIndex)
         {
+            index = (oldIndex - frontIndex + Count) % Count <= 2 ? (oldIndex + Count - 1) % Count : (oldIndex + 1) % Count;
             SlipValue = oldIndex - index;
             if ((SlipValue > 0 || SlipValue == -4) && SlipValue != 4)
                 GearIndex--;

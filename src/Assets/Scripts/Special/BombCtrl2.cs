@@ -62,7 +62,7 @@ public class BombCtrl2 : MonoBehaviour {
 			else{
 				transform.localScale*=1.01f;
 				
-				transform.position = new Vector3(dataAntotation*x/num,dataAntotation*y/num,0);
+				transform.position = new Vector3(BoomVector3.x + dataAntotation*x/num,BoomVector3.y + dataAntotation*y/num,0);
 			}
 			
 		}

@@ -26,9 +26,9 @@ public class ObjectMove : MonoBehaviour {
                 float Y = tmp.y - transform.position.y;
                 float Z = tmp.z - transform.position.z;
 
-                X = X > 0f ? 1 : X == 0f ? 0 : -1;
-                Y = Y > 0f ? 1 : Y == 0f ? 0 : -1;
-                Z = Z > 0f ? 1 : Z == 0f ? 0 : -1;
+                X = X > Speed ? 1 : X < -Speed ? -1 : X / Speed;
+                Y = Y > Speed ? 1 : Y < -Speed ? -1 : Y / Speed;
+                Z = Z > Speed ? 1 : Z < -Speed ? -1 : Z / Speed;
                 float x = transform.position.x;
                 float y = transform.position.y;
                 float z = transform.position.z;
