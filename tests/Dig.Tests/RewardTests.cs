@@ -25,8 +25,9 @@ namespace Dig.Tests
 		{
 			Play.Start("Reward", "BastDepth=85", "BastRecord=12345", "MaxCombo=9", "ItemUse=4");
 			Game.Send(null, "GameDate", null);
-			Game.Frames(1);
+			// The play time as the page reads it in the next frame, before the engine's clock moves on.
 			int t = AndroidPlugin.GetGameTime();
+			Game.Frames(1);
 			string shown = Game.Show();
 			foreach (string s in new[] { "BestDepth: 85M", "BestRecord: 12345", "MaxCombo: 9", "ItemUse: 4", "PlayTime: " + t / 60 + ":" + t % 60 })
 				Assert.Contains(s, shown);
