@@ -57,11 +57,11 @@ namespace Dig.Tests
 			return typeof(DiamondCore).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Bejeweled.Diamond_core, args);
 		}
 
-		// The top four lines laid with gems that make no line; the soil below stays.
-		public static long[,] Lay()
+		// The top lines (four by default) laid with gems that make no line; the cells below stay.
+		public static long[,] Lay(int lines = 4)
 		{
 			long[,] m = Board();
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < lines; i++)
 				for (int j = 0; j < 8; j++)
 					m[i, j] = (i + 2 * j) % 3 + 2;
 			return m;

@@ -102,10 +102,9 @@ namespace Dig.Tests
 		// Gems that make no line, but the bottom line: these cells.
 		static long[,] Bottom(params long[] cells)
 		{
-			long[,] m = Play.Lay();
-			for (int i = 4; i < 8; i++)
-				for (int j = 0; j < 8; j++)
-					m[i, j] = i < 7 ? (i + 2 * j) % 3 + 2 : cells[j];
+			long[,] m = Play.Lay(7);
+			for (int j = 0; j < 8; j++)
+				m[7, j] = cells[j];
 			return m;
 		}
 
