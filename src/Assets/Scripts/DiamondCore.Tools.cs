@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 
 public partial class DiamondCore : MonoBehaviour {
-		public const int M = LINENUM;
-		public const long SHAPEARRAY = GETSHAPE;
 		public bool SetHint () {
 				if (isGuideing) {
 						if (digGuide >= 0) {
@@ -25,16 +23,16 @@ public partial class DiamondCore : MonoBehaviour {
 						}
 				}
 				SetExpressionAndWordArray (4);
-				if (lineHint >= 0 && lineHint < M && columnHint >= 0 && columnHint < M) {
+				if (lineHint >= 0 && lineHint < LINENUM && columnHint >= 0 && columnHint < COLUMNNUM) {
 						m [lineHint, columnHint] &= CLEARWITHHINT;
 				}
 				ClearHint ();
 				lineHint = -1;
 				columnHint = -1;
-				for (int i = M - 1; i >= 0; i--) {
-						for (int j = M - 1; j >= 0; j--) {
-								if (j < M - 1) {
-										if ((m [i, j] & SHAPEARRAY) < 7 && (m [i, j + 1] & SHAPEARRAY) < 7) {
+				for (int i = LINENUM - 1; i >= 0; i--) {
+						for (int j = COLUMNNUM - 1; j >= 0; j--) {
+								if (j < COLUMNNUM - 1) {
+										if ((m [i, j] & GETSHAPE) < 7 && (m [i, j + 1] & GETSHAPE) < 7) {
 												long tempValue = m [i, j];
 												m [i, j] = m [i, j + 1];
 												m [i, j + 1] = tempValue;
@@ -46,7 +44,7 @@ public partial class DiamondCore : MonoBehaviour {
 														lineHint = i;
 														columnHint = j;
 														m [i, j] |= WITHHINT;
-														if (digGuide == 4 && lineHint >= 0 && lineHint < M && columnHint >= 0 && columnHint < M) {
+														if (digGuide == 4 && lineHint >= 0 && lineHint < LINENUM && columnHint >= 0 && columnHint < COLUMNNUM) {
 																lineArrow1 = i;
 																columnArrow1 = j;
 																lineArrow2 = i;
@@ -57,8 +55,8 @@ public partial class DiamondCore : MonoBehaviour {
 												}
 										}
 								}
-								if (i < M - 1) {
-										if ((m [i, j] & SHAPEARRAY) < 7 && (m [i + 1, j] & SHAPEARRAY) < 7) {
+								if (i < LINENUM - 1) {
+										if ((m [i, j] & GETSHAPE) < 7 && (m [i + 1, j] & GETSHAPE) < 7) {
 												long tempValue = m [i, j];
 												m [i, j] = m [i + 1, j];
 												m [i + 1, j] = tempValue;
@@ -70,7 +68,7 @@ public partial class DiamondCore : MonoBehaviour {
 														lineHint = i;
 														columnHint = j;
 														m [i, j] |= WITHHINT;
-														if (digGuide == 4 && lineHint >= 0 && lineHint < M && columnHint >= 0 && columnHint < M) {
+														if (digGuide == 4 && lineHint >= 0 && lineHint < LINENUM && columnHint >= 0 && columnHint < COLUMNNUM) {
 																lineArrow1 = i;
 																columnArrow1 = j;
 																lineArrow2 = i + 1;
@@ -84,20 +82,20 @@ public partial class DiamondCore : MonoBehaviour {
 						}
 				}
 				if (!isGuideing) {
-						for (int i = M - 1; i >= 0; i--) {
-								for (int j = M - 1; j >= 0; j--) {
-										if ((m [i, j] & SHAPEARRAY) == 7) {
+						for (int i = LINENUM - 1; i >= 0; i--) {
+								for (int j = COLUMNNUM - 1; j >= 0; j--) {
+										if ((m [i, j] & GETSHAPE) == 7) {
 												bool getOrder = false;
-												if (i - 1 >= 0 && (m [i - 1, j] & SHAPEARRAY) <= 7) {
+												if (i - 1 >= 0 && (m [i - 1, j] & GETSHAPE) <= 7) {
 														getOrder = true;
 												}
-												if (i + 1 < M && (m [i + 1, j] & SHAPEARRAY) <= 7) {
+												if (i + 1 < LINENUM && (m [i + 1, j] & GETSHAPE) <= 7) {
 														getOrder = true;
 												}
-												if (j - 1 >= 0 && (m [i, j - 1] & SHAPEARRAY) <= 7) {
+												if (j - 1 >= 0 && (m [i, j - 1] & GETSHAPE) <= 7) {
 														getOrder = true;
 												}
-												if (j + 1 < M && (m [i, j + 1] & SHAPEARRAY) <= 7) {
+												if (j + 1 < COLUMNNUM && (m [i, j + 1] & GETSHAPE) <= 7) {
 														getOrder = true;
 												}
 												if (getOrder) {
@@ -114,13 +112,13 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 
 		private bool CheckNeedShuffle () {
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
-								if ((m [i, j] & SHAPEARRAY) == 7) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
+								if ((m [i, j] & GETSHAPE) == 7) {
 										return true;
 								}
-								if (j < M - 1) {
-										if ((m [i, j] & SHAPEARRAY) < 7 && (m [i, j + 1] & SHAPEARRAY) < 7) {
+								if (j < COLUMNNUM - 1) {
+										if ((m [i, j] & GETSHAPE) < 7 && (m [i, j + 1] & GETSHAPE) < 7) {
 												long tempValue = m [i, j];
 												m [i, j] = m [i, j + 1];
 												m [i, j + 1] = tempValue;
@@ -133,8 +131,8 @@ public partial class DiamondCore : MonoBehaviour {
 												}
 										}
 								}
-								if (i < M - 1) {
-										if ((m [i, j] & SHAPEARRAY) < 7 && (m [i + 1, j] & SHAPEARRAY) < 7) {
+								if (i < LINENUM - 1) {
+										if ((m [i, j] & GETSHAPE) < 7 && (m [i + 1, j] & GETSHAPE) < 7) {
 												long tempValue = m [i, j];
 												m [i, j] = m [i + 1, j];
 												m [i + 1, j] = tempValue;
@@ -155,8 +153,8 @@ public partial class DiamondCore : MonoBehaviour {
 		private void ClearSuperEnergy () {
 				isSuperEnergySecondClear = true;
 				oneTimeClearDiamondNum = 0;
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
 								interlinkOrder = 0;
 								if ((m [i, j] & SUPERENERGYCENTER) == SUPERENERGYCENTER) {
 										oneTimeClearDiamondNum += 1;
@@ -187,8 +185,8 @@ public partial class DiamondCore : MonoBehaviour {
 
 		private bool ClearShrinkAndRare () {
 				bool getResult = false;
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
 								if ((m [i, j] & SHRINKCENTER) == SHRINKCENTER) {
 										m [i, j] &= CLEARSHRINKCENTER;
 										if ((m [i, j] & WITHCOINDIAMOND) == WITHCOINDIAMOND && (m [i, j] & WITHFLY) == WITHFLY) {
@@ -246,8 +244,8 @@ public partial class DiamondCore : MonoBehaviour {
 				int tempLine = -1;
 				int tempColumn = -1;
 				int monsterNum = 0;
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
 								if ((m [i, j] & WITHMONSTER) == WITHMONSTER && (m [i, j] & WITHFLY) == WITHFLY) {
 										if (tempLine == -1) {
 												tempLine = i;
@@ -269,8 +267,8 @@ public partial class DiamondCore : MonoBehaviour {
 
 		private bool RearrangeMonster () {
 				bool getResult = false;
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
 								if ((m [i, j] & WITHMONSTERUP) == WITHMONSTERUP) {
 										if (i == 0) {
 												if (isGuideing && !monsterGuideFirstFail) {
@@ -312,8 +310,8 @@ public partial class DiamondCore : MonoBehaviour {
 
 		private bool ClearMysteryDiamond () {
 				bool getResult = false;
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
 								m [i, j] &= CLEARWITHMONSTERUP;
 								if ((m [i, j] & MYSTERYDIAMONDCENTER) == MYSTERYDIAMONDCENTER) {
 										m [i, j] &= CLEARMYSTERYDIAMONDCENTER;
@@ -335,7 +333,7 @@ public partial class DiamondCore : MonoBehaviour {
 								}
 								if ((m [i, j] & MYSTERYDIAMONDMENBER) == MYSTERYDIAMONDMENBER) {
 										m [i, j] &= CLEARWITHCOINDIAMOND & CLEARWITHPOWERDIAMOND & CLEARWITHFLY & CLEARMYSTERYDIAMONDMENBER;
-										if ((m [i, j] & SHAPEARRAY) == 6) {
+										if ((m [i, j] & GETSHAPE) == 6) {
 												NormalClearSoil (NORMALVALUE, i, j);
 												SecondClear (i, j);
 												getResult = true;
@@ -353,10 +351,10 @@ public partial class DiamondCore : MonoBehaviour {
 				int tempLine = -1;
 				int tempColumn = -1;
 				int soilNum = 0;
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
 								if ((m [i, j] & WITHFALLSOIL) == WITHFALLSOIL) {
-										if ((m [i, j] & SHAPEARRAY) == 0) {
+										if ((m [i, j] & GETSHAPE) == 0) {
 												soilNum++;
 										}
 										if (tempLine == -1) {
@@ -379,8 +377,8 @@ public partial class DiamondCore : MonoBehaviour {
 
 		private bool ClearWithFallSoil () {
 				bool getResult = false;
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
 								if ((m [i, j] & WITHFALLSOIL) == WITHFALLSOIL) {
 										m [i, j] &= CLEARWITHFALLSOIL;
 								}
@@ -404,7 +402,7 @@ public partial class DiamondCore : MonoBehaviour {
 								}
 								if ((m [i, j] & MYSTERYDIAMONDMENBER) == MYSTERYDIAMONDMENBER) {
 										m [i, j] &= CLEARWITHCOINDIAMOND & CLEARWITHPOWERDIAMOND & CLEARWITHFLY & CLEARMYSTERYDIAMONDMENBER;
-										if ((m [i, j] & SHAPEARRAY) == 6) {
+										if ((m [i, j] & GETSHAPE) == 6) {
 												NormalClearSoil (NORMALVALUE, i, j);
 												SecondClear (i, j);
 												getResult = true;
@@ -449,8 +447,8 @@ public partial class DiamondCore : MonoBehaviour {
 
 		private bool ClearWithDustFall () {
 				bool getResult = false;
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
 								bossArray [i, j] &= CLEARWITHDUSTFALL;
 								if ((m [i, j] & MYSTERYDIAMONDCENTER) == MYSTERYDIAMONDCENTER) {
 										m [i, j] &= CLEARMYSTERYDIAMONDCENTER;
@@ -469,7 +467,7 @@ public partial class DiamondCore : MonoBehaviour {
 								}
 								if ((m [i, j] & MYSTERYDIAMONDMENBER) == MYSTERYDIAMONDMENBER) {
 										m [i, j] &= CLEARWITHCOINDIAMOND & CLEARWITHPOWERDIAMOND & CLEARWITHFLY & CLEARMYSTERYDIAMONDMENBER;
-										if ((m [i, j] & SHAPEARRAY) == 6) {
+										if ((m [i, j] & GETSHAPE) == 6) {
 												NormalClearSoil (NORMALVALUE, i, j);
 												SecondClear (i, j);
 												getResult = true;
@@ -490,9 +488,9 @@ public partial class DiamondCore : MonoBehaviour {
 				if (type - 1 >= 0 && type - 1 < NORMALDIAMONDNUM + 1) {
 						superEnergyType [type - 1] = true;
 				}
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
-								if ((m [i, j] & SHAPEARRAY) == type && (m [i, j] & GETWILLEFFECT) == 0) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
+								if ((m [i, j] & GETSHAPE) == type && (m [i, j] & GETWILLEFFECT) == 0) {
 										m [i, j] |= WILLSUPERENERGY;
 										tempNumber++;
 								}
@@ -507,8 +505,8 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 
 		private void ClearAllArray () {
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
 								m [i, j] = 0;
 								if (isBossMode) {
 										bossArray [i, j] &= CLEARDUSTSHAPE;
@@ -518,16 +516,16 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 
 		public void ShuffleToolEffect () {
-				if (lineRotate >= 0 && lineRotate < M && columnRotate >= 0 && columnRotate < M) {
+				if (lineRotate >= 0 && lineRotate < LINENUM && columnRotate >= 0 && columnRotate < COLUMNNUM) {
 						rotateLineAndColumn = -1;
 						lineRotate = -1;
 						columnRotate = -1;
 				}
 				long[] arrayTemp = new long[WITHNEWDUST];
 				int addNum = 0;
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
-								if ((m [i, j] & SHAPEARRAY) < 9 && (m [i, j] & WITHMONSTER) != WITHMONSTER) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
+								if ((m [i, j] & GETSHAPE) < 9 && (m [i, j] & WITHMONSTER) != WITHMONSTER) {
 										arrayTemp [addNum] = m [i, j];
 										addNum++;
 								}
@@ -540,9 +538,9 @@ public partial class DiamondCore : MonoBehaviour {
 						arrayTemp [tempRandom] = tempValue;
 				}
 				addNum = 0;
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
-								if ((m [i, j] & SHAPEARRAY) < 9 && (m [i, j] & WITHMONSTER) != WITHMONSTER) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
+								if ((m [i, j] & GETSHAPE) < 9 && (m [i, j] & WITHMONSTER) != WITHMONSTER) {
 										m [i, j] = arrayTemp [addNum];
 										addNum++;
 								}
@@ -666,8 +664,8 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 
 		private void SymbolMagicalEffect () {
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
 								if ((m [i, j] & WITHMAGICALIAMOND) == WITHMAGICALIAMOND) {
 										m [i, j] &= CLEARWITHMAGICALIAMOND & CLEARWITHEXPLODE;
 										m [i, j] |= WITHEXPLODE;
@@ -677,8 +675,8 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 
 		private void MagicalEffect () {
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
 								if ((m [i, j] & WITHEXPLODE) == WITHEXPLODE) {
 										m [i, j] &= CLEARWITHEXPLODE;
 										if ((m [i, j] & WITHFIRE) == WITHFIRE) {
@@ -690,19 +688,19 @@ public partial class DiamondCore : MonoBehaviour {
 										else if ((m [i, j] & WITHSUPERENERGY) == WITHSUPERENERGY) {
 												int tempLine = i;
 												int tempColumn = j;
-												if (i > 0 && ((m [i - 1, j] & SHAPEARRAY) < 9 || (m [i - 1, j] & SHAPEARRAY) > 9)) {
+												if (i > 0 && ((m [i - 1, j] & GETSHAPE) < 9 || (m [i - 1, j] & GETSHAPE) > 9)) {
 														tempLine = i - 1;
 												}
-												else if (i < M - 1 && ((m [i + 1, j] & SHAPEARRAY) < 9 || (m [i + 1, j] & SHAPEARRAY) > 9)) {
+												else if (i < LINENUM - 1 && ((m [i + 1, j] & GETSHAPE) < 9 || (m [i + 1, j] & GETSHAPE) > 9)) {
 														tempLine = i + 1;
 												}
-												else if (j > 0 && ((m [i, j - 1] & SHAPEARRAY) < 9 || (m [i, j - 1] & SHAPEARRAY) > 9)) {
+												else if (j > 0 && ((m [i, j - 1] & GETSHAPE) < 9 || (m [i, j - 1] & GETSHAPE) > 9)) {
 														tempColumn = j - 1;
 												}
-												else if (j < M - 1 && ((m [i, j + 1] & SHAPEARRAY) < 9 || (m [i, j + 1] & SHAPEARRAY) > 9)) {
+												else if (j < COLUMNNUM - 1 && ((m [i, j + 1] & GETSHAPE) < 9 || (m [i, j + 1] & GETSHAPE) > 9)) {
 														tempColumn = j + 1;
 												}
-												SymbolSuperEnergy (m [tempLine, tempColumn] & SHAPEARRAY, i, j);
+												SymbolSuperEnergy (m [tempLine, tempColumn] & GETSHAPE, i, j);
 										}
 								}
 						}
@@ -713,17 +711,17 @@ public partial class DiamondCore : MonoBehaviour {
 				if (isAccept && CheckMagicalTool ()) {
 						isAccept = false;
 						useToolNumArray [2] += 1;
-						if (lineHint >= 0 && lineHint < M && columnHint >= 0 && columnHint < M) {
+						if (lineHint >= 0 && lineHint < LINENUM && columnHint >= 0 && columnHint < COLUMNNUM) {
 								m [lineHint, columnHint] &= CLEARWITHHINT;
 						}
 						ClearHint ();
 						useToolNum += 1;
 						SetExpressionAndWordArray (17);
-						int tempRandomLine = UnityEngine.Random.Range (0, M);
-						int tempRandomCoulmn = UnityEngine.Random.Range (0, M);
-						while ((m [tempRandomLine, tempRandomCoulmn] & WITHFIRE) == WITHFIRE || (m [tempRandomLine, tempRandomCoulmn] & WITHTHUNDER) == WITHTHUNDER || (m [tempRandomLine, tempRandomCoulmn] & WITHSUPERENERGY) == WITHSUPERENERGY || (m [tempRandomLine, tempRandomCoulmn] & WITHSUPERSTAR) == WITHSUPERSTAR || (m [tempRandomLine, tempRandomCoulmn] & SHAPEARRAY) >= 7 || (m [tempRandomLine, tempRandomCoulmn] & WITHMONSTER) == WITHMONSTER) {
-								tempRandomLine = UnityEngine.Random.Range (0, M);
-								tempRandomCoulmn = UnityEngine.Random.Range (0, M);
+						int tempRandomLine = UnityEngine.Random.Range (0, LINENUM);
+						int tempRandomCoulmn = UnityEngine.Random.Range (0, COLUMNNUM);
+						while ((m [tempRandomLine, tempRandomCoulmn] & WITHFIRE) == WITHFIRE || (m [tempRandomLine, tempRandomCoulmn] & WITHTHUNDER) == WITHTHUNDER || (m [tempRandomLine, tempRandomCoulmn] & WITHSUPERENERGY) == WITHSUPERENERGY || (m [tempRandomLine, tempRandomCoulmn] & WITHSUPERSTAR) == WITHSUPERSTAR || (m [tempRandomLine, tempRandomCoulmn] & GETSHAPE) >= 7 || (m [tempRandomLine, tempRandomCoulmn] & WITHMONSTER) == WITHMONSTER) {
+								tempRandomLine = UnityEngine.Random.Range (0, LINENUM);
+								tempRandomCoulmn = UnityEngine.Random.Range (0, COLUMNNUM);
 						}
 						int getPowerType = UnityEngine.Random.Range (0, 3);
 						if (getPowerType == 0) {
@@ -744,9 +742,9 @@ public partial class DiamondCore : MonoBehaviour {
 
 		public bool CheckMagicalTool () {
 				int num = 0;
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
-								if ((m [i, j] & WITHFIRE) != WITHFIRE && (m [i, j] & WITHTHUNDER) != WITHTHUNDER && (m [i, j] & WITHSUPERENERGY) != WITHSUPERENERGY && (m [i, j] & WITHSUPERSTAR) != WITHSUPERSTAR && (m [i, j] & SHAPEARRAY) < 7) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
+								if ((m [i, j] & WITHFIRE) != WITHFIRE && (m [i, j] & WITHTHUNDER) != WITHTHUNDER && (m [i, j] & WITHSUPERENERGY) != WITHSUPERENERGY && (m [i, j] & WITHSUPERSTAR) != WITHSUPERSTAR && (m [i, j] & GETSHAPE) < 7) {
 										num++;
 										if (num >= 2) {
 												return true;
@@ -762,9 +760,9 @@ public partial class DiamondCore : MonoBehaviour {
 				if (isAccept) {
 						isAccept = false;
 						ClearHint ();
-						for (int i = 0; i < M; i++) {
-								for (int j = 0; j < M; j++) {
-										if ((m [i, j] & SHAPEARRAY) < 9) {
+						for (int i = 0; i < LINENUM; i++) {
+								for (int j = 0; j < COLUMNNUM; j++) {
+										if ((m [i, j] & GETSHAPE) < 9) {
 												if ((m [i, j] & WITHSUPERSTAR) == WITHSUPERSTAR) {
 														m [i, j] |= WITHZOOM;
 														changePower = true;
@@ -799,8 +797,8 @@ public partial class DiamondCore : MonoBehaviour {
 
 		private void DetonatorToolEffect () {
 				int tempLeastType = GetLeastType ();
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
 								if ((m [i, j] & WITHZOOM) == WITHZOOM) {
 										if ((m [i, j] & WITHSUPERENERGY) == WITHSUPERENERGY) {
 												m [i, j] &= CLEARWITHZOOM;
@@ -831,9 +829,9 @@ public partial class DiamondCore : MonoBehaviour {
 
 		private int GetLeastType () {
 				int[] typeNum = new int[NORMALDIAMONDNUM];
-				for (int i = 0; i < M; i++) {
-						for (int j = 0; j < M; j++) {
-								long tempValue = (m [i, j] & SHAPEARRAY);
+				for (int i = 0; i < LINENUM; i++) {
+						for (int j = 0; j < COLUMNNUM; j++) {
+								long tempValue = (m [i, j] & GETSHAPE);
 								if (tempValue > 0 && tempValue <= NORMALDIAMONDNUM) {
 										typeNum [tempValue - 1] += 1;
 								}
