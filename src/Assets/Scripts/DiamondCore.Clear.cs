@@ -257,7 +257,7 @@ public partial class DiamondCore : MonoBehaviour {
 	private void FireClear(int line,int column){
 		rewardsArray [0] ++;
 		if(isChallengeMode){
-			int num=CountChallenge(GETDUSTSHAPE,9,0);
+			int num=CountChallenge(15,9,0);
 			m[line,column] |=WITHSHOWCHALLENGEMARK;
 			challengeMarkArray[line,column]=num;
 		}
@@ -337,11 +337,11 @@ public partial class DiamondCore : MonoBehaviour {
 	{
 		rewardsArray [1] ++;
 		if(isChallengeMode){
-			int num=CountChallenge(WITHRELIC,GETDUSTSHAPE,0);
+			int num=CountChallenge(16,15,0);
 			m[line,column] |=WITHSHOWCHALLENGEMARK;
 			challengeMarkArray[line,column]=num;
 		}
-		oneTimeClearDiamondNum += GETDUSTSHAPE;
+		oneTimeClearDiamondNum += 15;
 		m[line,column]= (m[line,column] & CLEARTHUNDERCENTER & CLEARINTERLINKORDER )| THUNDERCENTER | interlinkOrder<<INTERLINKORDERMOVE;
 		interlinkOrder++;
 		m [line, column] &=CLEARWITHTHUNDER;
@@ -472,7 +472,7 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 		int superEnergy=0;
 		if(!isMonsterMode && !isBossMode){
-			superEnergy=(int)((System.Math.Pow((double)(finishDepth+SHRINKCENTERCOLUMNMOVE),(1.0/3.0))+System.Math.Sin(soilNum*PAI/180d/2d)*7-2)*0.5*1000);
+			superEnergy=(int)((System.Math.Pow((double)(finishDepth+40),(1.0/3.0))+System.Math.Sin(soilNum*PAI/180d/2d)*7-2)*0.5*1000);
 		}
 		int showOneTimeFallSuperEnergyNum = 0;
 		int showOneTimeFallCoinNum = 0;
@@ -555,7 +555,7 @@ public partial class DiamondCore : MonoBehaviour {
 					}
 					if(mysterDiamondValue>0 && (mFall[7-i,j] & 0xff) == 6 && showMysteryNum < showMysteryTotalNum && showOneTimeFallMysteryNum < oneTimeFallMysteryNum && Pro (5))
 					{
-						if((System.DateTime.Now.ToFileTime()-fallMysteryDiamondTime)/10000000>SOIL2DIAMOND){
+						if((System.DateTime.Now.ToFileTime()-fallMysteryDiamondTime)/10000000>10){
 							mFall[7-i,j] = 0x20000000000006;
 							showOneTimeFallMysteryNum++;
 							fallMysteryDiamondTime=System.DateTime.Now.ToFileTime();
@@ -572,7 +572,7 @@ public partial class DiamondCore : MonoBehaviour {
 	void GetFallFromArray()
 	{
 		addTimeStatus = 2;
-		finishDepth = finishDepth + SHRINKCENTERCOLUMNMOVE;
+		finishDepth = finishDepth + 40;
 		if (firstMonsterBoss||isBossMode) {
 						gameState = 1;
 						
@@ -596,7 +596,7 @@ public partial class DiamondCore : MonoBehaviour {
 			
 		}
 		if (isChallengeMode) {
-			int num =CountChallenge(20,(finishDepth-20)*REWARDSNUM,0);
+			int num =CountChallenge(20,(finishDepth-20)*10,0);
 				m[4,4] |=WITHSHOWCHALLENGEMARK;
 				challengeMarkArray[4,4]=num;
 			}
@@ -711,7 +711,7 @@ public partial class DiamondCore : MonoBehaviour {
 			m[4,7] = Random.Range(1,num+1);		
 		}
 		for( int i=4;i<7;i+=2){
-			InitSoil(false,i,0,8,WITHRELIC);
+			InitSoil(false,i,0,8,16);
 		}
 		if(!isChallengeMode && finishDepth>=successDepth){
 				gameTime=gameTime+60;
@@ -832,7 +832,7 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 
 		for( int i=4;i<7;i+=2){
-			InitSoil(false,i,0,8,WITHRELIC);
+			InitSoil(false,i,0,8,16);
 		}
 	}
 

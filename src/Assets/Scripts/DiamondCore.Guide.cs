@@ -422,7 +422,7 @@ public partial class DiamondCore : MonoBehaviour {
 					m[i, j] = 0 ;
 			}
 		if(isChallengeMode){
-			monsterAddMark = 50 * (WITHRELIC - ess);
+			monsterAddMark = 50 * (16 - ess);
 			CountMonsterTotalMark();
 		}
 	}

@@ -70,9 +70,9 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						else if (isChallengeMode)
 						{
-							int countChallengelOver = CountChallenge(REWARDSNUM, 0, 0);
+							int countChallengelOver = CountChallenge(10, 0, 0);
 							if (currentComboHits >= 2)
-								countChallengelOver += CountChallenge(19, 0, REWARDSNUM);
+								countChallengelOver += CountChallenge(19, 0, 10);
 
 							m[i, clearI] |= WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i, clearI] = countChallengelOver;
@@ -220,7 +220,7 @@ public partial class DiamondCore : MonoBehaviour
 						SecondClear(i - 1, j + 2);
 						SecondClear(i - 2, j + 2);
 
-						shrink(WITHSOILDIAMONMOVE, i, j);
+						shrink(24, i, j);
 						MakeNewDiamond(2, diamondColor, NORMALVALUE, i, j + 2);
 						MakeNewDiamond(1, diamondColor, NORMALVALUE, i - 1, j + 2);
 
@@ -658,9 +658,9 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						else if (isChallengeMode)
 						{
-							int countChallengelOver = CountChallenge(REWARDSNUM, 0, 0);
+							int countChallengelOver = CountChallenge(10, 0, 0);
 							if (currentComboHits >= 2)
-								countChallengelOver += CountChallenge(19, 0, REWARDSNUM);
+								countChallengelOver += CountChallenge(19, 0, 10);
 
 							m[clearI, j] |= WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[clearI, j] = countChallengelOver;
@@ -676,7 +676,7 @@ public partial class DiamondCore : MonoBehaviour
 						SecondClear(i + 3, j);
 						SecondClear(i + 4, j);
 
-						shrink(REWARDSNUM, i, j);
+						shrink(10, i, j);
 						MakeNewDiamond(3, diamondColor, NORMALVALUE, i + 2, j);
 
 						if (isChallengeMode)

@@ -30,7 +30,7 @@ public partial class DiamondCore : MonoBehaviour {
 			totalRareNum = 1;
 		}
 		else if (depth <= 200) {
-			fire = REWARDSNUM;
+			fire = 10;
 			thunder = 5;
 			superenergy = 0;
 			soil4 = 0;
@@ -40,7 +40,7 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 		else if (depth <= 300) {
 			fire = 20;
-			thunder = REWARDSNUM;
+			thunder = 10;
 			superenergy = 5;
 			soil4 = 1;
 			soil3 = 1;
@@ -50,7 +50,7 @@ public partial class DiamondCore : MonoBehaviour {
 		else if (depth <= 400) {
 			fire = 35;
 			thunder = 20;
-			superenergy = REWARDSNUM;
+			superenergy = 10;
 			soil4 = 1;
 			soil3 = 1;
 			soil2 = 2;
@@ -83,7 +83,7 @@ public partial class DiamondCore : MonoBehaviour {
 		totalRare = 0;
 		if (isChallengeMode == false) {
 			int tempLevel = tf.levelDiffcultyNum[level1, level2] + 1;
-			int tempDepth = REWARDSNUM;
+			int tempDepth = 10;
 			double temp = (5 + 1.5 * (tempLevel - 1)) / 100;
 			if (finishDepth > 0) {
 				tempDepth = (int)((5 * (finishDepth / 20 - 1) / 100 + 1) * temp * 100000);
@@ -108,7 +108,7 @@ public partial class DiamondCore : MonoBehaviour {
 				addRareBase = -1;
 			}
 
-			if (depth <= SHRINKCENTERCOLUMNMOVE) {
+			if (depth <= 40) {
 				if (depth <= 20) {
 					InitOneLineSoilNormal(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, 1, 7, addRareBase, fossilS, crystlcvS, goldoreS, tempDepth);
 					InitOneLineSoilNormal(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, addRareBase, fossilS, crystlcvS, goldoreS, tempDepth);
@@ -124,14 +124,14 @@ public partial class DiamondCore : MonoBehaviour {
 			}
 		}
 		else {
-			if (depth <= SHRINKCENTERCOLUMNMOVE) {
+			if (depth <= 40) {
 				if (depth <= 20) {
-					InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, 1, 7, 0, 0, 3, 0, 0, REWARDSNUM, fossilS, crystlcvS, goldoreS);
-					InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 0, 0, 3, 0, 0, REWARDSNUM, fossilS, crystlcvS, goldoreS);
+					InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, 1, 7, 0, 0, 3, 0, 0, 10, fossilS, crystlcvS, goldoreS);
+					InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 0, 0, 3, 0, 0, 10, fossilS, crystlcvS, goldoreS);
 				}
 				else {
-					InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 0, 0, 3, 0, 0, REWARDSNUM, fossilS, crystlcvS, goldoreS);
-					InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 0, 0, 3, 0, 0, REWARDSNUM, fossilS, crystlcvS, goldoreS);
+					InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 0, 0, 3, 0, 0, 10, fossilS, crystlcvS, goldoreS);
+					InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 0, 0, 3, 0, 0, 10, fossilS, crystlcvS, goldoreS);
 				}
 			}
 			else if (depth <= 80) {
@@ -143,12 +143,12 @@ public partial class DiamondCore : MonoBehaviour {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 0, 0, 4, 0, 0, 14, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 160) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 0, 1, 4, 0, REWARDSNUM, WITHRELIC, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 0, 1, 4, 0, REWARDSNUM, WITHRELIC, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 0, 1, 4, 0, 10, 16, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 0, 1, 4, 0, 10, 16, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 200) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 0, 1, 4, 0, REWARDSNUM, 18, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 0, 1, 4, 0, REWARDSNUM, 18, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 0, 1, 4, 0, 10, 18, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 0, 1, 4, 0, 10, 18, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 240) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 0, 1, 4, 0, 12, 20, fossilS, crystlcvS, goldoreS);
@@ -159,8 +159,8 @@ public partial class DiamondCore : MonoBehaviour {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 1, 2, 4, 5, 12, 22, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 320) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 1, 2, 4, 6, 15, WITHSOILDIAMONMOVE, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 1, 2, 4, 6, 15, WITHSOILDIAMONMOVE, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 1, 2, 4, 6, 15, 24, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 1, 2, 4, 6, 15, 24, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 360) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 1, 2, 5, 7, 15, 26, fossilS, crystlcvS, goldoreS);
@@ -175,8 +175,8 @@ public partial class DiamondCore : MonoBehaviour {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 1, 2, 5, 9, 17, 30, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 480) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 2, 3, 5, REWARDSNUM, 19, WITHDUSTFALL, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 2, 3, 5, REWARDSNUM, 19, WITHDUSTFALL, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 2, 3, 5, 10, 19, 32, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 2, 3, 5, 10, 19, 32, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 520) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 2, 3, 5, 11, 20, 34, fossilS, crystlcvS, goldoreS);
@@ -187,24 +187,24 @@ public partial class DiamondCore : MonoBehaviour {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 2, 3, 5, 12, 21, 35, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 600) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 2, 3, 5, 13, 22, SHRINKCENTERLINEMOVE, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 2, 3, 5, 13, 22, SHRINKCENTERLINEMOVE, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 2, 3, 5, 13, 22, 36, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 2, 3, 5, 13, 22, 36, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 640) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 2, 3, 5, 14, 23, 37, fossilS, crystlcvS, goldoreS);
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 2, 3, 5, 14, 23, 37, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 680) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 2, 3, 5, 15, WITHSOILDIAMONMOVE, 38, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 2, 3, 5, 15, WITHSOILDIAMONMOVE, 38, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 2, 3, 5, 15, 24, 38, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 2, 3, 5, 15, 24, 38, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 720) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 2, 3, 6, 16, 25, 39, fossilS, crystlcvS, goldoreS);
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 2, 3, 6, 16, 25, 39, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 760) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 2, 3, 6, 17, 26, SHRINKCENTERCOLUMNMOVE, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 2, 3, 6, 17, 26, SHRINKCENTERCOLUMNMOVE, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 2, 3, 6, 17, 26, 40, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 2, 3, 6, 17, 26, 40, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 800) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 2, 3, 6, 18, 27, 41, fossilS, crystlcvS, goldoreS);
@@ -231,20 +231,20 @@ public partial class DiamondCore : MonoBehaviour {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 3, 4, 6, 23, 32, 46, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1040) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 3, 4, 6, WITHSOILDIAMONMOVE, 33, 47, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 3, 4, 6, WITHSOILDIAMONMOVE, 33, 47, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 3, 4, 6, 24, 33, 47, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 3, 4, 6, 24, 33, 47, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1080) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 3, 4, 6, 25, 34, INTERLINKORDERMOVE, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 3, 4, 6, 25, 34, INTERLINKORDERMOVE, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 3, 4, 6, 25, 34, 48, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 3, 4, 6, 25, 34, 48, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1120) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 3, 4, 6, 26, 35, 49, fossilS, crystlcvS, goldoreS);
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 3, 4, 6, 26, 35, 49, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1160) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 3, 4, 6, 27, SHRINKCENTERLINEMOVE, 50, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 3, 4, 6, 27, SHRINKCENTERLINEMOVE, 50, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 3, 4, 6, 27, 36, 50, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 3, 4, 6, 27, 36, 50, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1200) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 3, 4, 6, 28, 37, 51, fossilS, crystlcvS, goldoreS);
@@ -259,8 +259,8 @@ public partial class DiamondCore : MonoBehaviour {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 3, 4, 7, 30, 39, 53, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1320) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 3, 5, 7, 31, SHRINKCENTERCOLUMNMOVE, 54, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 3, 5, 7, 31, SHRINKCENTERCOLUMNMOVE, 54, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 3, 5, 7, 31, 40, 54, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 3, 5, 7, 31, 40, 54, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1360) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 3, 5, 7, 32, 41, 55, fossilS, crystlcvS, goldoreS);
@@ -279,8 +279,8 @@ public partial class DiamondCore : MonoBehaviour {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 4, 5, 7, 35, 44, 58, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1520) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 4, 5, 7, SHRINKCENTERLINEMOVE, 45, 59, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 4, 5, 7, SHRINKCENTERLINEMOVE, 45, 59, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 4, 5, 7, 36, 45, 59, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 4, 5, 7, 36, 45, 59, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1560) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 4, 5, 7, 37, 46, 60, fossilS, crystlcvS, goldoreS);
@@ -291,16 +291,16 @@ public partial class DiamondCore : MonoBehaviour {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 4, 5, 7, 38, 47, 61, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1640) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 4, 5, 8, 39, INTERLINKORDERMOVE, 62, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 4, 5, 8, 39, INTERLINKORDERMOVE, 62, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 4, 5, 8, 39, 48, 62, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 4, 5, 8, 39, 48, 62, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1680) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 4, 5, 8, SHRINKCENTERCOLUMNMOVE, 49, 63, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 4, 5, 8, SHRINKCENTERCOLUMNMOVE, 49, 63, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 4, 5, 8, 40, 49, 63, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 4, 5, 8, 40, 49, 63, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1720) {
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 4, 5, 8, 41, 50, WITHNEWDUST, fossilS, crystlcvS, goldoreS);
-				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 4, 5, 8, 41, 50, WITHNEWDUST, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 4, 5, 8, 41, 50, 64, fossilS, crystlcvS, goldoreS);
+				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line + 1, beginC, endC, 4, 5, 8, 41, 50, 64, fossilS, crystlcvS, goldoreS);
 			}
 			else if (depth <= 1760) {
 				InitOneLineSoil(fire, thunder, superenergy, soil2, soil3, soil4, totalRareNum, fallSoilFlag, line, beginC, endC, 4, 6, 8, 42, 51, 65, fossilS, crystlcvS, goldoreS);

@@ -42,7 +42,7 @@ public partial class DiamondCore : MonoBehaviour {
 						dialogDisappear = false;
 						isShowFingerOnPower = true;
 						SetMonsterGuide(7);
-					}else if((monsterGuide == 9 || monsterGuide == REWARDSNUM)
+					}else if((monsterGuide == 9 || monsterGuide == 10)
 						&& (DateTime.Now.ToFileTime() - begainGuideTime > 30000000L || dialogDisappear)){
 						dialogDisappear = false;
 						monsterGuide = -1;
@@ -83,7 +83,7 @@ public partial class DiamondCore : MonoBehaviour {
 				if(isAccept && !isChallengeMode && !isGuideing){
 					//在接受玩家消除命令后，计时开始这里进行上移怪物和吃珍珠生成怪物的计时
 					long curTime = DateTime.Now.ToFileTime() / 10000000L - lastCorrectClearTime;
-					if(isMonsterTimeMove == 1 && curTime >= SOIL2DIAMOND){
+					if(isMonsterTimeMove == 1 && curTime >= 10){
 						UpMonster();
 						isMonsterTimeMove = 2;
 						isMonsterTimeMoveing = true;
@@ -128,7 +128,7 @@ public partial class DiamondCore : MonoBehaviour {
 				
 				if(fallGroundTime != -1L){
 					int fallGroundPassTime = (int)((DateTime.Now.ToFileTime() - fallGroundTime) / 10000000);
-					if(fallGroundPassTime >= REWARDSNUM){
+					if(fallGroundPassTime >= 10){
 						isShowFingerOnPower = true;
 						fallGroundTime = DateTime.Now.ToFileTime();
 					}
@@ -711,20 +711,20 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 		
 		if(newSoidLineNum == 2){
-			finishDepth += newSoidLineNum * REWARDSNUM;
+			finishDepth += newSoidLineNum * 10;
 			if(!isChallengeMode && finishDepth >= successDepth){
 				return 2;
 			}
 			addTimeStatus = 1;
 		}else if(newSoidLineNum == 3){
 			newSoidLineNum = 2;
-			finishDepth += newSoidLineNum * REWARDSNUM;
+			finishDepth += newSoidLineNum * 10;
 			if(!isChallengeMode && finishDepth >= successDepth){
 				return 2;
 			}
 			addTimeStatus = 1;
 		}else if(newSoidLineNum == 4){
-			finishDepth += newSoidLineNum * REWARDSNUM;
+			finishDepth += newSoidLineNum * 10;
 			if(!isChallengeMode && finishDepth >= successDepth){
 				return 2;
 			}
@@ -733,7 +733,7 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 		
 		if(newSoidLineNum > 1){
-			depthAddChallenge += newSoidLineNum * REWARDSNUM;
+			depthAddChallenge += newSoidLineNum * 10;
 		}
 		
 		if(depthAddChallenge >= 100){
@@ -750,12 +750,12 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 		
 		if(newSoidLineNum > 1){
-			if(finishDepth - newSoidLineNum * REWARDSNUM == 0 && isGuideing ){
+			if(finishDepth - newSoidLineNum * 10 == 0 && isGuideing ){
 				SetDigGuide(3);
 				begainGuideTime = DateTime.Now.ToFileTime();
 			}
 			if(isBossMode && !isMonsterMode){
-				SetExpressionAndWordArray(REWARDSNUM);
+				SetExpressionAndWordArray(10);
 			}
 			if( !isMonsterMode && !isBossMode && NORMALDIAMONDNUM == 6){
 				isCan6Fall = true;
@@ -765,7 +765,7 @@ public partial class DiamondCore : MonoBehaviour {
 			beginNewSoilLine = 8 - newSoidLineNum;
 			//挑战模式标记
 			if(isChallengeMode){
-				int challengeMark = CountChallenge(20,(finishDepth - 20) * REWARDSNUM,0);
+				int challengeMark = CountChallenge(20,(finishDepth - 20) * 10,0);
 				m[4,4] = m[4,4] | WITHSHOWCHALLENGEMARK;
 				challengeMarkArray[4,4] = challengeMark;
 			}
@@ -777,10 +777,10 @@ public partial class DiamondCore : MonoBehaviour {
 			}
 			for(int i = 8 - newSoidLineNum;i < 7;i += 2){
 				if(soilNum == 0){
-					soilNum = WITHRELIC;
+					soilNum = 16;
 				}
 				InitSoil(true,i,0,8,soilNum);
-				soilNum += WITHRELIC;
+				soilNum += 16;
 			}
 			return 1;
 		}
@@ -970,7 +970,7 @@ public partial class DiamondCore : MonoBehaviour {
 					}
 					lineRotate = line;
 					columnRotate = column;
-					rotateLineAndColumn = lineRotate * REWARDSNUM + columnRotate;
+					rotateLineAndColumn = lineRotate * 10 + columnRotate;
 				}
 			}
 		}

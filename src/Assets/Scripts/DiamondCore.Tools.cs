@@ -365,7 +365,7 @@ public partial class DiamondCore : MonoBehaviour {
 						}
 				}
 				if (tempLine != -1) {
-						soilAddMark += REWARDSNUM * (soilNum * (soilNum - 1)) / 2;
+						soilAddMark += 10 * (soilNum * (soilNum - 1)) / 2;
 						if (soilAddMark > 0) {
 								m [tempLine, tempColumn] &= CLEARWITHSHOWCHALLENGEMARK;
 								m [tempLine, tempColumn] |= WITHSHOWCHALLENGEMARK;
@@ -521,7 +521,7 @@ public partial class DiamondCore : MonoBehaviour {
 						lineRotate = -1;
 						columnRotate = -1;
 				}
-				long[] arrayTemp = new long[WITHNEWDUST];
+				long[] arrayTemp = new long[64];
 				int addNum = 0;
 				for (int i = 0; i < LINENUM; i++) {
 						for (int j = 0; j < COLUMNNUM; j++) {
@@ -629,7 +629,7 @@ public partial class DiamondCore : MonoBehaviour {
 										}
 										if (gameTime == 30) {
 												if (isBossMode) {
-														SetExpressionAndWordArray (GETDUSTSHAPE);
+														SetExpressionAndWordArray (15);
 												}
 												else if (!isMonsterMode) {
 														SetExpressionAndWordArray (8);
@@ -637,7 +637,7 @@ public partial class DiamondCore : MonoBehaviour {
 										}
 										else if (gameTime == 5) {
 												if (isBossMode) {
-														SetExpressionAndWordArray (WITHRELIC);
+														SetExpressionAndWordArray (16);
 												}
 												else if (!isMonsterMode) {
 														SetExpressionAndWordArray (9);

@@ -132,9 +132,9 @@ public partial class DiamondCore : MonoBehaviour {
 			crystlcveValue = tf.GetCrystlcveValue(f[3]);
 		}
 
-		if(tools[REWARDSNUM] > f[4])
+		if(tools[10] > f[4])
 		{
-			fossilValue = tf.GetFossilValue(tools[REWARDSNUM]);
+			fossilValue = tf.GetFossilValue(tools[10]);
 		}
 		else
 		{
@@ -150,7 +150,7 @@ public partial class DiamondCore : MonoBehaviour {
 
 		if(mysterDiamondValue > 0 || level2 == 8)
 		{
-			NORMALDIAMONDNUM = REWARDSNUM -4;
+			NORMALDIAMONDNUM = 6;
 		}
 
 		if(isDoubleCoin)
@@ -186,8 +186,8 @@ public partial class DiamondCore : MonoBehaviour {
 		if(isBossMode)
 		{
 			int size = tf.bossArray[level1,0];
-			dustLineNum = size / REWARDSNUM;
-			dustColumnNum = size % REWARDSNUM;
+			dustLineNum = size / 10;
+			dustColumnNum = size % 10;
 
 			initGameTime = tf.bossArray[level1,1];
 			Tool.initGameTime = tf.bossArray[level1,1];
@@ -522,7 +522,7 @@ public partial class DiamondCore : MonoBehaviour {
 	private int gameState =0;
 	public enum GameState { GameIng = 0, PLAYFINISH = 1, SUCCESS = 2 }
 	
-	static public int NORMALDIAMONDNUM = REWARDSNUM -4;
+	static public int NORMALDIAMONDNUM = 6;
 	
 	private int NORMALVALUE = 1;
 	private int FIREVALUE = 2;
@@ -1034,8 +1034,8 @@ public partial class DiamondCore : MonoBehaviour {
 
 			
 			
-			comboHitsMark = comboHitsMark + makeSuperStarNum * GETDUSTSHAPE;
-			comboHitsMark = comboHitsMark + add90TimeNum * REWARDSNUM;
+			comboHitsMark = comboHitsMark + makeSuperStarNum * 15;
+			comboHitsMark = comboHitsMark + add90TimeNum * 10;
 			comboHitsMark = comboHitsMark + bigComboHits * (bigComboHits - 1) /  2;
 
 		}
