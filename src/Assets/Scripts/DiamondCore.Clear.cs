@@ -447,7 +447,7 @@ public partial class DiamondCore : MonoBehaviour {
 
 	}
 
-	public void SetOneTimeFallNum(int num)
+	public void SetFinishDepth(int num)
 	{
 		finishDepth = num;
 	}
@@ -472,7 +472,7 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 		int superEnergy=0;
 		if(!isMonsterMode && !isBossMode){
-			superEnergy=(int)((System.Math.Pow((double)(finishDepth+40),(1.0/3.0))+System.Math.Sin(soilNum*PAI/180d/2d)*7-2)*0.5*1000);
+			superEnergy=(int)((System.Math.Pow(finishDepth+40,(1.0/3.0))+System.Math.Sin(soilNum*PAI/180d/2d)*7-2)*0.5*1000);
 		}
 		int showOneTimeFallSuperEnergyNum = 0;
 		int showOneTimeFallCoinNum = 0;
@@ -815,8 +815,7 @@ public partial class DiamondCore : MonoBehaviour {
 			columnArrow1=3;
 			lineArrow2=3;
 			columnArrow2=3;
-			int[] array= new int[34];
-			array = tf.GetDigGuideInitArray ();
+			int[] array = tf.GetDigGuideInitArray ();
 			int index = 0;
 			for( int i=0; i<4; i++)
 			{

@@ -165,24 +165,19 @@ public partial class DiamondCore : MonoBehaviour {
 		
 	}
 	private bool CanMakeSuperEnergyDiamond(int line , int column){
-		bool flag = true ;
 		if(line >0 && (m[line -1 ,column] & WITHSUPERENERGY) == WITHSUPERENERGY){
-			flag = false ;
-			return flag ;
+			return false ;
 		}
 		if(line <7 && (m[line + 1,column] & WITHSUPERENERGY) == WITHSUPERENERGY){
-			flag = false ;
-			return flag ;
+			return false ;
 		}
 		if(column > 0 && (m[line ,column -1] & WITHSUPERENERGY) == WITHSUPERENERGY){
-			flag = false ;
-			return flag ;
+			return false ;
 		}
 		if(column < 7 &&  (m[line ,column + 1] & WITHSUPERENERGY) == WITHSUPERENERGY){
-			flag = false ;
-			return flag ;
+			return false ;
 		}
-		return flag ;
+		return true ;
 	}
 	private bool Pro(int v ){
 		if(UnityEngine.Random.Range(1, 101) < v ){
@@ -265,9 +260,7 @@ public partial class DiamondCore : MonoBehaviour {
 	}
 	private long SetSoilDiamondShape(int  type)
 	{
-		long a = type ;
-		long b = a << WITHSOILDIAMONMOVE ;
-		return b ;
+		return (long)type << WITHSOILDIAMONMOVE ;
 	}
 	
 	
@@ -285,10 +278,9 @@ public partial class DiamondCore : MonoBehaviour {
 				mysteryType[smallMysterDiamondMenberType - 1] = true ;
 			}
 		}
-		int[] a_b = new int[2];
-		a_b = GetBigNumDiamond();
-		bigMysterDiamondMenberType = a_b[0] ;
-		int bigNum = a_b[1];
+		int[] typeAndNum = GetBigNumDiamond();
+		bigMysterDiamondMenberType = typeAndNum[0] ;
+		int bigNum = typeAndNum[1];
 		if (bigMysterDiamondMenberType - 1 >= 0 && bigMysterDiamondMenberType - 1 < NORMALDIAMONDNUM + 1) {
 			mysteryType[bigMysterDiamondMenberType - 1] = true ;
 		}
@@ -354,10 +346,10 @@ public partial class DiamondCore : MonoBehaviour {
 			}
 		}
 		
-		int[] aaa = new int[2] ;
-		aaa[0] = maxInd + 1; 
-		aaa[1] = maxCon ;
-		return aaa ;
+		int[] typeAndNum = new int[2] ;
+		typeAndNum[0] = maxInd + 1; 
+		typeAndNum[1] = maxCon ;
+		return typeAndNum ;
 	}
 	private int GetSmallNumDiamond() {
 		int[] ess = new int[NORMALDIAMONDNUM] ;
@@ -371,16 +363,16 @@ public partial class DiamondCore : MonoBehaviour {
 				}
 			} 
 		
-		int maxCon = int.MaxValue ;
-		int maxInd = 0 ;
+		int minCon = int.MaxValue ;
+		int minInd = 0 ;
 		for(int i = 0 ; i < NORMALDIAMONDNUM ;i++)
 		{
-			if(ess[i] < maxCon && ess[i] > 0 && i + 1 != 6) {
-				maxCon = ess[i];
-				maxInd = i;
+			if(ess[i] < minCon && ess[i] > 0 && i + 1 != 6) {
+				minCon = ess[i];
+				minInd = i;
 			}
 		}
-		return maxInd + 1; 
+		return minInd + 1; 
 	}
 	/**
 	 * 使用钻屏效果
@@ -526,7 +518,7 @@ public partial class DiamondCore : MonoBehaviour {
 			switch(monsterGuide){
 			case 0:
 				SetMonsterGuide(1);
-				begainGuideTime = DateTime.Now.ToFileTime();
+				beginGuideTime = DateTime.Now.ToFileTime();
 				break;
 			case 1:
 				SetMonsterGuide(2);
@@ -537,7 +529,7 @@ public partial class DiamondCore : MonoBehaviour {
 				break;
 			case 2:
 				SetMonsterGuide(3);
-				begainGuideTime = DateTime.Now.ToFileTime();				
+				beginGuideTime = DateTime.Now.ToFileTime();				
 				break ;
 			case 3 :
 				SetMonsterGuide(4);

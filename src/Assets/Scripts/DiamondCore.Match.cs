@@ -50,32 +50,32 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (((index - j) == 6 && isChallengeMode))
 						{
-							int countChallenge6and0 = CountChallenge(6, 0, 0);
+							int challengeMark = CountChallenge(6, 0, 0);
 
 							if (currentComboHits >= 2)
-								countChallenge6and0 += CountChallenge(19, 0, 6);
+								challengeMark += CountChallenge(19, 0, 6);
 
 							m[i, clearI] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, clearI] = countChallenge6and0;
+							challengeMarkArray[i, clearI] = challengeMark;
 						}
 						else if (((index - j) == 7 && isChallengeMode))
 						{
-							int countChallenge8and0 = CountChallenge(8, 0, 0);
+							int challengeMark = CountChallenge(8, 0, 0);
 
 							if (currentComboHits >= 2)
-								countChallenge8and0 += CountChallenge(19, 0, 8);
+								challengeMark += CountChallenge(19, 0, 8);
 
 							m[i, clearI] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, clearI] = countChallenge8and0;
+							challengeMarkArray[i, clearI] = challengeMark;
 						}
 						else if (isChallengeMode)
 						{
-							int countChallengelOver = CountChallenge(10, 0, 0);
+							int challengeMark = CountChallenge(10, 0, 0);
 							if (currentComboHits >= 2)
-								countChallengelOver += CountChallenge(19, 0, 10);
+								challengeMark += CountChallenge(19, 0, 10);
 
 							m[i, clearI] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, clearI] = countChallengelOver;
+							challengeMarkArray[i, clearI] = challengeMark;
 						}
 						
 						makeSuperStarNum++;
@@ -95,12 +95,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge7and0 = CountChallenge(7, 0, 0);
+							int challengeMark = CountChallenge(7, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge7and0 += CountChallenge(19, 0, 7);
+								challengeMark += CountChallenge(19, 0, 7);
 
 							m[i, j + 2] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 2] = countChallenge7and0;
+							challengeMarkArray[i, j + 2] = challengeMark;
 						}
 						j = j + 5;
 					}
@@ -118,12 +118,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge7and0 = CountChallenge(7, 0, 0);
+							int challengeMark = CountChallenge(7, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge7and0 += CountChallenge(19, 0, 7);
+								challengeMark += CountChallenge(19, 0, 7);
 
 							m[i, j + 2] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 2] = countChallenge7and0;
+							challengeMarkArray[i, j + 2] = challengeMark;
 						}
 						j = j + 5;
 					}
@@ -138,12 +138,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge4and0 = CountChallenge(4, 0, 0);
+							int challengeMark = CountChallenge(4, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge4and0 += CountChallenge(19, 0, 4);
+								challengeMark += CountChallenge(19, 0, 4);
 
 							m[i, j + 2] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 2] = countChallenge4and0;
+							challengeMarkArray[i, j + 2] = challengeMark;
 						}
 						j = j + 5;
 					}
@@ -160,12 +160,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge5and0 = CountChallenge(5, 0, 0);
+							int challengeMark = CountChallenge(5, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge5and0 += CountChallenge(19, 0, 5);
+								challengeMark += CountChallenge(19, 0, 5);
 
 							m[i, j + 1] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 1] = countChallenge5and0;
+							challengeMarkArray[i, j + 1] = challengeMark;
 						}
 						j = j + 4;
 					}
@@ -182,12 +182,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge5and0 = CountChallenge(5, 0, 0);
+							int challengeMark = CountChallenge(5, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge5and0 += CountChallenge(19, 0, 5);
+								challengeMark += CountChallenge(19, 0, 5);
 
 							m[i, j + 1] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 1] = countChallenge5and0;
+							challengeMarkArray[i, j + 1] = challengeMark;
 						}
 						j = j + 4;
 					}
@@ -204,12 +204,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge5and0 = CountChallenge(5, 0, 0);
+							int challengeMark = CountChallenge(5, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge5and0 += CountChallenge(19, 0, 5);
+								challengeMark += CountChallenge(19, 0, 5);
 
 							m[i, j + 2] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 2] = countChallenge5and0;
+							challengeMarkArray[i, j + 2] = challengeMark;
 						}
 						j = j + 4;
 					}
@@ -226,12 +226,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge5and0 = CountChallenge(5, 0, 0);
+							int challengeMark = CountChallenge(5, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge5and0 += CountChallenge(19, 0, 5);
+								challengeMark += CountChallenge(19, 0, 5);
 
 							m[i, j + 2] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 2] = countChallenge5and0;
+							challengeMarkArray[i, j + 2] = challengeMark;
 						}
 						j = j + 4;
 					}
@@ -242,9 +242,9 @@ public partial class DiamondCore : MonoBehaviour
 
 						shrink(2, i, j);
 
-						int countChallenge3and0 = CountChallenge(2, 0, 0);
+						int challengeMark = CountChallenge(2, 0, 0);
 						if (currentComboHits >= 2)
-							countChallenge3and0 += CountChallenge(19, 0, 2);
+							challengeMark += CountChallenge(19, 0, 2);
 
 						if ((j + 1) == column1)
 						{
@@ -253,7 +253,7 @@ public partial class DiamondCore : MonoBehaviour
 							if (isChallengeMode)
 							{
 								m[i, j + 1] |= WITHSHOWCHALLENGEMARK;
-								challengeMarkArray[i, j + 1] = countChallenge3and0;
+								challengeMarkArray[i, j + 1] = challengeMark;
 							}
 						}
 						else
@@ -263,7 +263,7 @@ public partial class DiamondCore : MonoBehaviour
 							if (isChallengeMode)
 							{
 								m[i, j + 2] |= WITHSHOWCHALLENGEMARK;
-								challengeMarkArray[i, j + 2] = countChallenge3and0;
+								challengeMarkArray[i, j + 2] = challengeMark;
 							}
 						}
 						j = j + 4;
@@ -282,12 +282,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge7and0 = CountChallenge(7, 0, 0);
+							int challengeMark = CountChallenge(7, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge7and0 += CountChallenge(19, 0, 7);
+								challengeMark += CountChallenge(19, 0, 7);
 
 							m[i, j] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j] = countChallenge7and0;
+							challengeMarkArray[i, j] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -304,12 +304,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge5and0 = CountChallenge(5, 0, 0);
+							int challengeMark = CountChallenge(5, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge5and0 += CountChallenge(19, 0, 5);
+								challengeMark += CountChallenge(19, 0, 5);
 
 							m[i, j] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j] = countChallenge5and0;
+							challengeMarkArray[i, j] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -324,12 +324,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge3and0 = CountChallenge(3, 0, 0);
+							int challengeMark = CountChallenge(3, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge3and0 += CountChallenge(19, 0, 3);
+								challengeMark += CountChallenge(19, 0, 3);
 
 							m[i, j] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j] = countChallenge3and0;
+							challengeMarkArray[i, j] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -346,12 +346,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge5and0 = CountChallenge(5, 0, 0);
+							int challengeMark = CountChallenge(5, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge5and0 += CountChallenge(19, 0, 5);
+								challengeMark += CountChallenge(19, 0, 5);
 
 							m[i, j] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j] = countChallenge5and0;
+							challengeMarkArray[i, j] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -366,12 +366,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge3and0 = CountChallenge(3, 0, 0);
+							int challengeMark = CountChallenge(3, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge3and0 += CountChallenge(19, 0, 3);
+								challengeMark += CountChallenge(19, 0, 3);
 
 							m[i, j] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j] = countChallenge3and0;
+							challengeMarkArray[i, j] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -386,12 +386,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge3and0 = CountChallenge(3, 0, 0);
+							int challengeMark = CountChallenge(3, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge3and0 += CountChallenge(19, 0, 3);
+								challengeMark += CountChallenge(19, 0, 3);
 
 							m[i, j] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j] = countChallenge3and0;
+							challengeMarkArray[i, j] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -406,12 +406,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge3and0 = CountChallenge(3, 0, 0);
+							int challengeMark = CountChallenge(3, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge3and0 += CountChallenge(19, 0, 3);
+								challengeMark += CountChallenge(19, 0, 3);
 
 							m[i, j + 1] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 1] = countChallenge3and0;
+							challengeMarkArray[i, j + 1] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -426,12 +426,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge3and0 = CountChallenge(3, 0, 0);
+							int challengeMark = CountChallenge(3, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge3and0 += CountChallenge(19, 0, 3);
+								challengeMark += CountChallenge(19, 0, 3);
 
 							m[i, j + 1] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 1] = countChallenge3and0;
+							challengeMarkArray[i, j + 1] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -449,12 +449,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge7and0 = CountChallenge(7, 0, 0);
+							int challengeMark = CountChallenge(7, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge7and0 += CountChallenge(19, 0, 7);
+								challengeMark += CountChallenge(19, 0, 7);
 
 							m[i, j + 2] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 2] = countChallenge7and0;
+							challengeMarkArray[i, j + 2] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -471,12 +471,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge5and0 = CountChallenge(5, 0, 0);
+							int challengeMark = CountChallenge(5, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge5and0 += CountChallenge(19, 0, 5);
+								challengeMark += CountChallenge(19, 0, 5);
 
 							m[i, j + 2] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 2] = countChallenge5and0;
+							challengeMarkArray[i, j + 2] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -491,12 +491,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge3and0 = CountChallenge(3, 0, 0);
+							int challengeMark = CountChallenge(3, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge3and0 += CountChallenge(19, 0, 3);
+								challengeMark += CountChallenge(19, 0, 3);
 
 							m[i, j + 2] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 2] = countChallenge3and0;
+							challengeMarkArray[i, j + 2] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -513,12 +513,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge5and0 = CountChallenge(5, 0, 0);
+							int challengeMark = CountChallenge(5, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge5and0 += CountChallenge(19, 0, 5);
+								challengeMark += CountChallenge(19, 0, 5);
 
 							m[i, j + 2] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 2] = countChallenge5and0;
+							challengeMarkArray[i, j + 2] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -533,12 +533,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge3and0 = CountChallenge(3, 0, 0);
+							int challengeMark = CountChallenge(3, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge3and0 += CountChallenge(19, 0, 3);
+								challengeMark += CountChallenge(19, 0, 3);
 
 							m[i, j + 2] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 2] = countChallenge3and0;
+							challengeMarkArray[i, j + 2] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -553,12 +553,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge3and0 = CountChallenge(3, 0, 0);
+							int challengeMark = CountChallenge(3, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge3and0 += CountChallenge(19, 0, 3);
+								challengeMark += CountChallenge(19, 0, 3);
 
 							m[i, j + 2] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 2] = countChallenge3and0;
+							challengeMarkArray[i, j + 2] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -575,12 +575,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge3and0 = CountChallenge(1, 0, 0);
+							int challengeMark = CountChallenge(1, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge3and0 += CountChallenge(19, 0, 1);
+								challengeMark += CountChallenge(19, 0, 1);
 
 							m[i, j + 1] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i, j + 1] = countChallenge3and0;
+							challengeMarkArray[i, j + 1] = challengeMark;
 						}
 						j = j + 3;
 					}
@@ -640,30 +640,30 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (((index - i) == 6 && isChallengeMode))
 						{
-							int countChallenge6and0 = CountChallenge(6, 0, 0);
+							int challengeMark = CountChallenge(6, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge6and0 += CountChallenge(19, 0, 6);
+								challengeMark += CountChallenge(19, 0, 6);
 
 							m[clearI, j] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[clearI, j] = countChallenge6and0;
+							challengeMarkArray[clearI, j] = challengeMark;
 						}
 						else if (((index - i) == 7 && isChallengeMode))
 						{
-							int countChallenge8and0 = CountChallenge(8, 0, 0);
+							int challengeMark = CountChallenge(8, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge8and0 += CountChallenge(19, 0, 8);
+								challengeMark += CountChallenge(19, 0, 8);
 
 							m[clearI, j] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[clearI, j] = countChallenge8and0;
+							challengeMarkArray[clearI, j] = challengeMark;
 						}
 						else if (isChallengeMode)
 						{
-							int countChallengelOver = CountChallenge(10, 0, 0);
+							int challengeMark = CountChallenge(10, 0, 0);
 							if (currentComboHits >= 2)
-								countChallengelOver += CountChallenge(19, 0, 10);
+								challengeMark += CountChallenge(19, 0, 10);
 
 							m[clearI, j] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[clearI, j] = countChallengelOver;
+							challengeMarkArray[clearI, j] = challengeMark;
 						}
 						
 						isHasSuperStar = true;
@@ -681,12 +681,12 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge4and0 = CountChallenge(4, 0, 0);
+							int challengeMark = CountChallenge(4, 0, 0);
 							if (currentComboHits >= 2)
-								countChallenge4and0 += CountChallenge(19, 0, 4);
+								challengeMark += CountChallenge(19, 0, 4);
 
 							m[i + 2, j] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i + 2, j] = countChallenge4and0;
+							challengeMarkArray[i + 2, j] = challengeMark;
 						}
 						i = i + 5;
 					}
@@ -702,9 +702,9 @@ public partial class DiamondCore : MonoBehaviour
 							MakeNewDiamond(1, diamondColor, NORMALVALUE, i + 1, j);
 							if (isChallengeMode)
 							{
-								int countChallenge2and0 = CountChallenge(2, 0, 0);
+								int challengeMark = CountChallenge(2, 0, 0);
 								m[i + 1, j] |= WITHSHOWCHALLENGEMARK;
-								challengeMarkArray[i + 1, j] = countChallenge2and0;
+								challengeMarkArray[i + 1, j] = challengeMark;
 							}
 						}
 						else
@@ -713,9 +713,9 @@ public partial class DiamondCore : MonoBehaviour
 
 							if (isChallengeMode)
 							{
-								int countChallenge2and0 = CountChallenge(2, 0, 0);
+								int challengeMark = CountChallenge(2, 0, 0);
 								m[i + 2, j] |= WITHSHOWCHALLENGEMARK;
-								challengeMarkArray[i + 2, j] = countChallenge2and0;
+								challengeMarkArray[i + 2, j] = challengeMark;
 							}
 						}
 						i = i + 4;
@@ -733,9 +733,9 @@ public partial class DiamondCore : MonoBehaviour
 
 						if (isChallengeMode)
 						{
-							int countChallenge2and0 = CountChallenge(1, 0, 0);
+							int challengeMark = CountChallenge(1, 0, 0);
 							m[i + 1, j] |= WITHSHOWCHALLENGEMARK;
-							challengeMarkArray[i + 1, j] = countChallenge2and0;
+							challengeMarkArray[i + 1, j] = challengeMark;
 						}
 						i = i + 3;
 					}

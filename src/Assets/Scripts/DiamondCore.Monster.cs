@@ -56,7 +56,7 @@ public partial class DiamondCore : MonoBehaviour
                             isGuideing = true;
                             SetMonsterGuide(10);
                             isAccept = false;
-                            begainGuideTime = System.DateTime.Now.ToFileTime();
+                            beginGuideTime = System.DateTime.Now.ToFileTime();
                         }
                     }
                 }
@@ -273,7 +273,7 @@ public partial class DiamondCore : MonoBehaviour
                                     isAccept = false;
                                     lineArrow1 = monsterCanMakePositionLineCnt;
                                     columnArrow1 = columnGuidePos;
-                                    begainGuideTime = System.DateTime.Now.ToFileTime();
+                                    beginGuideTime = System.DateTime.Now.ToFileTime();
                                     firstMonsterGuidePowerMonster = false;
                                 }
                                 showEatPowerMonsterNum++;
@@ -384,7 +384,7 @@ public partial class DiamondCore : MonoBehaviour
                         else
                         {
                             SetMonsterGuide(6);
-                            begainGuideTime = System.DateTime.Now.ToFileTime();
+                            beginGuideTime = System.DateTime.Now.ToFileTime();
                         }
                         lineArrow1 = monsterCanMakePositionLineCnt;
                         columnArrow1 = columnGuidePos;
@@ -595,17 +595,13 @@ public partial class DiamondCore : MonoBehaviour
         }
     }
 
-    private long SetShinkLine(int lineCheck)//收缩行
+    private long ShrinkCenterLine(int lineCheck)//收缩行
     {
-        long longLineCheck = (long)lineCheck;
-        long longSetShinkLine = longLineCheck << SHRINKCENTERLINEMOVE; //36  
-        return longSetShinkLine;
+        return (long)lineCheck << SHRINKCENTERLINEMOVE;
     }
 
-    private long SetShinkColumn(int columnCheck)//收缩列
+    private long ShrinkCenterColumn(int columnCheck)//收缩列
     {
-        long longcolumnCheck = (long)columnCheck;
-        long longSetShinkColumn = longcolumnCheck << SHRINKCENTERCOLUMNMOVE; //40
-        return longSetShinkColumn;
+        return (long)columnCheck << SHRINKCENTERCOLUMNMOVE;
     }
 }

@@ -2,15 +2,15 @@ using UnityEngine;
 
 public partial class DiamondCore : MonoBehaviour
 {
-    private void shrink(int f, int lineCheck, int columnCheck)
+    private void shrink(int shape, int lineCheck, int columnCheck)
     {
         long tinyLineCheckNum = 0;
         long tinyColumnCheckNum = 0;
-        switch (f)
+        switch (shape)
         {
             case 1:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 2);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 2);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 3] = (m[lineCheck, columnCheck + 3] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -21,15 +21,15 @@ public partial class DiamondCore : MonoBehaviour
             case 2:
                 if (columnCheck + 1 == column1)
                 {
-                    tinyLineCheckNum = SetShinkLine(lineCheck);
-                    tinyColumnCheckNum = SetShinkColumn(columnCheck + 1);
+                    tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                    tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 1);
                     m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKCENTER);
                     m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 }
                 else
                 {
-                    tinyLineCheckNum = SetShinkLine(lineCheck);
-                    tinyColumnCheckNum = SetShinkColumn(columnCheck + 2);
+                    tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                    tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 2);
                     m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKCENTER);
                     m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 }
@@ -38,8 +38,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 3] = (m[lineCheck, columnCheck + 3] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 break;
             case 3:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck);
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
 
@@ -48,8 +48,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKCENTER);
                 break;
             case 4:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck);
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
 
@@ -58,8 +58,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKCENTER);
                 break;
             case 5:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 1);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 1);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
 
@@ -68,8 +68,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKCENTER);
                 break;
             case 6:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 1);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 1);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
 
@@ -78,8 +78,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKCENTER);
                 break;
             case 7:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 2);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 2);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
 
@@ -88,8 +88,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKCENTER);
                 break;
             case 8:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 2);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 2);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
 
@@ -98,8 +98,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKCENTER);
                 break;
             case 10:
-                tinyLineCheckNum = SetShinkLine(lineCheck + 2);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck + 2);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck + 1, columnCheck] = (m[lineCheck + 1, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
 
@@ -110,15 +110,15 @@ public partial class DiamondCore : MonoBehaviour
             case 11:
                 if (lineCheck + 1 == line1)
                 {
-                    tinyLineCheckNum = SetShinkLine(lineCheck + 1);
-                    tinyColumnCheckNum = SetShinkColumn(columnCheck);
+                    tinyLineCheckNum = ShrinkCenterLine(lineCheck + 1);
+                    tinyColumnCheckNum = ShrinkCenterColumn(columnCheck);
                     m[lineCheck + 1, columnCheck] = (m[lineCheck + 1, columnCheck] | SHRINKCENTER);
                     m[lineCheck + 2, columnCheck] = (m[lineCheck + 2, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 }
                 else
                 {
-                    tinyLineCheckNum = SetShinkLine(lineCheck + 2);
-                    tinyColumnCheckNum = SetShinkColumn(columnCheck);
+                    tinyLineCheckNum = ShrinkCenterLine(lineCheck + 2);
+                    tinyColumnCheckNum = ShrinkCenterColumn(columnCheck);
                     m[lineCheck + 2, columnCheck] = (m[lineCheck + 2, columnCheck] | SHRINKCENTER);
                     m[lineCheck + 1, columnCheck] = (m[lineCheck + 1, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 }
@@ -127,8 +127,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck + 3, columnCheck] = (m[lineCheck + 3, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 break;
             case 12:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck);
                 m[lineCheck - 1, columnCheck] = (m[lineCheck - 1, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -136,8 +136,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKCENTER);
                 break;
             case 13:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 2);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 2);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck - 1, columnCheck + 2] = (m[lineCheck - 1, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -145,8 +145,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKCENTER);
                 break;
             case 17:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 2);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 2);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 3] = (m[lineCheck, columnCheck + 3] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 4] = (m[lineCheck, columnCheck + 4] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -155,8 +155,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKCENTER);
                 break;
             case 18:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 2);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 2);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck + 1, columnCheck + 2] = (m[lineCheck + 1, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -166,8 +166,8 @@ public partial class DiamondCore : MonoBehaviour
                 makeSuperEnergyNum++;
                 break;
             case 19:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 2);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 2);
                 m[lineCheck - 2, columnCheck + 2] = (m[lineCheck - 2, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -176,8 +176,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKCENTER);
                 break;
             case 20:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck);
                 m[lineCheck + 2, columnCheck] = (m[lineCheck + 2, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -186,8 +186,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck] = m[lineCheck, columnCheck] | SHRINKCENTER;
                 break;
             case 21:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 1);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 1);
                 m[lineCheck + 2, columnCheck + 1] = (m[lineCheck + 2, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -195,8 +195,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKCENTER);
                 break;
             case 22:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 1);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 1);
                 m[lineCheck - 2, columnCheck + 1] = (m[lineCheck - 2, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -204,8 +204,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKCENTER);
                 break;
             case 23:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 2);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 2);
                 m[lineCheck + 2, columnCheck + 2] = (m[lineCheck + 2, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -213,8 +213,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKCENTER);
                 break;
             case 24:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 2);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 2);
                 m[lineCheck - 2, columnCheck + 2] = (m[lineCheck - 2, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck, columnCheck + 1] = (m[lineCheck, columnCheck + 1] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -222,8 +222,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKCENTER);
                 break;
             case 25:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck);
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck - 1, columnCheck] = (m[lineCheck - 1, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck + 1, columnCheck] = (m[lineCheck + 1, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -231,8 +231,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKCENTER);
                 break;
             case 26:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck);
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck - 1, columnCheck] = (m[lineCheck - 1, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck + 1, columnCheck] = (m[lineCheck + 1, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -240,8 +240,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKCENTER);
                 break;
             case 27:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 2);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 2);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck - 1, columnCheck + 2] = (m[lineCheck - 1, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck + 1, columnCheck + 2] = (m[lineCheck + 1, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -249,8 +249,8 @@ public partial class DiamondCore : MonoBehaviour
                 m[lineCheck, columnCheck + 2] = (m[lineCheck, columnCheck + 2] | SHRINKCENTER);
                 break;
             case 28:
-                tinyLineCheckNum = SetShinkLine(lineCheck);
-                tinyColumnCheckNum = SetShinkColumn(columnCheck + 2);
+                tinyLineCheckNum = ShrinkCenterLine(lineCheck);
+                tinyColumnCheckNum = ShrinkCenterColumn(columnCheck + 2);
                 m[lineCheck, columnCheck] = (m[lineCheck, columnCheck] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck - 2, columnCheck + 2] = (m[lineCheck - 2, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
                 m[lineCheck - 1, columnCheck + 2] = (m[lineCheck - 1, columnCheck + 2] | SHRINKMENBER | tinyLineCheckNum | tinyColumnCheckNum);
@@ -272,8 +272,8 @@ public partial class DiamondCore : MonoBehaviour
             }
             else
             {
-                long tinyLineNum = SetShinkLine(line);
-                long tinyColumnNum = SetShinkColumn(i);
+                long tinyLineNum = ShrinkCenterLine(line);
+                long tinyColumnNum = ShrinkCenterColumn(i);
                 m[line, i] |= (SHRINKMENBER | tinyLineNum | tinyColumnNum);
             }
         }
@@ -290,8 +290,8 @@ public partial class DiamondCore : MonoBehaviour
             }
             else
             {
-                long tinyLineNum = SetShinkLine(i);
-                long tinyColumnNum = SetShinkColumn(column);
+                long tinyLineNum = ShrinkCenterLine(i);
+                long tinyColumnNum = ShrinkCenterColumn(column);
                 m[i, column] |= (SHRINKMENBER | tinyLineNum | tinyColumnNum);
             }
         }
@@ -376,9 +376,9 @@ public partial class DiamondCore : MonoBehaviour
                 markChallenge += markNum;
                 break;
             case 19:
-                int temp = CountChallenge(baseMarkNum, 0, 0);
-                markNum = temp + (50 * (currentComboHits * (currentComboHits - 1)) / 2);
-                markChallenge += markNum - temp;
+                int baseMark = CountChallenge(baseMarkNum, 0, 0);
+                markNum = baseMark + (50 * (currentComboHits * (currentComboHits - 1)) / 2);
+                markChallenge += markNum - baseMark;
                 break;
             case 20:
                 markNum = 250 + ((finishDepth - 20) * finishDepth) / 2;

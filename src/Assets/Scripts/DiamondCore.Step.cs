@@ -29,28 +29,28 @@ public partial class DiamondCore : MonoBehaviour {
 					}
 				}else if(monsterGuide >= 0){
 					if((monsterGuide == 1 || monsterGuide == 3 || monsterGuide == 6)
-						&& (DateTime.Now.ToFileTime() - begainGuideTime > 30000000L || dialogDisappear)){
+						&& (DateTime.Now.ToFileTime() - beginGuideTime > 30000000L || dialogDisappear)){
 						MonsterGuideEffect();
 						dialogDisappear = false;
 					}else if(monsterGuide == 8
-						&& (DateTime.Now.ToFileTime() - begainGuideTime > 30000000L || dialogDisappear)){
+						&& (DateTime.Now.ToFileTime() - beginGuideTime > 30000000L || dialogDisappear)){
 						dialogDisappear = false;
 						SetMonsterGuide(9);
-						begainGuideTime = DateTime.Now.ToFileTime();
+						beginGuideTime = DateTime.Now.ToFileTime();
 					}else if(monsterGuide == 5 && firstMonsterBoss
-						&& (DateTime.Now.ToFileTime() - begainGuideTime > 30000000L || dialogDisappear)){
+						&& (DateTime.Now.ToFileTime() - beginGuideTime > 30000000L || dialogDisappear)){
 						dialogDisappear = false;
 						isShowFingerOnPower = true;
 						SetMonsterGuide(7);
 					}else if((monsterGuide == 9 || monsterGuide == 10)
-						&& (DateTime.Now.ToFileTime() - begainGuideTime > 30000000L || dialogDisappear)){
+						&& (DateTime.Now.ToFileTime() - beginGuideTime > 30000000L || dialogDisappear)){
 						dialogDisappear = false;
 						monsterGuide = -1;
 						isGuideing = false;
 						isAccept = true;
 					}
 				}else if(digGuide == 3){
-					if(DateTime.Now.ToFileTime() - begainGuideTime > 30000000L){
+					if(DateTime.Now.ToFileTime() - beginGuideTime > 30000000L){
 						DigGuideEffectSingleMove();
 					}
 				}
@@ -661,9 +661,9 @@ public partial class DiamondCore : MonoBehaviour {
 	//加时状态
 	public int GetAddTimeStatus(){
 		if(addTimeStatus != 0){
-			int noTempAddTimeStatus = addTimeStatus;
+			int status = addTimeStatus;
 			addTimeStatus = 0;
-			return noTempAddTimeStatus;
+			return status;
 		}
 		return addTimeStatus;
 	}
@@ -696,7 +696,7 @@ public partial class DiamondCore : MonoBehaviour {
 	}
 	
 	private int MakeNewSoil(){
-		newSoidLineNum = 0;
+		newSoilLineNum = 0;
 		bool isSoilAllCleared = true;
 		for(int i = 4;i < 8 && isSoilAllCleared;i++){
 			for(int j = 0;j < 8;j++){
@@ -706,25 +706,25 @@ public partial class DiamondCore : MonoBehaviour {
 				}
 			}
 			if(isSoilAllCleared){
-				newSoidLineNum++;
+				newSoilLineNum++;
 			}
 		}
 		
-		if(newSoidLineNum == 2){
-			finishDepth += newSoidLineNum * 10;
+		if(newSoilLineNum == 2){
+			finishDepth += newSoilLineNum * 10;
 			if(!isChallengeMode && finishDepth >= successDepth){
 				return 2;
 			}
 			addTimeStatus = 1;
-		}else if(newSoidLineNum == 3){
-			newSoidLineNum = 2;
-			finishDepth += newSoidLineNum * 10;
+		}else if(newSoilLineNum == 3){
+			newSoilLineNum = 2;
+			finishDepth += newSoilLineNum * 10;
 			if(!isChallengeMode && finishDepth >= successDepth){
 				return 2;
 			}
 			addTimeStatus = 1;
-		}else if(newSoidLineNum == 4){
-			finishDepth += newSoidLineNum * 10;
+		}else if(newSoilLineNum == 4){
+			finishDepth += newSoilLineNum * 10;
 			if(!isChallengeMode && finishDepth >= successDepth){
 				return 2;
 			}
@@ -732,8 +732,8 @@ public partial class DiamondCore : MonoBehaviour {
 			add90TimeNum++;
 		}
 		
-		if(newSoidLineNum > 1){
-			depthAddChallenge += newSoidLineNum * 10;
+		if(newSoilLineNum > 1){
+			depthAddChallenge += newSoilLineNum * 10;
 		}
 		
 		if(depthAddChallenge >= 100){
@@ -749,10 +749,10 @@ public partial class DiamondCore : MonoBehaviour {
 			depthAddChallenge -= 100;
 		}
 		
-		if(newSoidLineNum > 1){
-			if(finishDepth - newSoidLineNum * 10 == 0 && isGuideing ){
+		if(newSoilLineNum > 1){
+			if(finishDepth - newSoilLineNum * 10 == 0 && isGuideing ){
 				SetDigGuide(3);
-				begainGuideTime = DateTime.Now.ToFileTime();
+				beginGuideTime = DateTime.Now.ToFileTime();
 			}
 			if(isBossMode && !isMonsterMode){
 				SetExpressionAndWordArray(10);
@@ -762,7 +762,7 @@ public partial class DiamondCore : MonoBehaviour {
 			}
 			SetBeforeArray();
 			
-			beginNewSoilLine = 8 - newSoidLineNum;
+			beginNewSoilLine = 8 - newSoilLineNum;
 			//挑战模式标记
 			if(isChallengeMode){
 				int challengeMark = CountChallenge(20,(finishDepth - 20) * 10,0);
@@ -770,12 +770,12 @@ public partial class DiamondCore : MonoBehaviour {
 				challengeMarkArray[4,4] = challengeMark;
 			}
 			
-			for(int i = 0;i < (8 - newSoidLineNum);i ++){
+			for(int i = 0;i < (8 - newSoilLineNum);i ++){
 				for(int j = 0;j < 8;j ++){
-					m[i,j] = m[i + newSoidLineNum,j];
+					m[i,j] = m[i + newSoilLineNum,j];
 				}
 			}
-			for(int i = 8 - newSoidLineNum;i < 7;i += 2){
+			for(int i = 8 - newSoilLineNum;i < 7;i += 2){
 				if(soilNum == 0){
 					soilNum = 16;
 				}
@@ -805,7 +805,7 @@ public partial class DiamondCore : MonoBehaviour {
 	}
 	
 	private void ClearWithNewSoil(){
-		for(int i = 8 - newSoidLineNum; i < 8;i++){
+		for(int i = 8 - newSoilLineNum; i < 8;i++){
 			for(int j = 0;j < 8; j++){
 				m[i,j] &= CLEARWITHNEWSOIL;
 			}

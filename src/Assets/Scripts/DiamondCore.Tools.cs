@@ -36,11 +36,11 @@ public partial class DiamondCore : MonoBehaviour {
 												long tempValue = m [i, j];
 												m [i, j] = m [i, j + 1];
 												m [i, j + 1] = tempValue;
-												bool getX = check ();
+												bool canClear = check ();
 												tempValue = m [i, j];
 												m [i, j] = m [i, j + 1];
 												m [i, j + 1] = tempValue;
-												if (getX) {
+												if (canClear) {
 														lineHint = i;
 														columnHint = j;
 														m [i, j] |= WITHHINT;
@@ -60,11 +60,11 @@ public partial class DiamondCore : MonoBehaviour {
 												long tempValue = m [i, j];
 												m [i, j] = m [i + 1, j];
 												m [i + 1, j] = tempValue;
-												bool getX = check ();
+												bool canClear = check ();
 												tempValue = m [i, j];
 												m [i, j] = m [i + 1, j];
 												m [i + 1, j] = tempValue;
-												if (getX) {
+												if (canClear) {
 														lineHint = i;
 														columnHint = j;
 														m [i, j] |= WITHHINT;
@@ -122,11 +122,11 @@ public partial class DiamondCore : MonoBehaviour {
 												long tempValue = m [i, j];
 												m [i, j] = m [i, j + 1];
 												m [i, j + 1] = tempValue;
-												bool getX = check ();
+												bool canClear = check ();
 												tempValue = m [i, j];
 												m [i, j] = m [i, j + 1];
 												m [i, j + 1] = tempValue;
-												if (getX) {
+												if (canClear) {
 														return true;
 												}
 										}
@@ -136,11 +136,11 @@ public partial class DiamondCore : MonoBehaviour {
 												long tempValue = m [i, j];
 												m [i, j] = m [i + 1, j];
 												m [i + 1, j] = tempValue;
-												bool getX = check ();
+												bool canClear = check ();
 												tempValue = m [i, j];
 												m [i, j] = m [i + 1, j];
 												m [i + 1, j] = tempValue;
-												if (getX) {
+												if (canClear) {
 														return true;
 												}
 										}
@@ -606,7 +606,7 @@ public partial class DiamondCore : MonoBehaviour {
 														SetMonsterGuide (5);
 												}
 												if (firstMonsterBoss) {
-														begainGuideTime = DateTime.Now.ToFileTime ();
+														beginGuideTime = DateTime.Now.ToFileTime ();
 												}
 										}
 								}
@@ -616,10 +616,10 @@ public partial class DiamondCore : MonoBehaviour {
 										finishTime = 10000000L * gameTime + DateTime.Now.ToFileTime ();
 								}
 								else {
-										int temp = (int)((finishTime - DateTime.Now.ToFileTime ()) / 10000000L);
-										if (gameTime - temp < 5) {
-												gameTime = temp;
-												if (temp < 0) {
+										int timeLeft = (int)((finishTime - DateTime.Now.ToFileTime ()) / 10000000L);
+										if (gameTime - timeLeft < 5) {
+												gameTime = timeLeft;
+												if (timeLeft < 0) {
 														gameTime = 0;
 												}
 										}

@@ -356,9 +356,9 @@ public partial class DiamondCore : MonoBehaviour {
 	
 	public const int EMPTYDUST = 0;
 	
-	public const int WITHRELIC = (int)1 << 4;
-	public const int WITHDUSTFALL = (int)1 << 5;
-	public const int WITHNEWDUST = (int)1 << 6;
+	public const int WITHRELIC = 1 << 4;
+	public const int WITHDUSTFALL = 1 << 5;
+	public const int WITHNEWDUST = 1 << 6;
 
 	public static long GETEFFECT =  0x7FFFFFFFFFFFFF00;
 	
@@ -434,19 +434,19 @@ public partial class DiamondCore : MonoBehaviour {
 	public const long GETINTERLINKORDER = 0xF000000000000L;
 	public const long CLEARINTERLINKORDER = 0x7FF0FFFFFFFFFFFF;
 	
-	public const long SUPERENERGYDIAMOND = (long)0x7;
-	public const long COINDIAMOND = (long)0x1;
-	public const long POWERDIAMOND = (long)0x2;
-	public const long MYSTERYDIAMOND = (long)0x6;
-	public const long EMPTYDIAMOND = (long)0x0;
+	public const long SUPERENERGYDIAMOND = 0x7;
+	public const long COINDIAMOND = 0x1;
+	public const long POWERDIAMOND = 0x2;
+	public const long MYSTERYDIAMOND = 0x6;
+	public const long EMPTYDIAMOND = 0x0;
 	
-	public const long SOIL1DIAMOND = (long)0x9;
-	public const long SOIL2DIAMOND = (long)0xa;
-	public const long SOIL3DIAMOND = (long)0xb;
-	public const long SOIL4DIAMOND = (long)0xc;
-	public const long SOIL5DIAMOND = (long)0xd;
+	public const long SOIL1DIAMOND = 0x9;
+	public const long SOIL2DIAMOND = 0xa;
+	public const long SOIL3DIAMOND = 0xb;
+	public const long SOIL4DIAMOND = 0xc;
+	public const long SOIL5DIAMOND = 0xd;
 	
-	public const long MONSTERBOSSDIAMOND = (long)0xe;
+	public const long MONSTERBOSSDIAMOND = 0xe;
 	
 	public const int DUST1 = 1;
 	public const int DUST2 = 2;
@@ -678,7 +678,7 @@ public partial class DiamondCore : MonoBehaviour {
 	private bool isChangeExpression =false;
 	private bool isHasSuperStar = false;
 	
-	private int newSoidLineNum;
+	private int newSoilLineNum;
 
 	public int beginNewSoilLine;
 	
@@ -741,7 +741,7 @@ public partial class DiamondCore : MonoBehaviour {
 	private bool isShowGuideAgain = false;
 	public bool isShowGuideAgainFinish = false;
 
-	private long begainGuideTime = 0;
+	private long beginGuideTime = 0;
 	
 	private int useToolNum = 0;
 	private bool hiddenGuideArrow = false;
@@ -1179,20 +1179,13 @@ public partial class DiamondCore : MonoBehaviour {
 	
 	public long GetTimeChallenge()
 	{
-		long t =(endTime - beginTime) / 10000000;
-
-		return t;
+		return (endTime - beginTime) / 10000000;
 	}
 
 
 	public long GetGameUseTime()
 	{
-
-		long t =(endTime - beginTime) / 10000000;
-
-
-		return t;
-
+		return (endTime - beginTime) / 10000000;
 	}
 	
 	public int GetComboHits()
@@ -1366,7 +1359,6 @@ public partial class DiamondCore : MonoBehaviour {
 	{
 		if(currentComboHits > 0)
 		{
-			int temp = currentComboHits;
 			currentTotalComboHits = currentTotalComboHits + currentComboHits;
 			currentComboHits = 0;
 			
@@ -1395,8 +1387,7 @@ public partial class DiamondCore : MonoBehaviour {
 	{
 		addTimeTest = addTimeTest + time;
 
-		long test = 10000000 * (gameTime +  addTimeTest);
-		finishTime = test + System.DateTime.Now.ToFileTime();
+		finishTime = 10000000 * (gameTime +  addTimeTest) + System.DateTime.Now.ToFileTime();
 	}
 	
 	public int GetAdd90TimeNum()
