@@ -64,7 +64,7 @@ namespace Dig.Tests
 				long[,] m = Play.Board();
 				bool bossLow = false;
 				for (int j = 0; j < 8; j++)
-					bossLow |= Play.Shape(m, 6, j) == 14 || Play.Shape(m, 7, j) == 14;
+					bossLow |= Play.Shape(m, 6, j) == DiamondCore.MONSTERBOSSDIAMOND || Play.Shape(m, 7, j) == DiamondCore.MONSTERBOSSDIAMOND;
 				if (bossLow && Play.Has("FullPower(Clone)"))
 				{
 					FullPower();
