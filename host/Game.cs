@@ -134,23 +134,23 @@ public static class Game
 
 	public static string Command(string line)
 	{
-		string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-		if (a.Length == 0 || a[0].StartsWith("#"))
+		string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#"))
 			return "";
-		switch (a[0])
+		switch (words[0])
 		{
-			case "frames": Frames(a.Length > 1 ? int.Parse(a[1]) : 1); break;
-			case "tap": Drag(F(a[1]), F(a[2]), F(a[1]), F(a[2])); break;
-			case "drag": Drag(F(a[1]), F(a[2]), F(a[3]), F(a[4])); break;
-			case "swipe": Drag(F(a[1]), F(a[2]), F(a[3]), F(a[4]), true); break;
-			case "send": Send(null, a[1], a.Length > 2 ? (object)int.Parse(a[2]) : null); break;
-			case "sendto": Send(a[1], a[2], a.Length > 3 ? (object)int.Parse(a[3]) : null); break;
-			case "load": Engine.LoadScene(a[1]); break;
+			case "frames": Frames(words.Length > 1 ? int.Parse(words[1]) : 1); break;
+			case "tap": Drag(F(words[1]), F(words[2]), F(words[1]), F(words[2])); break;
+			case "drag": Drag(F(words[1]), F(words[2]), F(words[3]), F(words[4])); break;
+			case "swipe": Drag(F(words[1]), F(words[2]), F(words[3]), F(words[4]), true); break;
+			case "send": Send(null, words[1], words.Length > 2 ? (object)int.Parse(words[2]) : null); break;
+			case "sendto": Send(words[1], words[2], words.Length > 3 ? (object)int.Parse(words[3]) : null); break;
+			case "load": Engine.LoadScene(words[1]); break;
 			case "show": return Show();
-			case "where": return Where(a[1]);
-			case "pref": return a[1] + "=" + (PlayerPrefs.HasKey(a[1]) ? PlayerPrefs.GetString(a[1]) : "(none)") + "\n";
-			case "seed": UnityEngine.Random.seed = int.Parse(a[1]); break;
-			default: return "unknown command: " + a[0] + "\n";
+			case "where": return Where(words[1]);
+			case "pref": return words[1] + "=" + (PlayerPrefs.HasKey(words[1]) ? PlayerPrefs.GetString(words[1]) : "(none)") + "\n";
+			case "seed": UnityEngine.Random.seed = int.Parse(words[1]); break;
+			default: return "unknown command: " + words[0] + "\n";
 		}
 		return "";
 	}
