@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public class Transform : Component
 	{
-		Transform up;
+		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
@@ -13,18 +13,18 @@ namespace UnityEngine
 
 		public Transform parent
 		{
-			get { return up; }
+			get { return parentTransform; }
 			set
 			{
 				Vector3 p = position;
 				Quaternion r = rotation;
-				if (up != null)
-					up.children.Remove(this);
+				if (parentTransform != null)
+					parentTransform.children.Remove(this);
 				else
 					Engine.Roots.Remove(gameObject);
-				up = value;
-				if (up != null)
-					up.children.Add(this);
+				parentTransform = value;
+				if (parentTransform != null)
+					parentTransform.children.Add(this);
 				else
 					Engine.Roots.Add(gameObject);
 				position = p;
@@ -34,22 +34,22 @@ namespace UnityEngine
 
 		internal void Adopt(Transform parent)
 		{
-			up = parent;
+			parentTransform = parent;
 			parent.children.Add(this);
 		}
 
-		Vector3 lossyScale { get { return up == null ? localScale : Vector3.Scale(up.lossyScale, localScale); } }
+		Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
 
 		public Vector3 position
 		{
-			get { return up == null ? localPosition : up.TransformPoint(localPosition); }
-			set { localPosition = up == null ? value : up.InverseTransformPoint(value); }
+			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
+			set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
 		}
 
 		public Quaternion rotation
 		{
-			get { return up == null ? localRotation : up.rotation * localRotation; }
-			set { localRotation = up == null ? value : Quaternion.Inverse(up.rotation) * value; }
+			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
