@@ -70,8 +70,7 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>() where T : class
 		{
-			T c = FindInChildren<T>();
-			return c ?? GetComponent<T>();
+			return FindInChildren<T>() ?? GetComponent<T>();
 		}
 
 		internal T FindInChildren<T>() where T : class
