@@ -220,7 +220,7 @@ public partial class DiamondCore : MonoBehaviour {
 			if(showSoil >=9 && showSoil<=SOIL5DIAMOND){
 				switch((int)(showSoil-9)){
 				case 0:
-					m [line, column] = ((m [line, column] & CLEARSHAPE) & CLEARWITHFALLSOIL) | 9 | WITHFALLSOIL;
+					m [line, column] = ((m [line, column] & CLEARSHAPE) & CLEARWITHFALLSOIL) | SOIL1DIAMOND | WITHFALLSOIL;
 					break;
 				case 1:
 					m [line, column] = ((m [line, column] & CLEARSHAPE) & CLEARWITHFALLSOIL) | SOIL2DIAMOND | WITHFALLSOIL;

@@ -410,7 +410,7 @@ public partial class DiamondCore : MonoBehaviour {
 			}
 			// else沙
 			if (canMakeSoil) {
-				m[line, c] = 9;
+				m[line, c] = SOIL1DIAMOND;
 				// 3个关卡一个晶钻能力
 				if (sDimondNum < 3) {
 					if (canMakePower && fire > 0 && ProBig(fire)) {
