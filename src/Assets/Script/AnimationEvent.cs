@@ -12,7 +12,7 @@ public class AnimationEvent : MonoBehaviour {
 			Word.renderer.material.color = Color.white;
 			Word.GetComponent<TextMesh>().text = StringTable.tips[PlayerPrefs.GetInt("Language"),Random.Range(0,40)];
 		}
-		((UIManager)Camera.mainCamera.GetComponent<UIManager>()).enabled = false;	//关闭相机上的菜单控制
+		Camera.mainCamera.GetComponent<UIManager>().enabled = false;	//关闭相机上的菜单控制
 	}
 
 	
@@ -36,7 +36,7 @@ public class AnimationEvent : MonoBehaviour {
 			break;
 		case -1://退出场景动画播放完毕
 			Destroy (transform.parent.gameObject);
-			((UIManager)Camera.mainCamera.GetComponent<UIManager>()).enabled = true;	//打开菜单控制
+			Camera.mainCamera.GetComponent<UIManager>().enabled = true;	//打开菜单控制
 			AndroidPlugin.ShowHideAdBanner(false,false);//关闭广告
 			print ("AndroidPlugin.ShowHideAdBanner(false)");
 			break;
@@ -55,7 +55,7 @@ public class AnimationEvent : MonoBehaviour {
 		transform.parent.GetComponentInChildren<LoadAnimation>().Step = -1;			//设置动画播放速度
 		
 		transform.parent.GetComponentInChildren<LoadAnimation>().enabled = true;	//开启动画播放
-		((UIManager)Camera.mainCamera.GetComponent<UIManager>()).enabled = true;	//打开菜单控制
+		Camera.mainCamera.GetComponent<UIManager>().enabled = true;	//打开菜单控制
 		
 	}
 }

@@ -36,7 +36,7 @@ public class Expression : MonoBehaviour {
     {
 
         GetComponentInChildren<PackedSprite>().StopAnim();
-        GetComponentInChildren<PackedSprite>().PlayAnim("Animation" + (int)index);
+        GetComponentInChildren<PackedSprite>().PlayAnim("Animation" + index);
     }
 
     public void ChangeWord(string Text)

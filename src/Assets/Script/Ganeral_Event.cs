@@ -4,7 +4,7 @@ public class Ganeral_Event : MonoBehaviour {
 	public	string	SceneName;	//要加载的场景名称
 	// Use this for initialization
 	void Start () {
-		((UIManager)Camera.mainCamera.GetComponent<UIManager>()).enabled = false;	//关闭相机上的菜单控制
+		Camera.mainCamera.GetComponent<UIManager>().enabled = false;	//关闭相机上的菜单控制
 	}
 	
 	// Update is called once per frame
