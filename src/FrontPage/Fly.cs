@@ -29,14 +29,14 @@ public class Fly : MonoBehaviour {
 
 	}
 	
-	public void  AddTarger(Vector3 Target1) {
+	public void  AddTarger(Vector3 target) {
 		if (Target.Count > 0) {
-			Vector3 lastMatrix = (Vector3) Target[Target.Count-1];
-			if (Vector3.Distance(lastMatrix, Target1) < 1f)
+			Vector3 last = (Vector3) Target[Target.Count-1];
+			if (Vector3.Distance(last, target) < 1f)
 				return;
 		}
 		if(Target.Count < 10)
-		Target.Add(Target1);
+		Target.Add(target);
 	}
 
 	// Update is called once per frame

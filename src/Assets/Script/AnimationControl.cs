@@ -25,27 +25,23 @@ public class AnimationControl : MonoBehaviour
             return;
         }
 
-        Vector3 Target1;
-        Target1 = (Vector3)Target[0];
+        Vector3 target;
+        target = (Vector3)Target[0];
 
-        if (Vector3.Distance(Target1, transform.position) >= Speed)
+        if (Vector3.Distance(target, transform.position) >= Speed)
         {
-            float xT = Target1.x - transform.position.x;
-            float yT = Target1.y - transform.position.y;
-            float zT = Target1.z - transform.position.z;
+            float xT = target.x - transform.position.x;
+            float yT = target.y - transform.position.y;
+            float zT = target.z - transform.position.z;
             xT = xT > 0 ? 1 : (xT == 0 ? 0 : -1);
             yT = yT > 0 ? 1 : (yT == 0 ? 0 : -1);
             zT = zT > 0 ? 1 : (zT == 0 ? 0 : -1);
-            float vv1 = transform.position.x;
-            float vv2 = transform.position.y;
-            float vv3 = transform.position.z;
-            Vector3 p = new Vector3(vv1 + Speed * xT, vv2 + 1.0f * Speed * yT, vv3 + Speed * zT);
-            transform.position = p;
+            transform.position = new Vector3(transform.position.x + Speed * xT, transform.position.y + Speed * yT, transform.position.z + Speed * zT);
         }
         else
         {
-            transform.position = Target1;
-            Target.Remove(Target1);
+            transform.position = target;
+            Target.Remove(target);
             if (ScriptWithMethodToInvoke)
             {
                 ScriptWithMethodToInvoke.SendMessage(methodInvoke);
@@ -53,7 +49,7 @@ public class AnimationControl : MonoBehaviour
         }
     }
 
-    public void AddTarger(Vector3 Target1)
+    public void AddTarger(Vector3 target)
     {
         if (isLock == true)
         {
@@ -62,13 +58,13 @@ public class AnimationControl : MonoBehaviour
 
         if (Target.Count > 0)
         {
-            Vector3 Target2 = (Vector3)Target[Target.Count - 1];
+            Vector3 last = (Vector3)Target[Target.Count - 1];
 
-            Vector3 Target3 = Target2 - Target1;
-            if (Vector3.Distance(Target3, Vector3.zero) < 1.0f)
+            Vector3 offset = last - target;
+            if (Vector3.Distance(offset, Vector3.zero) < 1.0f)
                 return;
         }
         if (Target.Count < 10)
-            Target.Add(Target1);
+            Target.Add(target);
     }
 }

@@ -41,7 +41,7 @@ public class bejeweled_attribute : MonoBehaviour
         Bejeweled.DiamondAction &= ~Number;
     }
 
-    public void AddTarger(Vector3 Target1)
+    public void AddTarger(Vector3 target)
     {
         if (isLock == true)
         {
@@ -50,14 +50,14 @@ public class bejeweled_attribute : MonoBehaviour
 
         if (Target.Count > 0)
         {
-            Vector3 Target2 = (Vector3)Target[Target.Count - 1];
-            Vector3 Target3 = Target2 - Target1;
-            if (Vector3.Distance(Target3, Vector3.zero) < 1.0f)
+            Vector3 last = (Vector3)Target[Target.Count - 1];
+            Vector3 offset = last - target;
+            if (Vector3.Distance(offset, Vector3.zero) < 1.0f)
                 return;
         }
 
         if (Target.Count < 10)
-            Target.Add(Target1);
+            Target.Add(target);
     }
     void Update()
     {
