@@ -31,15 +31,15 @@ new Vector3(-1.23f,0.37f,-2)
 
     public void Back()
     {
-        string l = PlayerPrefs.GetString("BackTo");
+        string scene = PlayerPrefs.GetString("BackTo");
         GameObject go = (GameObject)Instantiate(Loading[PlayerPrefs.GetInt("Language")]);
-        go.GetComponentInChildren<Ganeral_Event>().SceneName = l;
+        go.GetComponentInChildren<Ganeral_Event>().SceneName = scene;
     }
     public void OnReward()
     {
-        string l = PlayerPrefs.GetString("BackTo");
+        string scene = PlayerPrefs.GetString("BackTo");
         GameObject go = (GameObject)Instantiate(Loading[PlayerPrefs.GetInt("Language")]);
-        go.GetComponentInChildren<Ganeral_Event>().SceneName = l;
+        go.GetComponentInChildren<Ganeral_Event>().SceneName = scene;
     }
 
     void ResourceOfHope()
@@ -91,9 +91,8 @@ new Vector3(-1.23f,0.37f,-2)
             go.transform.position = c.ScreenToWorldPoint(Input.mousePosition) - Vector3.back * 2;
             go.transform.Translate(Vector3.back);
             go.transform.localScale = Vector3.one;
-            int l = PlayerPrefs.GetInt("Language");
-            int iDf = PlayerPrefs.GetInt("Rewards_Flag" + Number);
-            go.GetComponent<DialogExplain>().Text = StringTable.CollectionExplain[l, Number];
+            int language = PlayerPrefs.GetInt("Language");
+            go.GetComponent<DialogExplain>().Text = StringTable.CollectionExplain[language, Number];
             go.GetComponentInChildren<TextMesh>().characterSize -= FontSize;
         }
         else
@@ -104,22 +103,21 @@ new Vector3(-1.23f,0.37f,-2)
             go.transform.position = transform.TransformPoint(Position);
             go.transform.Translate(Vector3.back);
             go.transform.localScale = Vector3.one;
-            int l = PlayerPrefs.GetInt("Language");
-            int iDf = PlayerPrefs.GetInt("Rewards_Flag" + Number);
-            go.GetComponent<DialogExplain>().Text = StringTable.CollectionExplain[l, Number];
+            int language = PlayerPrefs.GetInt("Language");
+            go.GetComponent<DialogExplain>().Text = StringTable.CollectionExplain[language, Number];
             go.GetComponentInChildren<TextMesh>().characterSize -= FontSize;
         } 
     }
 
     void GameDate()
     {
-        GameObject go = (GameObject)Instantiate(GameDateDialog);
+        Instantiate(GameDateDialog);
     }
 
 
     void Photo()
     {
-        GameObject go = (GameObject)Instantiate(PhotoPrefab);
+        Instantiate(PhotoPrefab);
     }
 
 }

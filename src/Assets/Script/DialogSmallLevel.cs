@@ -22,8 +22,6 @@ public class DialogSmallLevel : MonoBehaviour {
 		}else {
 			transform.GetComponent<AudioSource>().Stop();
 		}
-		Tool t = new Tool();
-		
 		int	mLevel = PlayerPrefs.GetInt("Level",1);
 		int	chip   = PlayerPrefs.GetInt("chip",1);
 		
@@ -34,19 +32,19 @@ public class DialogSmallLevel : MonoBehaviour {
 		
 		int Language = PlayerPrefs.GetInt("Language");
 		
-		Tool bbb = new Tool();
+		Tool tool = new Tool();
 		
 		
-		PlayerPrefs.SetInt("LevelMode",bbb.levelMode[mLevel-1,chip-1]);
+		PlayerPrefs.SetInt("LevelMode",tool.levelMode[mLevel-1,chip-1]);
 		
-		print ("LevelMode="+bbb.levelMode[mLevel-1,chip-1]);
+		print ("LevelMode="+tool.levelMode[mLevel-1,chip-1]);
 		
 		
 		if (chip < 8 || chip == 9) {//判断是否为挑战关卡
-			if (bbb.levelMode [mLevel - 1, chip - 1] == 1) {//判断该关卡为水火模式
-				TargetDigit.GetComponent<TargetDepth> ().SetScore (bbb.digData [bbb.levelDiffcultyNum [mLevel - 1, chip - 1]]);
+			if (tool.levelMode [mLevel - 1, chip - 1] == 1) {//判断该关卡为水火模式
+				TargetDigit.GetComponent<TargetDepth> ().SetScore (tool.digData [tool.levelDiffcultyNum [mLevel - 1, chip - 1]]);
 			} else {//该万圣窟模式
-				TargetDigit.GetComponent<TargetDepth> ().SetScore (bbb.monsterData [bbb.levelDiffcultyNum [mLevel - 1, chip - 1], 0]);
+				TargetDigit.GetComponent<TargetDepth> ().SetScore (tool.monsterData [tool.levelDiffcultyNum [mLevel - 1, chip - 1], 0]);
 			}
 		} else {//当不是挑战关卡时，调整位置
 			General.transform.localScale *=0;
@@ -60,9 +58,9 @@ public class DialogSmallLevel : MonoBehaviour {
 			MaxCombo[1].GetComponent<TextMesh>().text  = "-----";
 		}else {
 			int	BasttimeS = PlayerPrefs.GetInt("GameTime"+levelId);
-			int bh = BasttimeS/60;
-			int bS = BasttimeS%60;
-			Basttime[1].GetComponent<TextMesh>().text	= bh + "'" + bS + "\"";
+			int minutes = BasttimeS/60;
+			int seconds = BasttimeS%60;
+			Basttime[1].GetComponent<TextMesh>().text	= minutes + "'" + seconds + "\"";
 			MaxCombo[1].GetComponent<TextMesh>().text	= "X" + PlayerPrefs.GetInt("MaxCombo"+levelId);
 		}
 		
