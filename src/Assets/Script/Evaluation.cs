@@ -17,29 +17,29 @@ public class Evaluation : MonoBehaviour {
 	}
     public void RateNow()
     {
-        ObjectMove t = this.GetComponentInChildren<ObjectMove>();
-        Vector3 position = t.transform.position;
-        t.AddTarger(position+Vector3.up*5);
-        t.AutoDestroy = true;
+        ObjectMove move = this.GetComponentInChildren<ObjectMove>();
+        Vector3 position = move.transform.position;
+        move.AddTarger(position+Vector3.up*5);
+        move.AutoDestroy = true;
         PlayerPrefs.SetInt("EvaluationShow", 2);
 
         AndroidPlugin.Rate("com.example.treasurebeauty2.languagepack.china");
     }
     public void RateNo()
     {
-        ObjectMove t = this.GetComponentInChildren<ObjectMove>();
-        Vector3 position = t.transform.position;
-        t.AddTarger(position+Vector3.up*5);
-        t.AutoDestroy = true;
+        ObjectMove move = this.GetComponentInChildren<ObjectMove>();
+        Vector3 position = move.transform.position;
+        move.AddTarger(position+Vector3.up*5);
+        move.AutoDestroy = true;
         PlayerPrefs.SetInt("EvaluationShow", 3);
     }    
 
     public void RateNext()
     {
-        ObjectMove t = this.GetComponentInChildren<ObjectMove>();
-        Vector3 position = t.transform.position;
-        t.AddTarger(position + Vector3.up * 5);
-        t.AutoDestroy = true;
+        ObjectMove move = this.GetComponentInChildren<ObjectMove>();
+        Vector3 position = move.transform.position;
+        move.AddTarger(position + Vector3.up * 5);
+        move.AutoDestroy = true;
     }
 
 

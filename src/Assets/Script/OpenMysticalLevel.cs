@@ -17,8 +17,8 @@ public class OpenMysticalLevel : MonoBehaviour {
 	
 	bool isGrade(){
 		for (int i = 0; i < 8; i++) {
-			int a = PlayerPrefs.GetInt("GameGrade"+(SelfLevel * 10 + i + 1));
-			if (a < 3) {
+			int grade = PlayerPrefs.GetInt("GameGrade"+(SelfLevel * 10 + i + 1));
+			if (grade < 3) {
 				return false;
 			}
 		}
@@ -31,9 +31,9 @@ public class OpenMysticalLevel : MonoBehaviour {
 	
 	void Play(){
 		GetComponent<Animation>().enabled = true;
-		PackedSprite a = GetComponent<PackedSprite>();
-		if (a) {
-			a.enabled = true;
+		PackedSprite sprite = GetComponent<PackedSprite>();
+		if (sprite) {
+			sprite.enabled = true;
 		}
 	}
 }

@@ -22,16 +22,16 @@ public class TargetDepth : MonoBehaviour {
 			}
 		}
 		
-		string TargetDepth = mScore.ToString();
-		int strLength = TargetDepth.Length - 1;
-		int tiem = 0;
-		foreach (char ch  in TargetDepth) {
-			int a = ch - 48;
-			Transform mTransform = transform.FindChild("Score_"+(strLength - tiem));
+		string digits = mScore.ToString();
+		int strLength = digits.Length - 1;
+		int index = 0;
+		foreach (char ch  in digits) {
+			int digit = ch - 48;
+			Transform mTransform = transform.FindChild("Score_"+(strLength - index));
 			if (mTransform) {
-				mTransform.renderer.material.mainTexture = Number[a];
+				mTransform.renderer.material.mainTexture = Number[digit];
 			}
-			tiem++;
+			index++;
 		}
 	}
 }
