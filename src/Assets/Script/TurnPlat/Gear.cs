@@ -565,12 +565,12 @@ public class Gear : MonoBehaviour {
 
     public void isBuy()
     {
-        GameObject ExitDialog = Instantiate(DialogPrefab[PlayerPrefs.GetInt("Language")]) as GameObject;
-        ExitDialog.transform.parent = transform;
-        ExitDialog.transform.localScale = Vector3.one;
-        ExitDialog.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
-        ExitDialog.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-        ExitDialog.GetComponent<Dialog>().Text = StringTable.DialogLanguage[PlayerPrefs.GetInt("Language")];
+        GameObject confirmDialog = Instantiate(DialogPrefab[PlayerPrefs.GetInt("Language")]) as GameObject;
+        confirmDialog.transform.parent = transform;
+        confirmDialog.transform.localScale = Vector3.one;
+        confirmDialog.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
+        confirmDialog.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
+        confirmDialog.GetComponent<Dialog>().Text = StringTable.DialogLanguage[PlayerPrefs.GetInt("Language")];
         DisableButton();
     }
     public void OnCancel()
