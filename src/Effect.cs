@@ -23,7 +23,6 @@ public class Effect : MonoBehaviour {
 	float _isUser=0.5f;
 	
 	void Start () {
-		float Unit = Screen.width/100f;
 		 MaxLevel = PlayerPrefs.GetInt("MaxLevel",11);
 		if(SelfLevel > (MaxLevel/10))
 		{
@@ -225,27 +224,27 @@ public class Effect : MonoBehaviour {
 		
 		if(((SelfLevel*10)+1) > MaxLevel)
 		{
-			GameObject go1  = (GameObject)Instantiate(DialogPrefab[PlayerPrefs.GetInt("Language")]);
-            go1.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
-            go1.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
-            go1.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            go1.GetComponent<Dialog>().Mode = 1;
-            go1.transform.parent = transform;
-            go1.transform.localScale = Vector3.one;
+			GameObject go  = (GameObject)Instantiate(DialogPrefab[PlayerPrefs.GetInt("Language")]);
+            go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
+            go.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
+            go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
+            go.GetComponent<Dialog>().Mode = 1;
+            go.transform.parent = transform;
+            go.transform.localScale = Vector3.one;
 			DisableAllButton();
 		}
 		else
 		{
-		Tool _Tool = new Tool();
+		Tool tool = new Tool();
   
 		PlayerPrefs.SetInt("ChallengeMode",0);
 		PlayerPrefs.SetInt("Level", SelfLevel);
 		PlayerPrefs.SetInt("chip", 1);
 
 		
-		PlayerPrefs.SetInt("LevelMode",_Tool.levelMode[SelfLevel-1,0]);
+		PlayerPrefs.SetInt("LevelMode",tool.levelMode[SelfLevel-1,0]);
 		GameObject goObject;
-		if(_Tool.levelMode[SelfLevel-1,0] == 1)
+		if(tool.levelMode[SelfLevel-1,0] == 1)
 		{
 			goObject = (GameObject)Instantiate(SecondDialog);
 		}
@@ -286,16 +285,16 @@ public class Effect : MonoBehaviour {
 		else
 		{
 		
-		Tool _Tool = new Tool();
+		Tool tool = new Tool();
 
 		
 		PlayerPrefs.SetInt("ChallengeMode",0);
 		PlayerPrefs.SetInt("Level", SelfLevel);
 		PlayerPrefs.SetInt("chip", 2);
 		
-		PlayerPrefs.SetInt("LevelMode",_Tool.levelMode[SelfLevel-1,1]);
+		PlayerPrefs.SetInt("LevelMode",tool.levelMode[SelfLevel-1,1]);
 			GameObject goObject;
-		if(_Tool.levelMode[SelfLevel-1,1] == 1)
+		if(tool.levelMode[SelfLevel-1,1] == 1)
 		{
 			goObject = (GameObject)Instantiate(SecondDialog);
 		}
@@ -329,17 +328,17 @@ public class Effect : MonoBehaviour {
 		else
 		{
 		
-		Tool _Tool = new Tool();
+		Tool tool = new Tool();
 		
    
 		PlayerPrefs.SetInt("ChallengeMode",0);
 		PlayerPrefs.SetInt("Level", SelfLevel);
 		PlayerPrefs.SetInt("chip", 3);
 		
-		PlayerPrefs.SetInt("LevelMode",_Tool.levelMode[SelfLevel-1,2]);
+		PlayerPrefs.SetInt("LevelMode",tool.levelMode[SelfLevel-1,2]);
 
 			GameObject goObject;
-		if(_Tool.levelMode[SelfLevel-1,2] == 1)
+		if(tool.levelMode[SelfLevel-1,2] == 1)
 		{
 			goObject = (GameObject)Instantiate(SecondDialog);
 		}
@@ -372,17 +371,17 @@ public class Effect : MonoBehaviour {
 		else
 		{
 		
-		Tool _Tool = new Tool();
+		Tool tool = new Tool();
 
         
 		PlayerPrefs.SetInt("ChallengeMode",0);
 		PlayerPrefs.SetInt("Level", SelfLevel);
 		PlayerPrefs.SetInt("chip", 4);
 
-		PlayerPrefs.SetInt("LevelMode",_Tool.levelMode[SelfLevel-1,3]);
+		PlayerPrefs.SetInt("LevelMode",tool.levelMode[SelfLevel-1,3]);
 		
 		GameObject goObject;
-		if(_Tool.levelMode[SelfLevel-1,3] == 1)
+		if(tool.levelMode[SelfLevel-1,3] == 1)
 		{
 			goObject = (GameObject)Instantiate(SecondDialog);
 		}
@@ -415,18 +414,18 @@ public class Effect : MonoBehaviour {
 		else
 		{
 		
-		Tool _Tool = new Tool();
+		Tool tool = new Tool();
 		
  
 		PlayerPrefs.SetInt("ChallengeMode",0);
 		PlayerPrefs.SetInt("Level", SelfLevel);
 		PlayerPrefs.SetInt("chip", 5);
 
-		PlayerPrefs.SetInt("LevelMode",_Tool.levelMode[SelfLevel-1,4]);
+		PlayerPrefs.SetInt("LevelMode",tool.levelMode[SelfLevel-1,4]);
 		
 		
 			GameObject goObject;
-		if(_Tool.levelMode[SelfLevel-1,4] == 1)
+		if(tool.levelMode[SelfLevel-1,4] == 1)
 		{
 			goObject = (GameObject)Instantiate(SecondDialog);
 		}
@@ -459,17 +458,17 @@ public class Effect : MonoBehaviour {
 		else
 		{
 		
-		Tool _Tool = new Tool();
+		Tool tool = new Tool();
 		
       
 		PlayerPrefs.SetInt("ChallengeMode",0);
 		PlayerPrefs.SetInt("Level", SelfLevel);
 		PlayerPrefs.SetInt("chip", 6);
 
-		PlayerPrefs.SetInt("LevelMode",_Tool.levelMode[SelfLevel-1,5]);
+		PlayerPrefs.SetInt("LevelMode",tool.levelMode[SelfLevel-1,5]);
 		
 		GameObject goObject;
-		if(_Tool.levelMode[SelfLevel-1,5] == 1)
+		if(tool.levelMode[SelfLevel-1,5] == 1)
 		{
 			goObject = (GameObject)Instantiate(SecondDialog);
 		}
@@ -503,17 +502,17 @@ public class Effect : MonoBehaviour {
 		{
 		
 		
-		Tool _Tool = new Tool();
+		Tool tool = new Tool();
 		
   
 		PlayerPrefs.SetInt("ChallengeMode",0);
 		PlayerPrefs.SetInt("Level", SelfLevel);
 		PlayerPrefs.SetInt("chip", 7);
 
-		PlayerPrefs.SetInt("LevelMode",_Tool.levelMode[SelfLevel-1,6]);
+		PlayerPrefs.SetInt("LevelMode",tool.levelMode[SelfLevel-1,6]);
 		
 		GameObject goObject;
-		if(_Tool.levelMode[SelfLevel-1,6] == 1)
+		if(tool.levelMode[SelfLevel-1,6] == 1)
 		{
 			goObject = (GameObject)Instantiate(SecondDialog);
 		}
@@ -547,9 +546,6 @@ public class Effect : MonoBehaviour {
 		{
 		
 		
-		Tool _Tool = new Tool();
-
-   
 		PlayerPrefs.SetInt("ChallengeMode",0);
 		PlayerPrefs.SetInt("Level", SelfLevel);
 		PlayerPrefs.SetInt("chip", 8);
@@ -565,12 +561,12 @@ public class Effect : MonoBehaviour {
 	private bool isGrade()
 	{
 		
-		int _isGrade=0;
+		int grade=0;
 		for(int i=0;i<8;i++)
 		{
-			_isGrade = PlayerPrefs.GetInt("GameGrade"+((SelfLevel*10)+ (i+1)));
+			grade = PlayerPrefs.GetInt("GameGrade"+((SelfLevel*10)+ (i+1)));
 			
-			 if(_isGrade< 3)
+			 if(grade< 3)
 			{return false;}
 			
 	}
@@ -583,41 +579,41 @@ public class Effect : MonoBehaviour {
 		
 		   	if(isGrade() == false)
 			{
-				GameObject go1  = (GameObject)Instantiate(DialogPrefab[PlayerPrefs.GetInt("Language")]);
-            go1.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
-            go1.GetComponent<Dialog>().Text = StringTable.TipMystical[PlayerPrefs.GetInt("Language")];
-            go1.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-			go1.GetComponent<Dialog>().Mode = 1;
-            go1.transform.parent = transform;
-			go1.transform.localScale = Vector3.one;
+				GameObject go  = (GameObject)Instantiate(DialogPrefab[PlayerPrefs.GetInt("Language")]);
+            go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
+            go.GetComponent<Dialog>().Text = StringTable.TipMystical[PlayerPrefs.GetInt("Language")];
+            go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
+			go.GetComponent<Dialog>().Mode = 1;
+            go.transform.parent = transform;
+			go.transform.localScale = Vector3.one;
 			DisableAllButton();
 			return;
 			}
 		if(((SelfLevel*10)+9) > MaxLevel)
 		{
-			GameObject go1  = (GameObject)Instantiate(DialogPrefab[PlayerPrefs.GetInt("Language")]);
-            go1.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
-            go1.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
-            go1.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            go1.GetComponent<Dialog>().Mode = 1;
-            go1.transform.parent = transform;
-            go1.transform.localScale = Vector3.one;
+			GameObject go  = (GameObject)Instantiate(DialogPrefab[PlayerPrefs.GetInt("Language")]);
+            go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
+            go.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
+            go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
+            go.GetComponent<Dialog>().Mode = 1;
+            go.transform.parent = transform;
+            go.transform.localScale = Vector3.one;
 			DisableAllButton();
 		}
 		else
 		{
 		
-		Tool _Tool = new Tool();
+		Tool tool = new Tool();
 		
  
 		PlayerPrefs.SetInt("ChallengeMode",0);
 		PlayerPrefs.SetInt("Level", SelfLevel);
 		PlayerPrefs.SetInt("chip", 9);
 
-		PlayerPrefs.SetInt("LevelMode",_Tool.levelMode[SelfLevel-1,8]);
+		PlayerPrefs.SetInt("LevelMode",tool.levelMode[SelfLevel-1,8]);
 		
 		GameObject goObject;
-		if(_Tool.levelMode[SelfLevel-1,8] == 1)
+		if(tool.levelMode[SelfLevel-1,8] == 1)
 		{
 			goObject = (GameObject)Instantiate(SecondDialog);
 		}
