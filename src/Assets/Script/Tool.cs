@@ -469,23 +469,23 @@ public class Tool
 
     public int GetPowerDiamondValue(int l)
     {
-        int coin = 0;
+        int seconds = 0;
         switch (l)
         {
             case 0:
-                coin = 0;
+                seconds = 0;
                 break;
             case 1:
-                coin = 5;
+                seconds = 5;
                 break;
             case 2:
-                coin = 10;
+                seconds = 10;
                 break;
             case 3:
-                coin = 15;
+                seconds = 15;
                 break;
         }
-        return coin;
+        return seconds;
     }
 
     public int GetGoldoreValue(int l)
