@@ -6,7 +6,7 @@ public class fluctuate : MonoBehaviour {
 	
 	private Vector3 Taget;//目标位置
 	
-	private int z = -1;
+	private int direction = -1;
 	
 	// Use this for initialization
 	void Start () {
@@ -15,10 +15,10 @@ public class fluctuate : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {//使此物体进行上下震荡运动
-		Vector3 tagetTemp = Vector3.up * ((Angle += z*1) * 0.001f);
+		Vector3 offset = Vector3.up * ((Angle += direction) * 0.001f);
 		if (Angle> 20 || Angle<-20) {
-			z*=-1;
+			direction*=-1;
 		}
-		transform.localPosition = Taget + tagetTemp;
+		transform.localPosition = Taget + offset;
 	}
 }
