@@ -262,7 +262,7 @@ public class Effect : MonoBehaviour {
 	}
 	void OnAccept(int ID)
 	{
-		if (ID == 0) {
+		if (ID == DialogSmallLevel.ID_OK) {
 			GameObject goLoading = (GameObject)Instantiate(Loading[PlayerPrefs.GetInt("Language",0)]);
 			goLoading.GetComponentInChildren<AnimationEvent>().SceneName = "PlayScene";
 		}
