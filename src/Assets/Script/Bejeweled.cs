@@ -306,12 +306,12 @@ public partial class Bejeweled : MonoBehaviour {
         Fall_m = Diamond_core.GetFallArray();
         if (Diamond_core.GetIsHasSuperEnergyExplode())
         {
-            System.Array.Clear(superEnergyArray, 0, ((int)DiamondCore.NORMALDIAMONDNUM + 1) * 64);
+            System.Array.Clear(superEnergyArray, 0, (DiamondCore.NORMALDIAMONDNUM + 1) * 64);
             System.Array.Clear(superEnergyCount, 0, superEnergyCount.Length);
         }
         if (Diamond_core.GetIsHasMysteryExplode())
         {
-            System.Array.Clear(MysteriousArray, 0, ((int)DiamondCore.NORMALDIAMONDNUM + 1) * 64);
+            System.Array.Clear(MysteriousArray, 0, (DiamondCore.NORMALDIAMONDNUM + 1) * 64);
             System.Array.Clear(MysteriousCount, 0, superEnergyCount.Length); 
         }
         RotateDiamond();
@@ -357,9 +357,9 @@ public partial class Bejeweled : MonoBehaviour {
                 SlowForRise = RiseSoil();
                 NewRiseDiamondFlag = false;
             }
-            for (int y = 0; y < (int)lineNum; y++)
+            for (int y = 0; y < lineNum; y++)
             {
-                for (int x = 0; x < (int)columnNum; x++)
+                for (int x = 0; x < columnNum; x++)
                 {
                     if ((m[y, x] & 0x8000) == 0x8000)//计算钻石从土中升起的数组
                     {
@@ -934,7 +934,7 @@ public partial class Bejeweled : MonoBehaviour {
         if (haveSuperEnergy)
         {
             haveSuperEnergy = false;
-            for (int shape = 0; shape < (int)DiamondCore.NORMALDIAMONDNUM + 1; shape++)
+            for (int shape = 0; shape < DiamondCore.NORMALDIAMONDNUM + 1; shape++)
             {
                 float delayTime = 0;
                 if (superEnergyCount[shape] != 0)
@@ -960,7 +960,7 @@ public partial class Bejeweled : MonoBehaviour {
                     SuperEnergyPlaying = true;
                 }
             }
-            System.Array.Clear(superEnergyArray, 0, ((int)DiamondCore.NORMALDIAMONDNUM + 1) * 64);
+            System.Array.Clear(superEnergyArray, 0, (DiamondCore.NORMALDIAMONDNUM + 1) * 64);
             System.Array.Clear(superEnergyCount, 0, superEnergyCount.Length);
         }
     }
@@ -970,7 +970,7 @@ public partial class Bejeweled : MonoBehaviour {
         if (haveMysterious)
         {
             haveMysterious = false;
-            for (int mysteriousIndex = 0; mysteriousIndex < (int)DiamondCore.NORMALDIAMONDNUM + 1; mysteriousIndex++)
+            for (int mysteriousIndex = 0; mysteriousIndex < DiamondCore.NORMALDIAMONDNUM + 1; mysteriousIndex++)
             {
                 float delayTime = 0;
                 if (MysteriousCount[mysteriousIndex] != 0)
@@ -1017,7 +1017,7 @@ public partial class Bejeweled : MonoBehaviour {
                     MysteriousPlaying = true;
                 }
             }
-            System.Array.Clear(MysteriousArray, 0, ((int)DiamondCore.NORMALDIAMONDNUM + 1) * 64);
+            System.Array.Clear(MysteriousArray, 0, (DiamondCore.NORMALDIAMONDNUM + 1) * 64);
             System.Array.Clear(MysteriousCount, 0, superEnergyCount.Length);
         }
     }
@@ -1237,7 +1237,7 @@ public partial class Bejeweled : MonoBehaviour {
         SpiralAnimation();
         soilRisePosition = -1;
         haveEffectDiamondShow = true;
-        for (int y = 0; y < (int)lineNum; y++)
+        for (int y = 0; y < lineNum; y++)
         {
             if (y >= Diamond_core.beginNewSoilLine)
             {
@@ -1246,7 +1246,7 @@ public partial class Bejeweled : MonoBehaviour {
                     MoveSpeed = 0.04f * (lineNum - y);
                     soilRisePosition = y;
                 }
-                for (int x = 0; x < (int)columnNum; x++)
+                for (int x = 0; x < columnNum; x++)
                 {
                     if (RiseGameObjectTemp[y - soilRisePosition, x])//如果已经被创建则销毁
                     {
@@ -1308,9 +1308,9 @@ public partial class Bejeweled : MonoBehaviour {
 
     GameObject FindObject(Vector3 Postion)
     {
-        for (int y = 0; y < (int)lineNum; y++)
+        for (int y = 0; y < lineNum; y++)
         {
-            for (int x = 0; x < (int)columnNum; x++)
+            for (int x = 0; x < columnNum; x++)
             {
                 Vector3 postionValue = Diamond_M[y, x].transform.position - Postion;
                 if (Vector3.Distance(postionValue, Vector3.zero) < 1)
