@@ -145,7 +145,7 @@ public partial class Bejeweled : MonoBehaviour {
     bool firstShowInsectBoss = true;
     int language;
     long Pretime = -1L;
-    bool flag = true;
+    bool firstGuideEffect = true;
     bool bigBoomFlag;
     GameObject mySpotLight;
     GameObject mySpotLight2;
@@ -563,26 +563,26 @@ public partial class Bejeweled : MonoBehaviour {
             if (Diamond_core.GetIsSuperStarExploder())
             {
                 SuperStarPlaying = true;
-                float temp = transformTemp.position.x;
-                float temp2 = transformTemp.position.y;
+                float explodeX = transformTemp.position.x;
+                float explodeY = transformTemp.position.y;
                 if (i == 0)
                 {
-                    temp2 = -4;
+                    explodeY = -4;
                 }
                 if (i == lineNum - 1)
                 {
-                    temp2 = -24;
+                    explodeY = -24;
                 }
                 if (j == 0)
                 {
-                    temp = 4;
+                    explodeX = 4;
                 }
                 if (j == columnNum - 1)
                 {
-                    temp = 24;
+                    explodeX = 24;
                 }
-                Instantiate(CataclysmgemExplodePrefab[1], new Vector3(columnCenter, temp2, transformTemp.position.z), Quaternion.identity);
-                Instantiate(CataclysmgemExplodePrefab[2], new Vector3(temp, lineCenter, transformTemp.position.z), Quaternion.identity);
+                Instantiate(CataclysmgemExplodePrefab[1], new Vector3(columnCenter, explodeY, transformTemp.position.z), Quaternion.identity);
+                Instantiate(CataclysmgemExplodePrefab[2], new Vector3(explodeX, lineCenter, transformTemp.position.z), Quaternion.identity);
                 ClearEffect(i, j, 0);
             }
             if (!DiamondTemp.CompareTag(SuperStarTag))
@@ -725,9 +725,9 @@ public partial class Bejeweled : MonoBehaviour {
                 }
                 if (i > 0)
                 {
-                    GameObject rare = Diamond_M[i - 1, j];
+                    GameObject swapDiamond = Diamond_M[i - 1, j];
                     Diamond_M[i - 1, j] = Diamond_M[i, j];
-                    Diamond_M[i, j] = rare;
+                    Diamond_M[i, j] = swapDiamond;
                     SetSound("Sound103");
                 }
                 else
@@ -846,8 +846,8 @@ public partial class Bejeweled : MonoBehaviour {
             Vector3 Not_Magic = new Vector3(29, -1, 0);//非大力神钻石位置
             float xdirection = Not_Magic.x - transformTemp.position.x;
             float ydirection = Not_Magic.y - transformTemp.position.y;
-            float count = (ydirection + 0.00001f) / (xdirection + 0.00001f);
-            float jiaodu = Mathf.Atan(count) * 180 / Mathf.PI;
+            float slope = (ydirection + 0.00001f) / (xdirection + 0.00001f);
+            float jiaodu = Mathf.Atan(slope) * 180 / Mathf.PI;
             if (xdirection >= 0)
             {
                 jiaodu = jiaodu + 180;
@@ -944,8 +944,8 @@ public partial class Bejeweled : MonoBehaviour {
 
                         float xdirection = superEnergyArray[shape, 0].x - superEnergyArray[shape, superCount].x;
                         float ydirection = superEnergyArray[shape, 0].y - superEnergyArray[shape, superCount].y;
-                        float count = (ydirection + 0.00001f) / (xdirection + 0.00001f);
-                        float jiaodu = Mathf.Atan(count) * 180 / Mathf.PI;
+                        float slope = (ydirection + 0.00001f) / (xdirection + 0.00001f);
+                        float jiaodu = Mathf.Atan(slope) * 180 / Mathf.PI;
                         if (xdirection >= 0)
                         {
                             jiaodu = jiaodu + 180;
@@ -979,8 +979,8 @@ public partial class Bejeweled : MonoBehaviour {
                     {
                         float xdirection = MysteriousArray[0, 0].x - MysteriousArray[mysteriousIndex, mCount].x;
                         float ydirection = MysteriousArray[0, 0].y - MysteriousArray[mysteriousIndex, mCount].y;
-                        float count = (ydirection + 0.00001f) / (xdirection + 0.00001f);
-                        float jiaodu = Mathf.Atan(count) * 180 / Mathf.PI;
+                        float slope = (ydirection + 0.00001f) / (xdirection + 0.00001f);
+                        float jiaodu = Mathf.Atan(slope) * 180 / Mathf.PI;
                         if (xdirection >= 0)
                         {
                             jiaodu = jiaodu + 180;
@@ -1287,22 +1287,22 @@ public partial class Bejeweled : MonoBehaviour {
     {
         if (fall)//如果是掉落
         {
-            GameObject rare = Diamond_M[y, x];
+            GameObject swapDiamond = Diamond_M[y, x];
             for (int i = y; i > 0; i--)
             {
                 Diamond_M[i, x] = Diamond_M[i - 1, x];
             }
-            Diamond_M[0, x] = rare;//底线钻石改变
+            Diamond_M[0, x] = swapDiamond;//底线钻石改变
 
         }
         else//如果是升起
         {
-            GameObject rare = Diamond_M[0, x];//顶线钻石改变
+            GameObject swapDiamond = Diamond_M[0, x];//顶线钻石改变
             for (int i = 0; i < y; i++)
             {
                 Diamond_M[i, x] = Diamond_M[i + 1, x];
             }
-            Diamond_M[y, x] = rare;
+            Diamond_M[y, x] = swapDiamond;
         }
     }
 
@@ -1452,18 +1452,18 @@ public partial class Bejeweled : MonoBehaviour {
         int maxy = 0;
         int x;
         int y;
-        bool flag = false;
+        bool foundRelic = false;
         for (int i = 0; i <= 7; i++)
         {
             for (int j = 0; j < lineNum; j++)
             {
                 if ((bossArray[i, j] & 0x10) == 0x10)
                 {
-                    if (!flag)
+                    if (!foundRelic)
                     {
                         minx = j;
                         miny = i;
-                        flag = true;
+                        foundRelic = true;
                     }
                     maxx = j;
                     maxy = i;
@@ -1643,12 +1643,12 @@ public partial class Bejeweled : MonoBehaviour {
     {
         if (isReward())
         {
-            GameObject Tempgameobject = (GameObject)Instantiate(RewardPrefab);
-            Tempgameobject.transform.position = new Vector3(-50, -50, -5);
-            Tempgameobject.GetComponent<ObjectMove>().AddTarger(new Vector3(12, -12, -5));
-            Tempgameobject.GetComponentInChildren<UIButton>().scriptWithMethodToInvoke = this;
-            Tempgameobject.GetComponentInChildren<UIButton>().methodToInvoke = "Reward_OK";
-            Tempgameobject.name = "Rewards";
+            GameObject rewardGameObject = (GameObject)Instantiate(RewardPrefab);
+            rewardGameObject.transform.position = new Vector3(-50, -50, -5);
+            rewardGameObject.GetComponent<ObjectMove>().AddTarger(new Vector3(12, -12, -5));
+            rewardGameObject.GetComponentInChildren<UIButton>().scriptWithMethodToInvoke = this;
+            rewardGameObject.GetComponentInChildren<UIButton>().methodToInvoke = "Reward_OK";
+            rewardGameObject.name = "Rewards";
         }
         else
         {
@@ -1732,15 +1732,15 @@ public partial class Bejeweled : MonoBehaviour {
         BroadcastMessage("DisableButton");
     }
 
-    void SetSound(string str)
+    void SetSound(string soundName)
     {
         if (ButtonCtrl.SoundState)
         {
-            GameObject.Find("Sound").transform.FindChild(str).GetComponent<AudioSource>().Play();
+            GameObject.Find("Sound").transform.FindChild(soundName).GetComponent<AudioSource>().Play();
         }
         else
         {
-            GameObject.Find("Sound").transform.FindChild(str).GetComponent<AudioSource>().Stop();
+            GameObject.Find("Sound").transform.FindChild(soundName).GetComponent<AudioSource>().Stop();
         }
     }
 
@@ -2117,9 +2117,9 @@ public partial class Bejeweled : MonoBehaviour {
     {
         if (!Diamond_core.isGuideing)
             return;
-        if (flag)
+        if (firstGuideEffect)
         {
-            flag = false;
+            firstGuideEffect = false;
             mySpotLight = (GameObject)Instantiate(SpotLightPrefab, new Vector3(0, 0, 0), Quaternion.identity);
             if (Diamond_core.digGuide >= 0)
             {
