@@ -361,7 +361,7 @@ public partial class Bejeweled : MonoBehaviour {
             {
                 for (int x = 0; x < columnNum; x++)
                 {
-                    if ((m[y, x] & 0x8000) == 0x8000)//计算钻石从土中升起的数组
+                    if ((m[y, x] & DiamondCore.WITHCHANGE) == DiamondCore.WITHCHANGE)//计算钻石从土中升起的数组
                     {
                        
                         if (rareFlag)
@@ -379,7 +379,7 @@ public partial class Bejeweled : MonoBehaviour {
                     else//正常的钻石动画和特效
                     {
                         transformTemp = Diamond_M[y, x].transform;
-                        diamondShape = m[y, x] & 0xff;
+                        diamondShape = m[y, x] & DiamondCore.GETSHAPE;
                         CenterPlay(y, x);
                         UpdateDiamond(y, x);
                         Hint(y, x);
@@ -483,11 +483,11 @@ public partial class Bejeweled : MonoBehaviour {
 
     void ForEmptyDiamond(int i, int j)
     {
-        if (diamondShape == 0)
+        if (diamondShape == DiamondCore.EMPTYDIAMOND)
         {
             ClearEffect(i, j, 0);
             Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetAll(0);
-            long nextShape = Fall_m[(lineNum - FallY[j] - 1), j] & 0xff;
+            long nextShape = Fall_m[(lineNum - FallY[j] - 1), j] & DiamondCore.GETSHAPE;
             //下落铺钻石
             Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetTexture(nextShape);
             if (clearSoilFlag)
@@ -551,14 +551,14 @@ public partial class Bejeweled : MonoBehaviour {
     void ChangeToEffectDiamond(GameObject DiamondTemp, int i, int j)
     {
         // 初始化金币特效
-        if ((m[i, j] & 0x400000000) != 0x400000000 && (m[i, j] & 0x20000000) == 0x20000000 && !DiamondTemp.CompareTag(CoinTag))
+        if ((m[i, j] & DiamondCore.WITHFLY) != DiamondCore.WITHFLY && (m[i, j] & DiamondCore.WITHCOINDIAMOND) == DiamondCore.WITHCOINDIAMOND && !DiamondTemp.CompareTag(CoinTag))
         {
             DiamondTemp.GetComponent<DiamondAndSoilCtrl>().SetCoin();
             DiamondTemp.tag = CoinTag;
             DiamondTemp.transform.position = transformTemp.position;
         }
         // 初始化超级钻石特效
-        if ((m[i, j] & 0x400000) == 0x400000)
+        if ((m[i, j] & DiamondCore.WITHSUPERSTAR) == DiamondCore.WITHSUPERSTAR)
         {
             if (Diamond_core.GetIsSuperStarExploder())
             {
@@ -593,7 +593,7 @@ public partial class Bejeweled : MonoBehaviour {
             }
         }
             // 初始化火球特效
-        else if ((m[i, j] & 0x100) == 0x100)
+        else if ((m[i, j] & DiamondCore.WITHFIRE) == DiamondCore.WITHFIRE)
         {
             if (!DiamondTemp.CompareTag(FireTag))
             {
@@ -615,7 +615,7 @@ public partial class Bejeweled : MonoBehaviour {
             }
         }
             // 初始化闪电特效
-        else if ((m[i, j] & 0x200) == 0x200)
+        else if ((m[i, j] & DiamondCore.WITHTHUNDER) == DiamondCore.WITHTHUNDER)
         {
             if (!DiamondTemp.CompareTag(ThunderTag))
             {
@@ -636,12 +636,12 @@ public partial class Bejeweled : MonoBehaviour {
             }
         }
             // 初始化六边形特效
-        else if ((m[i, j] & 0x400) == 0x400)
+        else if ((m[i, j] & DiamondCore.WITHSUPERENERGY) == DiamondCore.WITHSUPERENERGY)
         {
             if (!DiamondTemp.CompareTag(SuperEnergyTag))
             {
                 ClearEffect(i, j, 0);
-                DiamondTemp.GetComponent<DiamondAndSoilCtrl>().SetTexture(7);
+                DiamondTemp.GetComponent<DiamondAndSoilCtrl>().SetTexture(DiamondCore.SUPERENERGYDIAMOND);
                 GameObject SuperEnergyGameObject = (GameObject)Instantiate(ShapedstonesExplodePrefab[0], transformTemp.position, Quaternion.identity);
                 SuperEnergyGameObject.transform.parent = transformTemp;
                 DiamondTemp.tag = SuperEnergyTag;
@@ -657,7 +657,7 @@ public partial class Bejeweled : MonoBehaviour {
             }
         }
             // 初始化神秘钻石特效
-        else if ((m[i, j] & 0x20000000000000) == 0x20000000000000)
+        else if ((m[i, j] & DiamondCore.WITHMYSTERYDIAMOND) == DiamondCore.WITHMYSTERYDIAMOND)
         {
             if (!DiamondTemp.CompareTag(MysteriousTag))
             {
@@ -667,7 +667,7 @@ public partial class Bejeweled : MonoBehaviour {
             }
         }
             // 初始化能量盒子特效
-        else if ((m[i, j] & 0x10000000000000) == 0x10000000000000 && (m[i, j] & 0x400000000) != 0x400000000)
+        else if ((m[i, j] & DiamondCore.WITHPOWERDIAMOND) == DiamondCore.WITHPOWERDIAMOND && (m[i, j] & DiamondCore.WITHFLY) != DiamondCore.WITHFLY)
         {
             if (!DiamondTemp.CompareTag(PowerTag))
             {
@@ -679,7 +679,7 @@ public partial class Bejeweled : MonoBehaviour {
         //初始化怪物
         if (isMonsterMode)
         {
-            if ((m[i, j] & 0x100000000000000) == 0x100000000000000 && !DiamondTemp.CompareTag(InsectTag))
+            if ((m[i, j] & DiamondCore.WITHMONSTER) == DiamondCore.WITHMONSTER && !DiamondTemp.CompareTag(InsectTag))
             {
                 ClearEffect(i, j, 0);
                 if (diamondShape < 7 && diamondShape > 0)
@@ -688,7 +688,7 @@ public partial class Bejeweled : MonoBehaviour {
                     Insect.transform.parent = transformTemp;
                     DiamondTemp.tag = InsectTag;
                 }
-                if ((m[i, j] & 0x400000000000000) == 0x400000000000000)
+                if ((m[i, j] & DiamondCore.WITHMONSTEREATPOWER) == DiamondCore.WITHMONSTEREATPOWER)
                 {
                     GameObject InsectEatPower = (GameObject)Instantiate(InsectEatPowerPrefab, transformTemp.position, Quaternion.identity);
                     InsectEatPower.transform.parent = transformTemp;
@@ -702,7 +702,7 @@ public partial class Bejeweled : MonoBehaviour {
                         firstShowEatPower = false;
                     }
                 }
-                if (diamondShape == 14)
+                if (diamondShape == DiamondCore.MONSTERBOSSDIAMOND)
                 {
                     DiamondTemp.GetComponent<DiamondAndSoilCtrl>().SetTexture(0);
                     GameObject InsectBoss = (GameObject)Instantiate(InsectPrefab[6], transformTemp.position, Quaternion.identity);
@@ -717,7 +717,7 @@ public partial class Bejeweled : MonoBehaviour {
                 }
             }
             //防止钻石刷入怪物内，使钻石始终初始在怪物外围一个钻石
-            if ((m[i, j] & 0x200000000000000) == 0x200000000000000)
+            if ((m[i, j] & DiamondCore.WITHMONSTERUP) == DiamondCore.WITHMONSTERUP)
             {   
                 if (i <= 2)
                 {
@@ -735,7 +735,7 @@ public partial class Bejeweled : MonoBehaviour {
                     DiamondTemp.transform.Translate(0, 4, 0);
                     print("WITHMONSTERUP");
                 }
-                if ((m[i, j] & 0x400000000000000) == 0x400000000000000)
+                if ((m[i, j] & DiamondCore.WITHMONSTEREATPOWER) == DiamondCore.WITHMONSTEREATPOWER)
                 {
                     SetSound("Sound106");
                     GameObject powerInsect = (GameObject)Instantiate(PowergemsExplodePrefab[2], new Vector3(-4.5f, -6f, fireDepth), Quaternion.identity);
@@ -744,9 +744,9 @@ public partial class Bejeweled : MonoBehaviour {
             }
         }
         //去掉覆盖的特效
-        int coverDiamond = (int)((m[i, j] & 0xf000000) >> 24);
-        if (coverDiamond == 0 && (m[i,j] & 0x4000) != 0x4000 && (m[i,j] & 0x40000) != 0x40000 &&
-            (m[i,j] & 0x20000000) != 0x20000000 && (m[i,j] & 0x80000000000000) != 0x80000000000000 && (m[i,j] & 0x40000000000000) != 0x40000000000000 && diamondShape != 14)
+        int coverDiamond = (int)((m[i, j] & DiamondCore.GETWITHSOILDIAMONDSHAPE) >> DiamondCore.WITHSOILDIAMONMOVE);
+        if (coverDiamond == 0 && (m[i,j] & DiamondCore.WILLSUPERENERGY) != DiamondCore.WILLSUPERENERGY && (m[i,j] & DiamondCore.SUPERENERGYCENTER) != DiamondCore.SUPERENERGYCENTER &&
+            (m[i,j] & DiamondCore.WITHCOINDIAMOND) != DiamondCore.WITHCOINDIAMOND && (m[i,j] & DiamondCore.MYSTERYDIAMONDMENBER) != DiamondCore.MYSTERYDIAMONDMENBER && (m[i,j] & DiamondCore.MYSTERYDIAMONDCENTER) != DiamondCore.MYSTERYDIAMONDCENTER && diamondShape != DiamondCore.MONSTERBOSSDIAMOND)
             //普通钻石非爆炸特效曾也没有
         {
             DiamondTemp.GetComponent<DiamondAndSoilCtrl>().SetTexture(diamondShape);
@@ -771,7 +771,7 @@ public partial class Bejeweled : MonoBehaviour {
                     diamondEffectCtrl.PlayAnimation(true);
                 }
             }
-            if ((m[i, j] & 0x10000000) == 0x10000000)
+            if ((m[i, j] & DiamondCore.WITHFALLSOIL) == DiamondCore.WITHFALLSOIL)
             {
                 Instantiate(SoilExplodePrefab, transformTemp.position, Quaternion.identity);
 
@@ -786,9 +786,9 @@ public partial class Bejeweled : MonoBehaviour {
     void UpdateDiamond(int i,int j)
     {
         //初始化稀有钻石
-        if ((m[i, j] & 0x80000000) == 0x80000000)
+        if ((m[i, j] & DiamondCore.WITHSOILFOSSIL) == DiamondCore.WITHSOILFOSSIL)
         {
-            if ((m[i, j] & 0x400000000) == 0x400000000)
+            if ((m[i, j] & DiamondCore.WITHFLY) == DiamondCore.WITHFLY)
             {
                 GameObject rareTempGame = (GameObject)Instantiate(RarePrefab[0], new Vector3(j * 4, -i * 4, rareDepth), Quaternion.identity);
                 rareTempGame.GetComponent<Fly>().AddTarger(rareEndPosition);
@@ -801,9 +801,9 @@ public partial class Bejeweled : MonoBehaviour {
                 Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetRare(1);
             }
         }
-        else if ((m[i, j] & 0x100000000) == 0x100000000)
+        else if ((m[i, j] & DiamondCore.WITHSOILCRYSTLCV) == DiamondCore.WITHSOILCRYSTLCV)
         {
-            if ((m[i, j] & 0x400000000) == 0x400000000)
+            if ((m[i, j] & DiamondCore.WITHFLY) == DiamondCore.WITHFLY)
             {
                 GameObject rareTempGame = (GameObject)Instantiate(RarePrefab[1], new Vector3(j * 4, -i * 4, rareDepth), Quaternion.identity);
                 rareTempGame.GetComponent<Fly>().AddTarger(rareEndPosition);
@@ -818,9 +818,9 @@ public partial class Bejeweled : MonoBehaviour {
         }
         else
         {
-            if ((m[i, j] & 0x200000000) == 0x200000000)
+            if ((m[i, j] & DiamondCore.WITHSOILGOLDORE) == DiamondCore.WITHSOILGOLDORE)
             {
-                if ((m[i, j] & 0x400000000) == 0x400000000)
+                if ((m[i, j] & DiamondCore.WITHFLY) == DiamondCore.WITHFLY)
                 {
                     GameObject rareTempGame = (GameObject)Instantiate(RarePrefab[2], new Vector3(j * 4, -i * 4, rareDepth), Quaternion.identity);
                     rareTempGame.GetComponent<Fly>().AddTarger(rareEndPosition);
@@ -835,13 +835,13 @@ public partial class Bejeweled : MonoBehaviour {
             }
         }
         //初始化爆炸特效钻石
-        if ((m[i, j] & 0x10000) == 0x10000)
+        if ((m[i, j] & DiamondCore.SHRINKCENTER) == DiamondCore.SHRINKCENTER)
         {
             ClearEffect(i, j, 0);
         }
         ChangeToEffectDiamond(Diamond_M[i, j], i, j);
         //初始化大力神特效
-        if ((m[i, j] & 0x40000000) == 0x40000000)
+        if ((m[i, j] & DiamondCore.WITHMAGICALIAMOND) == DiamondCore.WITHMAGICALIAMOND)
         {
             Vector3 Not_Magic = new Vector3(29, -1, 0);//非大力神钻石位置
             float xdirection = Not_Magic.x - transformTemp.position.x;
@@ -874,7 +874,7 @@ public partial class Bejeweled : MonoBehaviour {
             withMagicDiamondDelayTime += 0.5f;
         }
         //初始化即时大力神功能特效
-        if ((m[i, j] & 0x200000000000) == 0x200000000000)
+        if ((m[i, j] & DiamondCore.WITHJUMP) == DiamondCore.WITHJUMP)
         {
             Diamond_M[i, j].transform.Translate(0, 0, fireDepth - 1);
             Diamond_M[i, j].transform.localScale *= 1.3f;
@@ -905,7 +905,7 @@ public partial class Bejeweled : MonoBehaviour {
             }
         }
         //初始化大力神核心
-        if ((m[i, j] & 0x800000000) == 0x800000000)
+        if ((m[i, j] & DiamondCore.WITHZOOM) == DiamondCore.WITHZOOM)
         {
             Diamond_M[i, j].transform.Translate(0, 0, fireDepth - 1);
             Diamond_M[i, j].GetComponent<BigCtrl>().StartBigCtrl = true;
@@ -913,7 +913,7 @@ public partial class Bejeweled : MonoBehaviour {
             NoNeedReturnPosition = true;
         }
         //初始化炸弹工具
-        if ((m[i, j] & 0x400000000000) == 0x400000000000)
+        if ((m[i, j] & DiamondCore.WITHCLEARSINGLEMOVE) == DiamondCore.WITHCLEARSINGLEMOVE)
         {
             Diamond_M[i, j].transform.Translate(0, 0, fireDepth - 1);
             Diamond_M[i, j].GetComponent<BigCtrl>().lifeTime = 1;
@@ -1099,13 +1099,13 @@ public partial class Bejeweled : MonoBehaviour {
     {
         DustCtrl dustCtrl = DustGameObject[i, j].GetComponent<DustCtrl>();
         dustCtrl.levelIndex = GlobalLevel;
-        dustCtrl.SetTexture(bossArray[i, j] & 0xf);
+        dustCtrl.SetTexture(bossArray[i, j] & DiamondCore.GETDUSTSHAPE);
     }
 
     void BossLevel(int i, int j)
     {
         //已经消灭灰尘则，初始化数据  
-        if ((bossArray[i, j] & 0xf) == 0)
+        if ((bossArray[i, j] & DiamondCore.GETDUSTSHAPE) == DiamondCore.EMPTYDUST)
         {
             if (!DustGameObject[i, j].CompareTag(DustEmptyTag))
             {
@@ -1113,13 +1113,13 @@ public partial class Bejeweled : MonoBehaviour {
                 DustGameObject[i, j].tag = DustEmptyTag;
             }
         }
-        if ((bossArray[i, j] & 0x20) == 0x20)
+        if ((bossArray[i, j] & DiamondCore.WITHDUSTFALL) == DiamondCore.WITHDUSTFALL)
         {
             Instantiate(FallSoilBossPrefab, transformTemp.position, Quaternion.identity);
             //初始化落地土
             UpdateDust(i, j);
         }
-        if ((bossArray[i, j] & 0x40) == 0x40)
+        if ((bossArray[i, j] & DiamondCore.WITHNEWDUST) == DiamondCore.WITHNEWDUST)
         {
             DustGameObject[i, j].transform.GetComponent<DustCtrl>().SetEnable(true);
             DustGameObject[i, j].tag = Untagged;
@@ -1147,7 +1147,7 @@ public partial class Bejeweled : MonoBehaviour {
                 MouseGameObject.GetComponentInChildren<Renderer>().renderer.enabled = true;
             }
             //旋转增加昆虫摇摆动画
-            if ((m[lineIndex, columnIndex] & 0x100000000000000) == 0x100000000000000)
+            if ((m[lineIndex, columnIndex] & DiamondCore.WITHMONSTER) == DiamondCore.WITHMONSTER)
             {
                 transformTemp.GetComponentInChildren<DiamondEffectCtrl>().PlayInsectAniamtionLoop();
             }
@@ -1156,7 +1156,7 @@ public partial class Bejeweled : MonoBehaviour {
             {
                 lineIndex = RotateNumGlobe / 10;
                 columnIndex = RotateNumGlobe % 10; 
-                if ((m[lineIndex, columnIndex] & 0x100000000000000) == 0x100000000000000)
+                if ((m[lineIndex, columnIndex] & DiamondCore.WITHMONSTER) == DiamondCore.WITHMONSTER)
                 {
                     Diamond_M[lineIndex, columnIndex].GetComponentInChildren<DiamondEffectCtrl>().ResumeAnimation();
                 }
@@ -1177,7 +1177,7 @@ public partial class Bejeweled : MonoBehaviour {
             {
                 int lineIndex = RotateNumGlobe / 10;
                 int columnIndex = RotateNumGlobe % 10;
-                if ((m[lineIndex, columnIndex] & 0x100000000000000) == 0x100000000000000)
+                if ((m[lineIndex, columnIndex] & DiamondCore.WITHMONSTER) == DiamondCore.WITHMONSTER)
                 {
                     Diamond_M[lineIndex, columnIndex].GetComponentInChildren<DiamondEffectCtrl>().ResumeAnimation();
                 }
@@ -1188,7 +1188,7 @@ public partial class Bejeweled : MonoBehaviour {
 
     void Hint(int i, int j)
     {
-        if ((m[i, j] & 0x200000) == 0x200000 && !WaveGameObject)
+        if ((m[i, j] & DiamondCore.WITHHINT) == DiamondCore.WITHHINT && !WaveGameObject)
         {
             WaveGameObject = (GameObject)Instantiate(HintPrefab, new Vector3(j * 4, -i * 4, hintDepth), quaternion);
             WaveGameObject.transform.parent = transform;
@@ -1208,8 +1208,8 @@ public partial class Bejeweled : MonoBehaviour {
 
     void ShrinkMember(int i, int j)
     {
-        int position_1 = (int)((m[i, j] & 0xf000000000) >> 36) ;
-        int position_2 = (int)((m[i, j] & 0xf0000000000) >> 40) ;
+        int position_1 = (int)((m[i, j] & DiamondCore.GETSHRINKCENTERLINE) >> DiamondCore.SHRINKCENTERLINEMOVE) ;
+        int position_2 = (int)((m[i, j] & DiamondCore.GETSHRINKCENTERCOLUMN) >> DiamondCore.SHRINKCENTERCOLUMNMOVE) ;
         Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(new Vector3(position_2 * 4, -position_1 * 4, 0));
     }
 
@@ -1255,7 +1255,7 @@ public partial class Bejeweled : MonoBehaviour {
                     RiseGameObjectTemp[y - soilRisePosition, x] = (GameObject)Instantiate(DiamondAndSoilPrefab,
                         new Vector3(x * 4, -(y - soilRisePosition) * 4, 0), Quaternion.identity);//创建升起破碎钻石
                     transformTemp = RiseGameObjectTemp[y - soilRisePosition, x].transform;
-                    diamondShape = m[y - soilRisePosition, x] & 0xff;
+                    diamondShape = m[y - soilRisePosition, x] & DiamondCore.GETSHAPE;
                     SetDiamond(RiseGameObjectTemp[y - soilRisePosition, x], y - soilRisePosition, x);//钻石形状和外观和颜色设定
                     ChangeToEffectDiamond(RiseGameObjectTemp[y - soilRisePosition, x], y - soilRisePosition, x);
                     RiseGameObjectTemp[y - soilRisePosition, x].GetComponent<bejeweled_attribute>().Speed = MoveSpeed;
@@ -1439,7 +1439,7 @@ public partial class Bejeweled : MonoBehaviour {
                 DustGameObject[y, x].transform.parent = transform;
                 DustCtrl dustCtrl = DustGameObject[y, x].GetComponent<DustCtrl>();
                 dustCtrl.levelIndex = GlobalLevel;
-                dustCtrl.SetTexture(bossArray[y, x] & 0xf);
+                dustCtrl.SetTexture(bossArray[y, x] & DiamondCore.GETDUSTSHAPE);
             }
         }
     }
@@ -1457,7 +1457,7 @@ public partial class Bejeweled : MonoBehaviour {
         {
             for (int j = 0; j < lineNum; j++)
             {
-                if ((bossArray[i, j] & 0x10) == 0x10)
+                if ((bossArray[i, j] & DiamondCore.WITHRELIC) == DiamondCore.WITHRELIC)
                 {
                     if (!foundRelic)
                     {
@@ -1484,7 +1484,7 @@ public partial class Bejeweled : MonoBehaviour {
     {
         DiamondAndSoilCtrl diamondAndSoilCtrl = DiamondTemp.GetComponent<DiamondAndSoilCtrl>();
         diamondAndSoilCtrl.levelIndex = GlobalLevel;
-        diamondAndSoilCtrl.SetTexture(m[i, j] & 0xff);
+        diamondAndSoilCtrl.SetTexture(m[i, j] & DiamondCore.GETSHAPE);
     }
 
     void CheckForClear()
@@ -1563,7 +1563,7 @@ public partial class Bejeweled : MonoBehaviour {
         {
             for (int x = 0; x < columnNum; x++)
             {
-                if ((m[y, x] & 0xff) < 9 && (m[y, x] & 0x100000000000000) != 0x100000000000000)
+                if ((m[y, x] & DiamondCore.GETSHAPE) < 9 && (m[y, x] & DiamondCore.WITHMONSTER) != DiamondCore.WITHMONSTER)
                 {
                     if (y % 2 == 0)
                     {
