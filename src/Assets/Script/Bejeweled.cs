@@ -118,8 +118,8 @@ public partial class Bejeweled : MonoBehaviour {
     bool NoNeedReturnPosition;
     bool AllwayNoNeedReturnPosition;
     int soilRisePosition = -1;
-    float MoveSpeed = 1;
-    int[] rewardsArray = new int[10];
+    float MoveSpeed = NormalMoveSpeed;
+    int[] rewardsArray = new int[REWARDSNUM];
     int Chip;
     float withMagicDiamondDelayTime;
     bool havefirstjumpDiamond;
@@ -416,7 +416,7 @@ public partial class Bejeweled : MonoBehaviour {
                     }
                 }
                 SlowForRise = false;
-                MoveSpeed = 1;
+                MoveSpeed = NormalMoveSpeed;
             }
             if (Diamond_core.GetIsSuperStarExploder())
             {
@@ -1723,7 +1723,7 @@ public partial class Bejeweled : MonoBehaviour {
         PlayerPrefs.SetInt("StageBouns", isSuccess);
         int[] equipUse = Diamond_core.useToolNumArray;
         int useTotalEquip = 0;
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < DiamondCore.TOOLNUM; i++)
         {
             useTotalEquip += equipUse[i];
             PlayerPrefs.SetInt("EquipUser"+i,equipUse[i]);
