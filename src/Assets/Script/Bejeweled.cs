@@ -294,8 +294,8 @@ public partial class Bejeweled : MonoBehaviour {
 
     void Effect()
     {
-        bool rareFlag = false;
-        Vector3 rarePosition = new Vector3(0f, 0f, 0f);
+        bool haveFirstChanged = false;
+        Vector3 firstChangedPosition = new Vector3(0f, 0f, 0f);
         haveEffectDiamondShow = false;
         haveSuperEnergy = false;
         haveMysterious = false;
@@ -364,16 +364,16 @@ public partial class Bejeweled : MonoBehaviour {
                     if ((m[y, x] & DiamondCore.WITHCHANGE) == DiamondCore.WITHCHANGE)//计算钻石从土中升起的数组
                     {
                        
-                        if (rareFlag)
+                        if (haveFirstChanged)
                         {
-                            GameObject RiseSoilTemp = Diamond_M[(int)rarePosition[1], (int)rarePosition[0]];
-                            Diamond_M[(int)rarePosition[1], (int)rarePosition[0]] = Diamond_M[y, x];
-                            Diamond_M[y, x] = RiseSoilTemp;
+                            GameObject swapDiamond = Diamond_M[(int)firstChangedPosition[1], (int)firstChangedPosition[0]];
+                            Diamond_M[(int)firstChangedPosition[1], (int)firstChangedPosition[0]] = Diamond_M[y, x];
+                            Diamond_M[y, x] = swapDiamond;
                         }
                         else
                         {
-                            rareFlag = true;
-                            rarePosition = new Vector3(x, y, 0);
+                            haveFirstChanged = true;
+                            firstChangedPosition = new Vector3(x, y, 0);
                         }
                     }
                     else//正常的钻石动画和特效
@@ -1208,9 +1208,9 @@ public partial class Bejeweled : MonoBehaviour {
 
     void ShrinkMember(int i, int j)
     {
-        int position_1 = (int)((m[i, j] & DiamondCore.GETSHRINKCENTERLINE) >> DiamondCore.SHRINKCENTERLINEMOVE) ;
-        int position_2 = (int)((m[i, j] & DiamondCore.GETSHRINKCENTERCOLUMN) >> DiamondCore.SHRINKCENTERCOLUMNMOVE) ;
-        Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(new Vector3(position_2 * 4, -position_1 * 4, 0));
+        int centerLine = (int)((m[i, j] & DiamondCore.GETSHRINKCENTERLINE) >> DiamondCore.SHRINKCENTERLINEMOVE) ;
+        int centerColumn = (int)((m[i, j] & DiamondCore.GETSHRINKCENTERCOLUMN) >> DiamondCore.SHRINKCENTERCOLUMNMOVE) ;
+        Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(new Vector3(centerColumn * 4, -centerLine * 4, 0));
     }
 
     void SpiralAnimation()
