@@ -11,9 +11,9 @@ public class ScoreControl : MonoBehaviour {
 	
 	void Start () {
 		for(int i = 0;i < 10;i++) {
-			Transform transform_0 = transform.FindChild("Score_"+i);
-			if(transform_0) {
-				transform_0.renderer.material.SetTexture("_MainTex",Number[0]);
+			Transform digit = transform.FindChild("Score_"+i);
+			if(digit) {
+				digit.renderer.material.SetTexture("_MainTex",Number[0]);
 			}
 		}
 		
@@ -41,22 +41,22 @@ public class ScoreControl : MonoBehaviour {
 	
 	public void SetScore(long mScore) {
 		for(int i = 0;i < 10;i++) {
-			Transform transform_0 = transform.FindChild("Score_"+i);
-			if(transform_0) {
-				transform_0.renderer.material.SetTexture("_MainTex",Number[0]);
+			Transform digit = transform.FindChild("Score_"+i);
+			if(digit) {
+				digit.renderer.material.SetTexture("_MainTex",Number[0]);
 			}
 		}
 		
 		Score = mScore;
 		string tScore = mScore.ToString();
 		int tIndex = tScore.Length - 1;
-		int i_0 = 0;
+		int charIndex = 0;
 		foreach(char t in tScore.ToCharArray()) {
-			Transform transform_0 = transform.FindChild("Score_"+(tIndex-i_0));
-			if(transform_0) {
-				transform_0.renderer.material.SetTexture("_MainTex",Number[t-48]);
+			Transform digit = transform.FindChild("Score_"+(tIndex-charIndex));
+			if(digit) {
+				digit.renderer.material.SetTexture("_MainTex",Number[t-48]);
 			}
-			i_0 ++;
+			charIndex ++;
 		}
 	}
 }
