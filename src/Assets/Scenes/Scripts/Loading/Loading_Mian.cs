@@ -15,6 +15,6 @@ public class Loading_Mian : MonoBehaviour
         int index = (int)(Time.time * framesPerSecond) % frames.Length;
 
 
-        ((Renderer)this.GetComponentInChildren<Renderer>()).renderer.material.mainTexture = frames[index];
+        this.GetComponentInChildren<Renderer>().renderer.material.mainTexture = frames[index];
     }
 }
