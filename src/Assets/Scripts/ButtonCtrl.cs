@@ -192,9 +192,9 @@ public class ButtonCtrl : MonoBehaviour {
 			if (ButtonEnableFlag[2]) {
 				Diamond_core.UseAddTime();
 				PlayerPrefs.SetInt("AddTime", PlayerPrefs.GetInt("AddTime") - 1);
-				GameObject Powergene01 = (GameObject)Instantiate(PowergemsExplodePrefab, AllButton[2].transform.position, Quaternion.identity);
-				Powergene01.GetComponent<PowergemsCtrl2>().TimeNum = 30;
-				Powergene01.GetComponent<Fly>().AddTarger(Bejeweled.powerEndPosition);
+				GameObject powergems = (GameObject)Instantiate(PowergemsExplodePrefab, AllButton[2].transform.position, Quaternion.identity);
+				powergems.GetComponent<PowergemsCtrl2>().TimeNum = 30;
+				powergems.GetComponent<Fly>().AddTarger(Bejeweled.powerEndPosition);
 				SetSound("Sound02");
 			} else {
 				SetSound("Sound25");
@@ -204,19 +204,19 @@ public class ButtonCtrl : MonoBehaviour {
 	}
 
 	private void CtrlBuyToolButton(int index) {
-		int allButtonNum = 0;
+		int toolNum = 0;
 		switch (index) {
 			case 0:
-				allButtonNum = PlayerPrefs.GetInt("MagicalJewel");
+				toolNum = PlayerPrefs.GetInt("MagicalJewel");
 				break;
 			case 1:
-				allButtonNum = PlayerPrefs.GetInt("JumpExchange");
+				toolNum = PlayerPrefs.GetInt("JumpExchange");
 				break;
 			case 2:
-				allButtonNum = PlayerPrefs.GetInt("AddTime");
+				toolNum = PlayerPrefs.GetInt("AddTime");
 				break;
 		}
-		if (allButtonNum <= 0) {
+		if (toolNum <= 0) {
 			ButtonEnableFlag[index] = false;
 		} else if (!ToolSetBlackFlag) {
 			if (Diamond_core.isGuideing) {			
@@ -231,19 +231,19 @@ public class ButtonCtrl : MonoBehaviour {
 	}
 
 	private void SetTool(int index) {
-		int allButtonNum = 0;
+		int toolNum = 0;
 		switch (index) {
 			case 0:
-				allButtonNum = PlayerPrefs.GetInt("MagicalJewel");
+				toolNum = PlayerPrefs.GetInt("MagicalJewel");
 				break;
 			case 1:
-				allButtonNum = PlayerPrefs.GetInt("JumpExchange");
+				toolNum = PlayerPrefs.GetInt("JumpExchange");
 				break;
 			case 2:
-				allButtonNum = PlayerPrefs.GetInt("AddTime");
+				toolNum = PlayerPrefs.GetInt("AddTime");
 				break;
 		}
-		if (allButtonNum <= 0) {
+		if (toolNum <= 0) {
 			AllButton[index].transform.parent.FindChild("Btn_bg").renderer.enabled = false;
 			AllButton[index].renderer.enabled = false;
 			AllButton[index].transform.parent.FindChild("Text").renderer.enabled = false;
@@ -251,7 +251,7 @@ public class ButtonCtrl : MonoBehaviour {
 			AllButton[index].transform.parent.FindChild("Btn_bg").renderer.enabled = true;
 			AllButton[index].renderer.enabled = true;
 			AllButton[index].transform.parent.FindChild("Text").renderer.enabled = true;
-			AllButton[index].transform.parent.FindChild("Text").GetComponent<TextMesh>().text = "" + allButtonNum;
+			AllButton[index].transform.parent.FindChild("Text").GetComponent<TextMesh>().text = "" + toolNum;
 		}
 	}
 
@@ -292,24 +292,24 @@ public class ButtonCtrl : MonoBehaviour {
 	}
 
 	private void SingleMoveButton(int index) {
-		int num = -1;
+		int count = -1;
 		if (index == 3) {
-			num = Diamond_core.GetShuffleNum();
-			ShuffleNum = num;
+			count = Diamond_core.GetShuffleNum();
+			ShuffleNum = count;
 		} else if (index == 4) {
-			num = Diamond_core.GetClearSingleMove();
-			ClearSingleMoveNum = num;
+			count = Diamond_core.GetClearSingleMove();
+			ClearSingleMoveNum = count;
 		} else if (index == 5) {
-			num = Diamond_core.GetHintSingleMove();
-			HintNum = num;
+			count = Diamond_core.GetHintSingleMove();
+			HintNum = count;
 		}
 
-		if (num == 0) {
+		if (count == 0) {
 			((AutoSpriteBase)AllButton[index].GetComponent<UIButton>()).SetState(2);
-			AllButton[index].transform.parent.FindChild("Text").GetComponent<TextMesh>().text = "" + num;
-		} else if (num > 0) {
+			AllButton[index].transform.parent.FindChild("Text").GetComponent<TextMesh>().text = "" + count;
+		} else if (count > 0) {
 			((AutoSpriteBase)AllButton[index].GetComponent<UIButton>()).SetState(0);
-			AllButton[index].transform.parent.FindChild("Text").GetComponent<TextMesh>().text = "" + num;
+			AllButton[index].transform.parent.FindChild("Text").GetComponent<TextMesh>().text = "" + count;
 		} 
 	}
 
@@ -358,12 +358,12 @@ public class ButtonCtrl : MonoBehaviour {
 		}
 	}
 
-	private void SetMusic(int num) {
+	private void SetMusic(int index) {
 		if (MusicState) {
 			if (MusicGameObject) {
 				MusicGameObject.GetComponent<AudioSource>().Play();
 			} else {
-				MusicGameObject = (GameObject)Instantiate(MusicPrefab[num]);
+				MusicGameObject = (GameObject)Instantiate(MusicPrefab[index]);
 				MusicGameObject.GetComponent<AudioSource>().Play();
 			}
 		} else {
