@@ -7,7 +7,7 @@ public class SpiralCtrl : MonoBehaviour {
 
 	private Vector3 cameraPosition;
 	
-	private int num;
+	private int shakeFrame;
 	
 	private bool playAniamtion;
 	
@@ -22,7 +22,7 @@ public class SpiralCtrl : MonoBehaviour {
 	void Update () {
 		if(playAniamtion)
 		{
-			if(num++ % 3 == 0)
+			if(shakeFrame++ % 3 == 0)
 			{
 				float x = Random.Range(-10,10)/80.0f;
 				
@@ -40,7 +40,7 @@ public class SpiralCtrl : MonoBehaviour {
 	
 	private void PlayAnimation()
 	{
-		num = 0;
+		shakeFrame = 0;
 		playAniamtion = true;
 		
 		transform.FindChild("SpiralLeft").FindChild("SpiralAnimationSrc").GetComponent<PackedSprite>().DoAnim("Animation");

@@ -12,7 +12,7 @@ public class BombCtrl2 : MonoBehaviour {
 	
 	private float fistTime;
 	
-	private int num = 50;
+	private int steps = 50;
 	
 	private Vector3 BoomVector3 = new Vector3(-3.0f,1.0f,0);
 	
@@ -51,10 +51,10 @@ public class BombCtrl2 : MonoBehaviour {
 			
 			float time = Time.time - fistTime;
 			
-			int dataAntotation = (int)(time*num)%num;
+			int step = (int)(time*steps)%steps;
 
 				
-			if(dataAntotation == 0)
+			if(step == 0)
 			{
 				transform.position = ButtonCtrl.BomberPosition;
 				transform.localScale = new Vector3(0.5f,0.5f,1);
@@ -62,7 +62,7 @@ public class BombCtrl2 : MonoBehaviour {
 			else{
 				transform.localScale*=1.01f;
 				
-				transform.position = new Vector3(BoomVector3.x + dataAntotation*x/num,BoomVector3.y + dataAntotation*y/num,0);
+				transform.position = new Vector3(BoomVector3.x + step*x/steps,BoomVector3.y + step*y/steps,0);
 			}
 			
 		}
