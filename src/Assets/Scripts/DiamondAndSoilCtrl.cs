@@ -5,10 +5,10 @@ public class DiamondAndSoilCtrl : MonoBehaviour {
 	public int levelIndex;
 	
 	private bool haveClearGreen;
-	private Vector3 scaleTemp = new Vector3(73.3f,400,0.1f);
-	private Quaternion quaternionTemp = Quaternion.Euler(0,-180,270);
-	private Vector3 scale = new Vector3(400,73.3f,0.1f);
-	private Quaternion quaternion = Quaternion.Euler(0,-180,0);
+	private Vector3 clearedScale = new Vector3(73.3f,400,0.1f);
+	private Quaternion clearedRotation = Quaternion.Euler(0,-180,270);
+	private Vector3 greenScale = new Vector3(400,73.3f,0.1f);
+	private Quaternion greenRotation = Quaternion.Euler(0,-180,0);
 	// Use this for initialization
 	void Start () {
 	
@@ -80,16 +80,16 @@ public class DiamondAndSoilCtrl : MonoBehaviour {
 	public void SetGreen()
 	{
 		transform.FindChild("Soil1").renderer.material.SetTexture("_MainTex", TextureArray[6*levelIndex-5]);
-		transform.FindChild("Soil1").transform.localScale = scale;
-		transform.FindChild("Soil1").transform.rotation = quaternion;
+		transform.FindChild("Soil1").transform.localScale = greenScale;
+		transform.FindChild("Soil1").transform.rotation = greenRotation;
 	}
 	
 	private void ClearGreen()
 	{
 		haveClearGreen = true;
 		transform.FindChild("Soil1").renderer.material.SetTexture("_MainTex", TextureArray[6*levelIndex-6]);
-		transform.FindChild("Soil1").transform.localScale = scaleTemp;
-		transform.FindChild("Soil1").transform.rotation = quaternionTemp;
+		transform.FindChild("Soil1").transform.localScale = clearedScale;
+		transform.FindChild("Soil1").transform.rotation = clearedRotation;
 	}
 	
 	public void InitSoil1()
@@ -114,17 +114,17 @@ public class DiamondAndSoilCtrl : MonoBehaviour {
 		}
 	}
 	
-	public void SetTexture(long num)
+	public void SetTexture(long type)
 	{
-		if(num < 9)
+		if(type < 9)
 		{
-			transform.FindChild("Diamond").renderer.material.SetTexture("_MainTex", TextureArray[42+num]);
+			transform.FindChild("Diamond").renderer.material.SetTexture("_MainTex", TextureArray[42+type]);
 			SetSoilRenderer(false);
 		}
 		else{
 			SetSoilRenderer(true);
-			if(num == 13) num = 12;
-			transform.FindChild("Diamond").renderer.material.SetTexture("_MainTex", TextureArray[6*levelIndex-6+num+2-9]);
+			if(type == 13) type = 12;
+			transform.FindChild("Diamond").renderer.material.SetTexture("_MainTex", TextureArray[6*levelIndex-6+type+2-9]);
 		}
 	}
 }
