@@ -21,15 +21,15 @@ public class FullPower : MonoBehaviour {
 			if(!hasClick)
 			{
 				hasClick = true;
-				GameObject CoinShortageDialogGameObject = (GameObject)Instantiate(DialogPrefab);
-				CoinShortageDialogGameObject.transform.localPosition = new Vector3(8f,5f,-5f);
-				CoinShortageDialogGameObject.GetComponent<Dialog>().Target = new Vector3(8f,5f,-5f);
-				CoinShortageDialogGameObject.GetComponent<ObjectMove>().AddTarger(new Vector3(8f,-12f,-5f));
-				CoinShortageDialogGameObject.GetComponent<Dialog>().Text = StringTable.monsterGuideFallGround[PlayerPrefs.GetInt("Language"),0];
-				CoinShortageDialogGameObject.GetComponent<Dialog>().Mode = 1;
-				CoinShortageDialogGameObject.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-				CoinShortageDialogGameObject.GetComponent<Dialog>().Metoth_Cancel = "play";
-				CoinShortageDialogGameObject.transform.localScale = new Vector3(5,5,1);
+				GameObject guideDialogGameObject = (GameObject)Instantiate(DialogPrefab);
+				guideDialogGameObject.transform.localPosition = new Vector3(8f,5f,-5f);
+				guideDialogGameObject.GetComponent<Dialog>().Target = new Vector3(8f,5f,-5f);
+				guideDialogGameObject.GetComponent<ObjectMove>().AddTarger(new Vector3(8f,-12f,-5f));
+				guideDialogGameObject.GetComponent<Dialog>().Text = StringTable.monsterGuideFallGround[PlayerPrefs.GetInt("Language"),0];
+				guideDialogGameObject.GetComponent<Dialog>().Mode = 1;
+				guideDialogGameObject.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
+				guideDialogGameObject.GetComponent<Dialog>().Metoth_Cancel = "play";
+				guideDialogGameObject.transform.localScale = new Vector3(5,5,1);
 				GameObject.Find("MenuSystem/GameUI/Diamond/BlackGroud").GetComponent<ButtonCtrl>().DisableButton();
 				Bejeweled.Diamond_core.isAccept = false;
 			}

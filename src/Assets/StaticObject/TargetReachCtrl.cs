@@ -71,13 +71,13 @@ public class TargetReachCtrl : MonoBehaviour {
 			break;
 			
 		case 1:
-			GameObject LotusRootObject = (GameObject)Instantiate(RelicPrefab,new Vector3(6,-2,-6),Quaternion.identity);
-			RelicCtrl tmpLotusRootCtrl = LotusRootObject.GetComponent<RelicCtrl>();
-			tmpLotusRootCtrl.levelIndex = PlayerPrefs.GetInt("Level",1);
-			tmpLotusRootCtrl.SetTexture(105 * Bejeweled.RelicWide,105 * Bejeweled.RelicHeight);
-			tmpLotusRootCtrl.PlayAnimation();
-			tmpLotusRootCtrl.stopAnimation = true;
-			tmpLotusRootCtrl.needToFly = true;
+			GameObject relicObject = (GameObject)Instantiate(RelicPrefab,new Vector3(6,-2,-6),Quaternion.identity);
+			RelicCtrl relicCtrl = relicObject.GetComponent<RelicCtrl>();
+			relicCtrl.levelIndex = PlayerPrefs.GetInt("Level",1);
+			relicCtrl.SetTexture(105 * Bejeweled.RelicWide,105 * Bejeweled.RelicHeight);
+			relicCtrl.PlayAnimation();
+			relicCtrl.stopAnimation = true;
+			relicCtrl.needToFly = true;
 			ShowText(TargetType);
 			break;
 			
