@@ -26,7 +26,7 @@ public class FullPower : MonoBehaviour {
 				guideDialogGameObject.GetComponent<Dialog>().Target = new Vector3(8f,5f,-5f);
 				guideDialogGameObject.GetComponent<ObjectMove>().AddTarger(new Vector3(8f,-12f,-5f));
 				guideDialogGameObject.GetComponent<Dialog>().Text = StringTable.monsterGuideFallGround[PlayerPrefs.GetInt("Language"),0];
-				guideDialogGameObject.GetComponent<Dialog>().Mode = 1;
+				guideDialogGameObject.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
 				guideDialogGameObject.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
 				guideDialogGameObject.GetComponent<Dialog>().Metoth_Cancel = "play";
 				guideDialogGameObject.transform.localScale = new Vector3(5,5,1);
