@@ -49,8 +49,7 @@ public class GuideDialogCtrl : MonoBehaviour {
 	private void Move()
 	{
 		
-		Vector3 temp = new Vector3(-2f,-27f,-2f);
-		transform.localPosition = temp;
+		transform.localPosition = new Vector3(-2f,-27f,-2f);
 		
 	}
 }

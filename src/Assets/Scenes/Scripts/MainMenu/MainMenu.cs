@@ -43,8 +43,7 @@ public class MainMenu : MonoBehaviour
         if (isSettingShow)
         {
             Transform setting = gameObject.transform.FindChild("SettingDetail");
-            Vector3 localP = new Vector3(3.779163f,-0.1696606f,-0.1f);
-            setting.localPosition = localP;
+            setting.localPosition = new Vector3(3.779163f,-0.1696606f,-0.1f);
         }
     }
 
@@ -276,8 +275,7 @@ public class MainMenu : MonoBehaviour
     {
         LanguageSetting.animation.Play("MainMenuLanguageShow");
         Transform tBg = transform.FindChild("TransparentBg");
-        Vector3 tScle = new Vector3(2000f, 2000f, 2000f);
-        tBg.localScale = tScle;
+        tBg.localScale = new Vector3(2000f, 2000f, 2000f);
         DisableButton();
     }
 
@@ -296,8 +294,7 @@ public class MainMenu : MonoBehaviour
         }
         LanguageSetting.animation.Play("MainMenuLanguageHidden");
         Transform tBg1 = transform.FindChild("TransparentBg");
-        Vector3 tScle1 = new Vector3(0f, 0f, 0f);
-        tBg1.localScale = tScle1;
+        tBg1.localScale = new Vector3(0f, 0f, 0f);
         EnableButton1();
     }
 
@@ -316,8 +313,7 @@ public class MainMenu : MonoBehaviour
         }
         LanguageSetting.animation.Play("MainMenuLanguageHidden");
         Transform tBg = transform.FindChild("TransparentBg");
-        Vector3 tScle = new Vector3(0f, 0f, 0f);
-        tBg.localScale = tScle;
+        tBg.localScale = new Vector3(0f, 0f, 0f);
         EnableButton1();
     }
 

@@ -32,8 +32,7 @@ public class ObjectMove : MonoBehaviour {
                 float x = transform.position.x;
                 float y = transform.position.y;
                 float z = transform.position.z;
-                Vector3 temp = new Vector3(x + Speed * X, y + 1.0f * Speed * Y, z + Speed * Z);
-                transform.position = temp;
+                transform.position = new Vector3(x + Speed * X, y + 1.0f * Speed * Y, z + Speed * Z);
 
             }
 			
