@@ -4,15 +4,15 @@ public class Help_Main : MonoBehaviour
 {
     public GameObject[] Loading;
     public GameObject[] Element;
-    private GameObject tmp;
+    private GameObject page;
     // Use this for initialization
     void Start()
     {
         PlayerPrefs.SetInt("DebugAddTime", 0);
-        tmp = (GameObject)Instantiate(Element[0]);
-        tmp.transform.position = transform.position;
-        tmp.transform.parent = transform;
-        tmp.transform.localScale = Vector3.one;
+        page = (GameObject)Instantiate(Element[0]);
+        page.transform.position = transform.position;
+        page.transform.parent = transform;
+        page.transform.localScale = Vector3.one;
     }
 
     // Update is called once per frame
@@ -30,29 +30,29 @@ public class Help_Main : MonoBehaviour
 
     public void Abount()
     {
-        Destroy(tmp);
-        tmp = (GameObject)Instantiate(Element[0]);
-        tmp.transform.position = transform.position;
-        tmp.transform.parent = transform;
-        tmp.transform.localScale = Vector3.one;
+        Destroy(page);
+        page = (GameObject)Instantiate(Element[0]);
+        page.transform.position = transform.position;
+        page.transform.parent = transform;
+        page.transform.localScale = Vector3.one;
     }
 
     public void SuperKill()
     {
-        Destroy(tmp);
-        tmp = (GameObject)Instantiate(Element[1]);
+        Destroy(page);
+        page = (GameObject)Instantiate(Element[1]);
 
-        tmp.transform.parent = transform;
-        tmp.transform.localScale = Vector3.one;
-        tmp.transform.position = transform.position;
+        page.transform.parent = transform;
+        page.transform.localScale = Vector3.one;
+        page.transform.position = transform.position;
     }
 
     public void Items()
     {
-        Destroy(tmp);
-        tmp = (GameObject)Instantiate(Element[2]);
-        tmp.transform.position = transform.position;
-        tmp.transform.parent = transform;
-        tmp.transform.localScale = Vector3.one;
+        Destroy(page);
+        page = (GameObject)Instantiate(Element[2]);
+        page.transform.position = transform.position;
+        page.transform.parent = transform;
+        page.transform.localScale = Vector3.one;
     }
 }

@@ -51,8 +51,8 @@ public class MainMenu : MonoBehaviour
     {
         if (firstShow)
         {
-            int be = PlayerPrefs.GetInt("EvaluationShow");
-            if (be == 1)
+            int evaluationShow = PlayerPrefs.GetInt("EvaluationShow");
+            if (evaluationShow == 1)
             {
                 if (evaluationPeriod >= 30)
                 {
@@ -66,7 +66,7 @@ public class MainMenu : MonoBehaviour
                     DisableButton();
                 }
             }
-            else if (be == 2)
+            else if (evaluationShow == 2)
             {
                 //第1次调用默认为开始第一轮，则设置标识为第二轮，经过时间周期
                 PlayerPrefs.SetInt("EvaluationShow", 3);
@@ -284,17 +284,17 @@ public class MainMenu : MonoBehaviour
         PlayerPrefs.SetInt("Language", 1);
         if (CurrentLanguage == 0)
         {
-            GameObject tmp1 = (GameObject)Instantiate(mainMenu[1]);
-            tmp1.transform.position = transform.position;
+            GameObject menu = (GameObject)Instantiate(mainMenu[1]);
+            menu.transform.position = transform.position;
             Vector3 settingPosition = gameObject.transform.FindChild("SettingDetail").position;
             Destroy(gameObject);
-            Transform setting1 = tmp1.transform.FindChild("SettingDetail");
-            setting1.localPosition = settingPosition;
+            Transform setting = menu.transform.FindChild("SettingDetail");
+            setting.localPosition = settingPosition;
             isSettingShow = true;
         }
         LanguageSetting.animation.Play("MainMenuLanguageHidden");
-        Transform tBg1 = transform.FindChild("TransparentBg");
-        tBg1.localScale = new Vector3(0f, 0f, 0f);
+        Transform tBg = transform.FindChild("TransparentBg");
+        tBg.localScale = new Vector3(0f, 0f, 0f);
         EnableButton1();
     }
 
@@ -303,11 +303,11 @@ public class MainMenu : MonoBehaviour
         PlayerPrefs.SetInt("Language", 0);
         if (CurrentLanguage == 1)
         {
-            GameObject tmp = (GameObject)Instantiate(mainMenu[0]);
-            tmp.transform.position = transform.position;
+            GameObject menu = (GameObject)Instantiate(mainMenu[0]);
+            menu.transform.position = transform.position;
             Vector3 settingPosition = gameObject.transform.FindChild("SettingDetail").position;
             Destroy(gameObject);
-            Transform setting = tmp.transform.FindChild("SettingDetail");
+            Transform setting = menu.transform.FindChild("SettingDetail");
             setting.localPosition = settingPosition;
             isSettingShow = true;
         }
