@@ -55,13 +55,13 @@ public partial class DiamondCore : MonoBehaviour {
 			if(line-1>=0){
 				ClearSoil(value,line-1,column);
 			}
-			if(line+1<8){
+			if(line+1<LINENUM){
 				ClearSoil(value,line+1,column);
 			}
 			if(column-1>=0){
 				ClearSoil(value,line,column-1);
 			}
-			if(column+1<8){
+			if(column+1<COLUMNNUM){
 				ClearSoil(value,line,column+1);		
 			}
 			
@@ -83,13 +83,13 @@ public partial class DiamondCore : MonoBehaviour {
 			if(line-1>=0){
 				ClearSoil(value,line-1,column);
 			}
-			if(line+1<8){
+			if(line+1<LINENUM){
 				ClearSoil(value,line+1,column);
 			}
 			if(column-1>=0){
 				ClearSoil(value,line,column-1);
 			}
-			if(column+1<8){
+			if(column+1<COLUMNNUM){
 				ClearSoil(value,line,column+1);		
 			}
 			
@@ -243,12 +243,12 @@ public partial class DiamondCore : MonoBehaviour {
 	}
 
 	private void ClearSoilSuperEnergy(int line,int column){
-		for( int i=0;i<8;i++){
+		for( int i=0;i<LINENUM;i++){
 			if((m[i,column] & 0xff)>7){
 				ClearSoilAndDiamond(SUPERENERGYVALUE,i,column);
 			}
 		}
-		for( int i=0;i<8;i++){
+		for( int i=0;i<COLUMNNUM;i++){
 			if((m[line,i] & 0xff)>7){
 				ClearSoilAndDiamond(SUPERENERGYVALUE,line,i);
 			}
@@ -270,7 +270,7 @@ public partial class DiamondCore : MonoBehaviour {
 		oneTimeClearDiamondNum += 9;
 		for( int i=(line-1);i<(line+2);i++){
 			for( int j=(column-1);j<(column+2);j++){
-				if(i>=0 && i<8 && j>=0 && j<8){
+				if(i>=0 && i<LINENUM && j>=0 && j<COLUMNNUM){
 					long judge=m[i,j] & 0xff;
 					if(judge != 7 && (m[i,j] & SUPERENERGYCENTER)!=SUPERENERGYCENTER){
 
@@ -347,7 +347,7 @@ public partial class DiamondCore : MonoBehaviour {
 		m [line, column] &=CLEARWITHTHUNDER;
 		long diamondShape = m [line, column] & 0xff;
 		#region 消除一行一列
-		for(int i=0;i<8;i++){		
+		for(int i=0;i<LINENUM;i++){		
 		long judge=m[i,column] & 0xff;
 			if( judge != 7 && (m[i,column] & SUPERENERGYCENTER)!=SUPERENERGYCENTER){
 				if((m[i,column] & WITHMYSTERYDIAMOND)==WITHMYSTERYDIAMOND){
@@ -396,7 +396,7 @@ public partial class DiamondCore : MonoBehaviour {
 			}
 		}
 
-		for(int j=0;j<8;j++){
+		for(int j=0;j<COLUMNNUM;j++){
 		long judge=m[line,j] & 0xff;
 			if( judge != 7 && (m[line,j] & SUPERENERGYCENTER)!=SUPERENERGYCENTER){				
 				if((m[line,j] & WITHMYSTERYDIAMOND)==WITHMYSTERYDIAMOND){
@@ -534,7 +534,7 @@ public partial class DiamondCore : MonoBehaviour {
 						num=5;
 					}
 					mFall[7-i,j] = Random.Range(1,num+1);
-					while(((7-i+1)<8)&&((7-i+2)<8) && ((m[7-i+1,j] == mFall[7-i,j]) && (m[7-i+2,j] == mFall[7-i,j])))
+					while(((7-i+1)<LINENUM)&&((7-i+2)<LINENUM) && ((m[7-i+1,j] == mFall[7-i,j]) && (m[7-i+2,j] == mFall[7-i,j])))
 					{
 						mFall[7-i,j] = Random.Range(1,num+1);
 					}
@@ -581,8 +581,8 @@ public partial class DiamondCore : MonoBehaviour {
 			InitArray ();
 		}
 		else{
-				for( int i=0; i<8;i++){
-					for( int j=0; j<8; j++){
+				for( int i=0; i<LINENUM;i++){
+					for( int j=0; j<COLUMNNUM; j++){
 						if((m[i,j] & WITHMONSTER)==WITHMONSTER){
 							killMonsterNum++;
 							gameTime++;
@@ -591,7 +591,7 @@ public partial class DiamondCore : MonoBehaviour {
 				}
 				gameTime=gameTime+32;
 			InitMonsterArray();
-			m [7, Random.Range (0, 8)] |= WITHMONSTER;
+			m [7, Random.Range (0, COLUMNNUM)] |= WITHMONSTER;
 			newMonsterNum++;
 			
 		}
@@ -610,7 +610,7 @@ public partial class DiamondCore : MonoBehaviour {
 								}
 								else{
 									InitMonsterArray();
-									m [7, Random.Range (0, 8)] |= WITHMONSTER;
+									m [7, Random.Range (0, COLUMNNUM)] |= WITHMONSTER;
 								}
 						}
 				}
@@ -672,7 +672,7 @@ public partial class DiamondCore : MonoBehaviour {
 						}
 						for( int returnArrange=0;returnArrange<arrangeUpMoveNum;returnArrange++)
 						{
-							m[returnArrange,j] = mFall[8-arrangeUpMoveNum+returnArrange,j];
+							m[returnArrange,j] = mFall[LINENUM-arrangeUpMoveNum+returnArrange,j];
 						}
 						break;
 				}
@@ -692,7 +692,7 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 		for( int i=0; i<4; i++)
 		{
-			for( int j=0; j<8; j++)
+			for( int j=0; j<COLUMNNUM; j++)
 			{
 				m[i,j] = Random.Range(1,num+1);
 				while(( i>=2 && m[i,j] == m[i-1,j] && m[i,j] == m[i-2,j]) | ( j>=2 && m[i,j] == m[i,j-1] && m[i,j] == m[i,j-2]) )
@@ -711,7 +711,7 @@ public partial class DiamondCore : MonoBehaviour {
 			m[4,7] = Random.Range(1,num+1);		
 		}
 		for( int i=4;i<7;i+=2){
-			InitSoil(false,i,0,8,16);
+			InitSoil(false,i,0,COLUMNNUM,16);
 		}
 		if(!isChallengeMode && finishDepth>=successDepth){
 				gameTime=gameTime+60;
@@ -732,8 +732,8 @@ public partial class DiamondCore : MonoBehaviour {
 			columnArrow1=4;
 			columnArrow2=4;
 		}
-		for( int i=0; i<8;i++){
-			for( int j=0;j<8;j++){
+		for( int i=0; i<LINENUM;i++){
+			for( int j=0;j<COLUMNNUM;j++){
 				if(m[i,j] <=0){
 					m[i,j] = Random.Range(1,NORMALDIAMONDNUM+1);
 					while(( i>=2 && m[i,j] == m[i-1,j] && m[i,j] == m[i-2,j]) | ( j>=2 && m[i,j] == m[i,j-1] && m[i,j] == m[i,j-2]) ){
@@ -752,13 +752,13 @@ public partial class DiamondCore : MonoBehaviour {
 			}
 		}
 			if(isGuideing){
-				beginDustL=Random.Range(2,8-dustLineNum+1);
+				beginDustL=Random.Range(2,LINENUM-dustLineNum+1);
 			}
 			else{
-				beginDustL=Random.Range(0,8-dustLineNum+1);
+				beginDustL=Random.Range(0,LINENUM-dustLineNum+1);
 			}
 
-			beginDustC=Random.Range(0,8-dustColumnNum+1);
+			beginDustC=Random.Range(0,COLUMNNUM-dustColumnNum+1);
 
 			for( int i=beginDustL;i<(beginDustL+dustLineNum);i++){
 				for( int j=beginDustC;j<(beginDustC+dustColumnNum);j++){
@@ -770,8 +770,8 @@ public partial class DiamondCore : MonoBehaviour {
 
 	void InitMonsterArray()
 	{
-		for( int i=0; i<8;i++){
-			for( int j=0;j<8;j++){
+		for( int i=0; i<LINENUM;i++){
+			for( int j=0;j<COLUMNNUM;j++){
 				m[i,j] = Random.Range(1,NORMALDIAMONDNUM+1);
 					while(( i>=2 && m[i,j] == m[i-1,j] && m[i,j] == m[i-2,j]) | ( j>=2 && m[i,j] == m[i,j-1] && m[i,j] == m[i,j-2]) ){
 						m[i,j] = Random.Range(1,NORMALDIAMONDNUM+1);
@@ -785,8 +785,8 @@ public partial class DiamondCore : MonoBehaviour {
 
 		int[] array = 	tf.GetMonsterGuideInitArray ();
 		int index = 0;
-		for( int i=0; i<8;i++){
-			for( int j=0;j<8;j++){
+		for( int i=0; i<LINENUM;i++){
+			for( int j=0;j<COLUMNNUM;j++){
 				m[i,j] = array[index++];
 
 			}
@@ -799,8 +799,8 @@ public partial class DiamondCore : MonoBehaviour {
 	}
 
 	void ClearArray(){
-		for( int i=0; i<8;i++){
-			for( int j=0;j<8;j++){
+		for( int i=0; i<LINENUM;i++){
+			for( int j=0;j<COLUMNNUM;j++){
 				m[i,j]=0;
 			}
 		}
@@ -819,7 +819,7 @@ public partial class DiamondCore : MonoBehaviour {
 			int index = 0;
 			for( int i=0; i<4; i++)
 			{
-				for( int j=0; j<8; j++)
+				for( int j=0; j<COLUMNNUM; j++)
 				{
 					m[i,j] = array[index++];
 				}
@@ -831,17 +831,17 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 
 		for( int i=4;i<7;i+=2){
-			InitSoil(false,i,0,8,16);
+			InitSoil(false,i,0,COLUMNNUM,16);
 		}
 	}
 
 	bool check()
 	{
-			 for (int i=0; i<8; i++)
+			 for (int i=0; i<LINENUM; i++)
 			 {
-				for(int j=0;j<8;j++)
+				for(int j=0;j<COLUMNNUM;j++)
 				{	
-					if((j+2<8) && ((m[i,j] & 0xff)==(m[i,j+1] & 0xff)) && (((m[i,j] & 0xff)==(m[i,j+2]& 0xff)))&&((m[i,j] & 0xff)<7))
+					if((j+2<COLUMNNUM) && ((m[i,j] & 0xff)==(m[i,j+1] & 0xff)) && (((m[i,j] & 0xff)==(m[i,j+2]& 0xff)))&&((m[i,j] & 0xff)<7))
 					{
 					
 						if(bossGuide==0){
@@ -856,11 +856,11 @@ public partial class DiamondCore : MonoBehaviour {
 				}
 			}
 	
-			for (int j=0; j<8; j++)
+			for (int j=0; j<COLUMNNUM; j++)
 			{
-				for(int i=0;i<8;i++)
+				for(int i=0;i<LINENUM;i++)
 				{	
-					if((i+2<8) && ((m[i,j] & 0xff)==(m[i+1,j] & 0xff)) && (((m[i,j] & 0xff)==(m[i+2,j] & 0xff)))&&((m[i,j] & 0xff)<7))
+					if((i+2<LINENUM) && ((m[i,j] & 0xff)==(m[i+1,j] & 0xff)) && (((m[i,j] & 0xff)==(m[i+2,j] & 0xff)))&&((m[i,j] & 0xff)<7))
 					{	
 						if(bossGuide==0){
 							if((bossArray[i,j] & WITHRELIC)!=WITHRELIC && (bossArray[i+1,j] & WITHRELIC)!=WITHRELIC && (bossArray[i+2,j] & WITHRELIC)!=WITHRELIC){
@@ -883,9 +883,9 @@ public partial class DiamondCore : MonoBehaviour {
 	{
 		lineHint = -1;
 		columnHint = -1;	
-		for (int i=0; i<8; i++)
+		for (int i=0; i<LINENUM; i++)
 		{	
-			for(int j=0;j<8;j++)
+			for(int j=0;j<COLUMNNUM;j++)
 			{
 				m[i,j]&=CLEARWITHHINT;
 

@@ -286,9 +286,9 @@ public partial class DiamondCore : MonoBehaviour {
 		}
 		bool isBreak = true ;
 		int ess = 0 ;
-		for (int i = 0; i < 8 && isBreak; i++)
+		for (int i = 0; i < LINENUM && isBreak; i++)
 		{
-			for (int j = 0; j < 8 && isBreak; j++)
+			for (int j = 0; j < COLUMNNUM && isBreak; j++)
 			{
 				if (((m[i, j] & 0xff)== bigMysterDiamondMenberType)
 					|| (mysterDiamondValue == 3 && (m[i, j] & 0xff) == smallMysterDiamondMenberType)
@@ -326,8 +326,8 @@ public partial class DiamondCore : MonoBehaviour {
 	 */
 	private int[] GetBigNumDiamond(){
 		int[] ess = new int[NORMALDIAMONDNUM] ;
-		for(int i = 0 ; i < 8 ; i ++ )
-			for (int j = 0; j < 8; j++)
+		for(int i = 0 ; i < LINENUM ; i ++ )
+			for (int j = 0; j < COLUMNNUM; j++)
 			{
 				int con = (int)(m[i, j] & 0xff);
 				if (con < 7 && con > 0 && (!mysteryType[con - 1]) && con != 6)
@@ -353,8 +353,8 @@ public partial class DiamondCore : MonoBehaviour {
 	}
 	private int GetSmallNumDiamond() {
 		int[] ess = new int[NORMALDIAMONDNUM] ;
-		for(int i = 0 ; i < 8 ; i ++ )
-			for (int j = 0; j < 8; j++)
+		for(int i = 0 ; i < LINENUM ; i ++ )
+			for (int j = 0; j < COLUMNNUM; j++)
 			{
 				int con = (int)(m[i, j] & 0xff);
 				if (con < 7 && con > 0 && (!mysteryType[con - 1]) && con != 6)
@@ -390,8 +390,8 @@ public partial class DiamondCore : MonoBehaviour {
 		fallGroundTime = -1 ;
 		gameTime = 0;
 		int ess = 0;
-		for(int i = 8 - fallGroundLineNum ; i < 8 ; i ++ )
-			for(int j = 0 ; j < 8 ; j ++ )
+		for(int i = LINENUM - fallGroundLineNum ; i < LINENUM ; i ++ )
+			for(int j = 0 ; j < COLUMNNUM ; j ++ )
 			{
 				if((m[i, j] & WITHCOINDIAMOND) == WITHCOINDIAMOND)
 				{
@@ -435,32 +435,32 @@ public partial class DiamondCore : MonoBehaviour {
 				if((m[i, j] & 0xff) < 7)
 				{
 					//每行向下
-					if(i - 1 >= 0 && i + 2 < 8 && (m[i - 1, j] & 0xff) 
+					if(i - 1 >= 0 && i + 2 < LINENUM && (m[i - 1, j] & 0xff) 
 					   == (m[i + 1, j] & 0xff) &&(m[i - 1, j] & 0xff)
 					   == (m[i + 2, j] & 0xff) && (m[i - 1, j] & 0xff) < 7)
 					{
 						break_a = true ;
 					}
 						//每行隔向下
-					else if(i - 2 >= 0 && i + 1 < 8 && (m[i - 1, j] & 0xff) 
+					else if(i - 2 >= 0 && i + 1 < LINENUM && (m[i - 1, j] & 0xff) 
 					        == (m[i - 2, j] & 0xff) &&(m[i - 1, j] & 0xff) 
 					        == (m[i + 1, j] & 0xff) && (m[i - 1, j] & 0xff) < 7)
 					{
 						break_a = true ;
 					}
-					else if(i - 1 >= 0  && j + 1 < 8   && j - 1 >= 0 && (m[i - 1, j] & 0xff) 
+					else if(i - 1 >= 0  && j + 1 < COLUMNNUM   && j - 1 >= 0 && (m[i - 1, j] & 0xff) 
 					        == (m[i, j - 1] & 0xff) && (m[i - 1, j] & 0xff) == (m[i , j + 1] & 0xff)
 					        && (m[i - 1, j] & 0xff) < 7)
 					{
 						break_a = true ;
 					}
-					else if(i - 1 >= 0 && j + 2 < 8 && (m[i -  1, j] & 0xff) 
+					else if(i - 1 >= 0 && j + 2 < COLUMNNUM && (m[i -  1, j] & 0xff) 
 					        == (m[i  , j + 1] & 0xff) &&(m[i - 1, j] & 0xff) 
 					        == (m[i, j + 2] & 0xff) && (m[i - 1, j] & 0xff) < 7)
 					{
 						break_a = true ;
 					}
-					else if(i - 1 >= 0 && j - 2 >= 0 && j + 1 < 8  && (m[i - 1, j] & 0xff) 
+					else if(i - 1 >= 0 && j - 2 >= 0 && j + 1 < COLUMNNUM  && (m[i - 1, j] & 0xff) 
 					        == (m[i , j - 1] & 0xff) && (m[i - 1, j] & 0xff) == (m[i, j + 1] & 0xff) 
 					        && (m[i - 1, j] & 0xff) < 7)
 					{

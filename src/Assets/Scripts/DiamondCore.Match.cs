@@ -10,11 +10,11 @@ public partial class DiamondCore : MonoBehaviour
 			mysteryType[i] = false;
 		}
 
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < LINENUM; i++)
 		{
-			for (int j = 0; j < 8; j++)
+			for (int j = 0; j < COLUMNNUM; j++)
 			{
-				if (((j + 2) < 8) && ((m[i, j] & 0xFF) == (m[i, j + 1] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i, j + 2] & 0xFF)) && (m[i, j] & 0xFF) != 0 && (m[i, j] & 0xFF) < 7)
+				if (((j + 2) < COLUMNNUM) && ((m[i, j] & 0xFF) == (m[i, j + 1] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i, j + 2] & 0xFF)) && (m[i, j] & 0xFF) != 0 && (m[i, j] & 0xFF) < 7)
 				{
 					currentComboHits++;
 					oneTimeClearDiamondNum = 0;
@@ -22,11 +22,11 @@ public partial class DiamondCore : MonoBehaviour
 
 					interlinkOrder = 0;
 
-					if (((j + 5) < 8) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i, j + 4] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i, j + 5] & 0xFF))) 
+					if (((j + 5) < COLUMNNUM) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i, j + 4] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i, j + 5] & 0xFF))) 
 					{
 						bool superEnergySecondClear = LineCheckAndClearSecondClear(i, j);
 						int index;
-						for (index = (j + 6); index < 8; index++)
+						for (index = (j + 6); index < COLUMNNUM; index++)
 						{
 							if ((m[i, j] & 0xFF) != (m[i, index] & 0xFF))
 							{
@@ -81,7 +81,7 @@ public partial class DiamondCore : MonoBehaviour
 						makeSuperStarNum++;
 						j = index;
 					}
-					else if (((j + 4) < 8) && ((i - 2) >= 0) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i, j + 4] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j + 2] & 0xFF)))
+					else if (((j + 4) < COLUMNNUM) && ((i - 2) >= 0) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i, j + 4] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j + 2] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i, j + 3);
@@ -104,7 +104,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 5;
 					}
-					else if (((j + 4) < 8) && ((i + 2) < 8) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i, j + 4] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 2] & 0xFF))) 
+					else if (((j + 4) < COLUMNNUM) && ((i + 2) < LINENUM) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i, j + 4] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 2] & 0xFF))) 
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i, j + 3);
@@ -127,7 +127,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 5;
 					}
-					else if (((j + 4) < 8) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i, j + 4] & 0xFF)))
+					else if (((j + 4) < COLUMNNUM) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i, j + 4] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i, j + 3);
@@ -147,7 +147,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 5;
 					}
-					else if ( ((i + 2) < 8) && ((j + 3) < 8) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 1] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 1] & 0xFF)) )
+					else if ( ((i + 2) < LINENUM) && ((j + 3) < COLUMNNUM) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 1] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 1] & 0xFF)) )
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i, j + 3);
@@ -169,7 +169,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 4;
 					}
-					else if (((i - 2) >= 0) && ((j + 3) < 8) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 1, j + 1] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j + 1] & 0xFF)))
+					else if (((i - 2) >= 0) && ((j + 3) < COLUMNNUM) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 1, j + 1] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j + 1] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i, j + 3);
@@ -191,7 +191,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 4;
 					}
-					else if (((i + 2) < 8) && ((j + 3) < 8) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 2] & 0xFF)))
+					else if (((i + 2) < LINENUM) && ((j + 3) < COLUMNNUM) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 2] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i, j + 3);
@@ -213,7 +213,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 4;
 					}
-					else if (((i - 2) >= 0) && ((j + 3) < 8) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j + 2] & 0xFF)))
+					else if (((i - 2) >= 0) && ((j + 3) < COLUMNNUM) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j + 2] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i, j + 3);
@@ -235,7 +235,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 4;
 					}
-					else if (((j + 3) < 8) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)))
+					else if (((j + 3) < COLUMNNUM) && ((m[i, j] & 0xFF) == (m[i, j + 3] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i, j + 3);
@@ -268,7 +268,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 4;
 					}
-					else if (((i + 2) < 8) && ((i - 2) >= 0) && ((m[i, j] & 0xFF) == (m[i - 2, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j] & 0xFF)))
+					else if (((i + 2) < LINENUM) && ((i - 2) >= 0) && ((m[i, j] & 0xFF) == (m[i - 2, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i - 2, j);
@@ -291,7 +291,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 3;
 					}
-					else if (((i + 2) < 8) && ((i - 1) >= 0) && ((m[i, j] & 0xFF) == (m[i - 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j] & 0xFF))) 
+					else if (((i + 2) < LINENUM) && ((i - 1) >= 0) && ((m[i, j] & 0xFF) == (m[i - 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j] & 0xFF))) 
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i - 1, j);
@@ -313,7 +313,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 3;
 					}
-					else if (((i + 2) < 8) && ((m[i, j] & 0xFF) == (m[i + 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j] & 0xFF)))
+					else if (((i + 2) < LINENUM) && ((m[i, j] & 0xFF) == (m[i + 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i + 1, j);
@@ -333,7 +333,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 3;
 					}
-					else if (((i - 2) >= 0) && ((i + 1) < 8) && ((m[i, j] & 0xFF) == (m[i - 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j] & 0xFF))) 
+					else if (((i - 2) >= 0) && ((i + 1) < LINENUM) && ((m[i, j] & 0xFF) == (m[i - 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j] & 0xFF))) 
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i - 1, j);
@@ -375,7 +375,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 3;
 					}
-					else if (((i - 1) >= 0) && ((i + 1) < 8) && ((m[i, j] & 0xFF) == (m[i - 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j] & 0xFF)))
+					else if (((i - 1) >= 0) && ((i + 1) < LINENUM) && ((m[i, j] & 0xFF) == (m[i - 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i - 1, j);
@@ -395,7 +395,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 3;
 					}
-					else if (((i + 2) < 8) && ((j + 1) < 8) && ((m[i, j] & 0xFF) == (m[i + 1, j + 1] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 1] & 0xFF)))
+					else if (((i + 2) < LINENUM) && ((j + 1) < COLUMNNUM) && ((m[i, j] & 0xFF) == (m[i + 1, j + 1] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 1] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i + 1, j + 1);
@@ -415,7 +415,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 3;
 					}
-					else if (((j + 1) < 8) && ((i - 2) >= 0) && ((m[i, j] & 0xFF) == (m[i - 1, j + 1] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j + 1] & 0xFF)))
+					else if (((j + 1) < COLUMNNUM) && ((i - 2) >= 0) && ((m[i, j] & 0xFF) == (m[i - 1, j + 1] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j + 1] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i - 1, j + 1);
@@ -435,7 +435,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 3;
 					}
-					else if (((i + 2) < 8) && ((i - 2) >= 0) && ((m[i, j] & 0xFF) == (m[i - 2, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 2] & 0xFF))) 
+					else if (((i + 2) < LINENUM) && ((i - 2) >= 0) && ((m[i, j] & 0xFF) == (m[i - 2, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 2] & 0xFF))) 
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i - 2, j + 2);
@@ -458,7 +458,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 3;
 					}
-					else if (((i + 2) < 8) && ((i - 1) >= 0) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 2] & 0xFF))) 
+					else if (((i + 2) < LINENUM) && ((i - 1) >= 0) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 2] & 0xFF))) 
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i - 1, j + 2);
@@ -480,7 +480,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 3;
 					}
-					else if (((i + 2) < 8) && ((j + 2) < 8) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 2] & 0xFF))) 
+					else if (((i + 2) < LINENUM) && ((j + 2) < COLUMNNUM) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j + 2] & 0xFF))) 
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i + 1, j + 2);
@@ -500,7 +500,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 3;
 					}
-					else if (((j + 2) < 8) && ((i - 2) >= 0) && ((i + 1) < 8) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF))) 
+					else if (((j + 2) < COLUMNNUM) && ((i - 2) >= 0) && ((i + 1) < LINENUM) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF))) 
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i + 1, j + 2);
@@ -522,7 +522,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 3;
 					}
-					else if (((j + 2) < 8) && ((i - 2) >= 0) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j + 2] & 0xFF)))
+					else if (((j + 2) < COLUMNNUM) && ((i - 2) >= 0) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i - 2, j + 2] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i - 1, j + 2);
@@ -542,7 +542,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						j = j + 3;
 					}
-					else if (((j + 2) < 8) && ((i - 1) >= 0) && ((i + 1) < 8) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF)))
+					else if (((j + 2) < COLUMNNUM) && ((i - 1) >= 0) && ((i + 1) < LINENUM) && ((m[i, j] & 0xFF) == (m[i - 1, j + 2] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 1, j + 2] & 0xFF)))
 					{
 						LineCheckAndClearSecondClear(i, j);
 						SecondClear(i - 1, j + 2);
@@ -603,21 +603,21 @@ public partial class DiamondCore : MonoBehaviour
 			}
 		}
 
-		for (int j = 0; j < 8; j++)
+		for (int j = 0; j < COLUMNNUM; j++)
 		{
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < LINENUM; i++)
 			{
-				if (((i + 2) < 8) && ((m[i, j] & 0xFF) == (m[i + 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j] & 0xFF)) && (m[i, j] & 0xFF) != 0 && (m[i, j] & 0xFF) < 7 && (m[i, j] & SHRINKMENBER) != SHRINKMENBER && (m[i + 1, j] & SHRINKMENBER) != SHRINKMENBER && (m[i + 2, j] & SHRINKMENBER) != SHRINKMENBER && (m[i, j] & SHRINKCENTER) != SHRINKCENTER && (m[i + 1, j] & SHRINKCENTER) != SHRINKCENTER && (m[i + 2, j] & SHRINKCENTER) != SHRINKCENTER)
+				if (((i + 2) < LINENUM) && ((m[i, j] & 0xFF) == (m[i + 1, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 2, j] & 0xFF)) && (m[i, j] & 0xFF) != 0 && (m[i, j] & 0xFF) < 7 && (m[i, j] & SHRINKMENBER) != SHRINKMENBER && (m[i + 1, j] & SHRINKMENBER) != SHRINKMENBER && (m[i + 2, j] & SHRINKMENBER) != SHRINKMENBER && (m[i, j] & SHRINKCENTER) != SHRINKCENTER && (m[i + 1, j] & SHRINKCENTER) != SHRINKCENTER && (m[i + 2, j] & SHRINKCENTER) != SHRINKCENTER)
 				{
 					currentComboHits++;
 					oneTimeClearDiamondNum = 0;
 					long diamondColor = m[i, j] & 0xFF;
 
-					if (((i + 5) < 8) && ((m[i, j] & 0xFF) == (m[i + 3, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 4, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 5, j] & 0xFF)))
+					if (((i + 5) < LINENUM) && ((m[i, j] & 0xFF) == (m[i + 3, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 4, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 5, j] & 0xFF)))
 					{
 						bool superEnergySecondClear = ColumnCheckAndClearSecondClear(i, j);
 						int index;
-						for (index = (i + 6); index < 8; index++)
+						for (index = (i + 6); index < LINENUM; index++)
 						{
 							if ((m[i, j] & 0xFF) != (m[index, j] & 0xFF))
 							{
@@ -670,7 +670,7 @@ public partial class DiamondCore : MonoBehaviour
 						makeSuperStarNum++;
 						i = index;
 					}
-					else if (((i + 4) < 8) && ((m[i, j] & 0xFF) == (m[i + 3, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 4, j] & 0xFF)))
+					else if (((i + 4) < LINENUM) && ((m[i, j] & 0xFF) == (m[i + 3, j] & 0xFF)) && ((m[i, j] & 0xFF) == (m[i + 4, j] & 0xFF)))
 					{
 						ColumnCheckAndClearSecondClear(i, j);
 						SecondClear(i + 3, j);
@@ -690,7 +690,7 @@ public partial class DiamondCore : MonoBehaviour
 						}
 						i = i + 5;
 					}
-					else if (((i + 3) < 8) && ((m[i, j] & 0xFF) == (m[i + 3, j] & 0xFF)))
+					else if (((i + 3) < LINENUM) && ((m[i, j] & 0xFF) == (m[i + 3, j] & 0xFF)))
 					{
 						ColumnCheckAndClearSecondClear(i, j);
 						SecondClear(i + 3, j);

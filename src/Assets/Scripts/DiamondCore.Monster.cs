@@ -419,9 +419,9 @@ public partial class DiamondCore : MonoBehaviour
         }
         if (!eatPower)
         {
-            for (int countLine = 0; countLine < 8; countLine++)
+            for (int countLine = 0; countLine < LINENUM; countLine++)
             {
-                for (int countColumn = 0; countColumn < 8; countColumn++)
+                for (int countColumn = 0; countColumn < COLUMNNUM; countColumn++)
                 {
                     if (countLine != monsterCanMakePositionLineCnt || countColumn != columnGuidePos)
                     {
@@ -461,13 +461,13 @@ public partial class DiamondCore : MonoBehaviour
                         }
                     }//END if (countLine != monsterCanMakePositionLineCnt || countColumn != columnGuidePos) ...
 
-                }//end for (int countColumn = 0; countColumn < 8; countColumn++)
-            }//end for (int countLine = 0; countLine < 8; countLine++)
+                }//end for (int countColumn = 0; countColumn < COLUMNNUM; countColumn++)
+            }//end for (int countLine = 0; countLine < LINENUM; countLine++)
         }//end if (!eatPower)
     }
     private bool EmptyColumn(int column)
     {
-        for (int countLine = 0; countLine < 8; countLine++)
+        for (int countLine = 0; countLine < LINENUM; countLine++)
         {
             if (CheckEmptyPosition(countLine, column))
             {
@@ -507,9 +507,9 @@ public partial class DiamondCore : MonoBehaviour
 
     private void UpMonster()
     {
-        for (int countLine = 0; countLine < 8; countLine++)
+        for (int countLine = 0; countLine < LINENUM; countLine++)
         {
-            for (int countColumn = 0; countColumn < 8; countColumn++)
+            for (int countColumn = 0; countColumn < COLUMNNUM; countColumn++)
             {
                 if ((m[countLine, countColumn] & WITHMONSTER) == WITHMONSTER)
                 {
@@ -545,9 +545,9 @@ public partial class DiamondCore : MonoBehaviour
 
     private void ClearUpMonster()
     {
-        for (int countLine = 0; countLine < 8; countLine++)
+        for (int countLine = 0; countLine < LINENUM; countLine++)
         {
-            for (int countColumn = 0; countColumn < 8; countColumn++)
+            for (int countColumn = 0; countColumn < COLUMNNUM; countColumn++)
             {
                 if ((m[countLine, countColumn] & WITHMONSTERUP) == WITHMONSTERUP)
                 {
@@ -584,10 +584,10 @@ public partial class DiamondCore : MonoBehaviour
 
     private void OutArray()
     {
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < LINENUM; i++)
         {
             string temp = string.Empty;
-            for (int j = 0; j < 8; j++)
+            for (int j = 0; j < COLUMNNUM; j++)
             {
                 temp += "," + m[i, j].ToString("x");
             }

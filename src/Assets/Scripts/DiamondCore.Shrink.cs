@@ -264,7 +264,7 @@ public partial class DiamondCore : MonoBehaviour
     private void SuperLineStarShrink(int num, int line, int column)
     {
 
-        for (int i = column; (i < column + num && i < 8); ++i)
+        for (int i = column; (i < column + num && i < COLUMNNUM); ++i)
         {
             if (i == column + num / 2)
             {
@@ -282,7 +282,7 @@ public partial class DiamondCore : MonoBehaviour
     private void SuperColumnStarShrink(int num, int line, int column)
     {
 
-        for (int i = line; (i < line + num && i < 8); ++i)
+        for (int i = line; (i < line + num && i < LINENUM); ++i)
         {
             if (i == line + num / 2)
             {

@@ -87,7 +87,7 @@ public partial class DiamondCore : MonoBehaviour {
 						UpMonster();
 						isMonsterTimeMove = 2;
 						isMonsterTimeMoveing = true;
-						if(lineHint >= 0 && lineHint < 8 && columnHint >= 0 && columnHint < 8){
+						if(lineHint >= 0 && lineHint < LINENUM && columnHint >= 0 && columnHint < COLUMNNUM){
 							m[lineHint,columnHint] &= CLEARWITHHINT;
 						}
 					}else if(isMonsterTimeMove == 2 && curTime >= 15L){
@@ -98,7 +98,7 @@ public partial class DiamondCore : MonoBehaviour {
 							lastCorrectClearTimeForEatPower = DateTime.Now.ToFileTime() / 10000000L;
 							MakeNewMonster(true);
 						}
-						if(lineHint >= 0 && lineHint < 8 && columnHint >= 0 && columnHint < 8){
+						if(lineHint >= 0 && lineHint < LINENUM && columnHint >= 0 && columnHint < COLUMNNUM){
 							m[lineHint,columnHint] &= CLEARWITHHINT;
 						}
 					}else if(isMonsterTimeMove == 3 && curTime >= 20L){
@@ -106,14 +106,14 @@ public partial class DiamondCore : MonoBehaviour {
 						isMonsterTimeMove = 4;
 						isMonsterTimeMoveing = true;
 						lastCorrectClearPeriod = curTime;
-						if(lineHint >= 0 && lineHint < 8 && columnHint >= 0 && columnHint < 8){
+						if(lineHint >= 0 && lineHint < LINENUM && columnHint >= 0 && columnHint < COLUMNNUM){
 							m[lineHint,columnHint] &= CLEARWITHHINT;
 						}
 					}else if(isMonsterTimeMove == 4 && curTime - lastCorrectClearPeriod > 1L){
 						lastCorrectClearPeriod = curTime;
 						UpMonster();
 						isMonsterTimeMoveing = true;
-						if(lineHint >= 0 && lineHint < 8 && columnHint >= 0 && columnHint < 8){
+						if(lineHint >= 0 && lineHint < LINENUM && columnHint >= 0 && columnHint < COLUMNNUM){
 							m[lineHint,columnHint] &= CLEARWITHHINT;
 						}
 					}
@@ -402,7 +402,7 @@ public partial class DiamondCore : MonoBehaviour {
 					lastCorrectClearTime = DateTime.Now.ToFileTime() / 10000000L;
 					lastCorrectClearTimeForEatPower = DateTime.Now.ToFileTime() / 10000000L;
 					isMonsterTimeMove = 1;
-					if(lineHint >= 0 && lineHint < 8 && columnHint >= 0 && columnHint < 8){
+					if(lineHint >= 0 && lineHint < LINENUM && columnHint >= 0 && columnHint < COLUMNNUM){
 						SetExpressionAndWordArray(5);
 					}
 				}else{
@@ -508,10 +508,10 @@ public partial class DiamondCore : MonoBehaviour {
 			if(gameState == 1){
 				isAccept = false;
 				//旋转的重复特效去掉
-				if(line1 >= 0 && line1 < 8 && column1 >= 0 && column1 < 8){
+				if(line1 >= 0 && line1 < LINENUM && column1 >= 0 && column1 < COLUMNNUM){
 					m[line1,column1] &= CLEARWITHCHANGE;
 				}
-				if(line2 >= 0 && line2 < 8 && column2 >= 0 && column2 < 8){
+				if(line2 >= 0 && line2 < LINENUM && column2 >= 0 && column2 < COLUMNNUM){
 					m[line2,column2] &= CLEARWITHCHANGE;
 				}
 				if(!isPrint){
@@ -521,10 +521,10 @@ public partial class DiamondCore : MonoBehaviour {
 				SetExpressionAndWordArray(2);
 			}else if(gameState == 2){
 				isAccept = false;
-				if(line1 >= 0 && line1 < 8 && column1 >= 0 && column1 < 8){
+				if(line1 >= 0 && line1 < LINENUM && column1 >= 0 && column1 < COLUMNNUM){
 					m[line1,column1] &= CLEARWITHCHANGE;
 				}
-				if(line2 >= 0 && line2 < 8 && column2 >= 0 && column2 < 8){
+				if(line2 >= 0 && line2 < LINENUM && column2 >= 0 && column2 < COLUMNNUM){
 					m[line2,column2] &= CLEARWITHCHANGE;
 				}
 				if(!isPrint){
@@ -551,8 +551,8 @@ public partial class DiamondCore : MonoBehaviour {
 	
 	//挑战模式消除标记
 	private void ClearShowMark(){
-		for(int i = 0;i < 8;i++){
-			for(int j = 0;j < 8;j++){
+		for(int i = 0;i < LINENUM;i++){
+			for(int j = 0;j < COLUMNNUM;j++){
 				m[i,j] &= CLEARWITHSHOWCHALLENGEMARK;//清除所有的showChallengeMark标记
 			}
 		}
@@ -573,8 +573,8 @@ public partial class DiamondCore : MonoBehaviour {
 	
 	//设置生成Dust的时间
 	private void SetBossDustTime(){
-		for(int i = 0;i < 8;i++){
-			for(int j = 0;j < 8;j++){
+		for(int i = 0;i < LINENUM;i++){
+			for(int j = 0;j < COLUMNNUM;j++){
 				if(bossDustTime[i,j] > 0 && (bossArray[i,j] & GETDUSTSHAPE) == 0){
 					if((DateTime.Now.ToFileTime() - bossDustTime[i,j]) / 10000000L > newDustTime){
 						if(Pro(dustPro3)){
@@ -599,8 +599,8 @@ public partial class DiamondCore : MonoBehaviour {
 	
 	//在制造新的遗物碎片的过程中清除标记
 	private void ClearWithNewDust(){
-		for(int i = 0;i < 8;i++){
-			for(int j = 0;j < 8;j++){
+		for(int i = 0;i < LINENUM;i++){
+			for(int j = 0;j < COLUMNNUM;j++){
 				bossArray[i,j] &= CLEARWITHNEWDUST;
 			}
 		}
@@ -608,8 +608,8 @@ public partial class DiamondCore : MonoBehaviour {
 	
 	//清除超级画笔
 	private void ClearSuperStarExplode(){
-		for(int i = 0;i < 8;i++){
-			for(int j = 0;j < 8;j++){
+		for(int i = 0;i < LINENUM;i++){
+			for(int j = 0;j < COLUMNNUM;j++){
 				if((m[i,j] & WITHSUPERSTAR) == WITHSUPERSTAR){
 					
 					m[i,j] = m[i,j] & CLEARWITHSUPERSTAR;
@@ -621,9 +621,9 @@ public partial class DiamondCore : MonoBehaviour {
 	}
 	
 	private void SymbolSuperStarExplode(int line, int column){
-		for(int i = line - 1;i < 8 && i <= line + 1;i++){
-			for(int j = 0;j < 8 ;j++){
-				if(i >= 0 && i < 8 && j >= 0 && j < 8){
+		for(int i = line - 1;i < LINENUM && i <= line + 1;i++){
+			for(int j = 0;j < COLUMNNUM ;j++){
+				if(i >= 0 && i < LINENUM && j >= 0 && j < COLUMNNUM){
 					if((m[i,j] & WITHSUPERSTAR) == WITHSUPERSTAR){
 						m[i,j] = m[i,j] & CLEARWITHSUPERSTAR;
 						SymbolSuperStarExplode(i,j);
@@ -635,9 +635,9 @@ public partial class DiamondCore : MonoBehaviour {
 			}
 		}
 		
-		for(int j = column - 1;j < 8 && j <= column + 1;j++){
-			for(int i = 0;i < 8 ;i++){
-				if(i >= 0 && i < 8 && j >= 0 && j < 8){
+		for(int j = column - 1;j < COLUMNNUM && j <= column + 1;j++){
+			for(int i = 0;i < LINENUM ;i++){
+				if(i >= 0 && i < LINENUM && j >= 0 && j < COLUMNNUM){
 					if((m[i,j] & WITHSUPERSTAR) == WITHSUPERSTAR){
 						m[i,j] = m[i,j] & CLEARWITHSUPERSTAR;
 						SymbolSuperStarExplode(i,j);
@@ -688,8 +688,8 @@ public partial class DiamondCore : MonoBehaviour {
     }
 	
 	private void SetBeforeArray(){
-		for(int i = 0;i < 8;i++){
-			for(int j = 0;j < 8;j++){
+		for(int i = 0;i < LINENUM;i++){
+			for(int j = 0;j < COLUMNNUM;j++){
 				beforeArray[i,j] = m[i,j];
 			}
 		}
@@ -698,8 +698,8 @@ public partial class DiamondCore : MonoBehaviour {
 	private int MakeNewSoil(){
 		newSoilLineNum = 0;
 		bool isSoilAllCleared = true;
-		for(int i = 4;i < 8 && isSoilAllCleared;i++){
-			for(int j = 0;j < 8;j++){
+		for(int i = 4;i < LINENUM && isSoilAllCleared;i++){
+			for(int j = 0;j < COLUMNNUM;j++){
 				if((m[i,j] & 255L) >= 9L){
 					isSoilAllCleared = false;
 					break;
@@ -762,7 +762,7 @@ public partial class DiamondCore : MonoBehaviour {
 			}
 			SetBeforeArray();
 			
-			beginNewSoilLine = 8 - newSoilLineNum;
+			beginNewSoilLine = LINENUM - newSoilLineNum;
 			//挑战模式标记
 			if(isChallengeMode){
 				int challengeMark = CountChallenge(20,(finishDepth - 20) * 10,0);
@@ -770,16 +770,16 @@ public partial class DiamondCore : MonoBehaviour {
 				challengeMarkArray[4,4] = challengeMark;
 			}
 			
-			for(int i = 0;i < (8 - newSoilLineNum);i ++){
-				for(int j = 0;j < 8;j ++){
+			for(int i = 0;i < (LINENUM - newSoilLineNum);i ++){
+				for(int j = 0;j < COLUMNNUM;j ++){
 					m[i,j] = m[i + newSoilLineNum,j];
 				}
 			}
-			for(int i = 8 - newSoilLineNum;i < 7;i += 2){
+			for(int i = LINENUM - newSoilLineNum;i < 7;i += 2){
 				if(soilNum == 0){
 					soilNum = 16;
 				}
-				InitSoil(true,i,0,8,soilNum);
+				InitSoil(true,i,0,COLUMNNUM,soilNum);
 				soilNum += 16;
 			}
 			return 1;
@@ -789,8 +789,8 @@ public partial class DiamondCore : MonoBehaviour {
 	
 	private int GetSoilNum(){
 		int soilNum = 0;
-		for(int i = 6;i < 8;i++){
-			for(int j =0;j < 8;j++){
+		for(int i = 6;i < LINENUM;i++){
+			for(int j =0;j < COLUMNNUM;j++){
 				if((m[i,j] & 255L) < 9L){
 					soilNum++;
 				}
@@ -805,8 +805,8 @@ public partial class DiamondCore : MonoBehaviour {
 	}
 	
 	private void ClearWithNewSoil(){
-		for(int i = 8 - newSoilLineNum; i < 8;i++){
-			for(int j = 0;j < 8; j++){
+		for(int i = LINENUM - newSoilLineNum; i < LINENUM;i++){
+			for(int j = 0;j < COLUMNNUM; j++){
 				m[i,j] &= CLEARWITHNEWSOIL;
 			}
 		}
@@ -822,12 +822,12 @@ public partial class DiamondCore : MonoBehaviour {
 			return ;
 		}
 		if( isAccept == true){
-			if(line < 0 | line >= 8 | column < 0 | column >= 8 ){
+			if(line < 0 | line >= LINENUM | column < 0 | column >= COLUMNNUM ){
 				return ;
 			}
 			//点土块不产生响应
-			if(line >= 0 && line < 8 && column >= 0 
-				&& line < 8 && (m[line, column] & 255L) >= 9L 
+			if(line >= 0 && line < LINENUM && column >= 0 
+				&& line < LINENUM && (m[line, column] & 255L) >= 9L 
 				&& (m[line, column] & 255L) <= SOIL5DIAMOND){
 				return ;
 			}
@@ -863,7 +863,7 @@ public partial class DiamondCore : MonoBehaviour {
 				if((m[line,column] & 255L) > 7L){
 					return ;
 				}
-				if(lineRotate >= 0 && lineRotate < 8 && columnRotate >= 0 && columnRotate < 8){
+				if(lineRotate >= 0 && lineRotate < LINENUM && columnRotate >= 0 && columnRotate < COLUMNNUM){
 					rotateLineAndColumn = -1;
 					lineRotate = -2;
 					columnRotate = -2;
@@ -881,7 +881,7 @@ public partial class DiamondCore : MonoBehaviour {
 				}
 				isJumpChangeSingleMoveFirst = false;
 				isJumpChangeSingleMoveSecond = true;
-				if(lineRotate >= 0 && lineRotate < 8 && columnRotate >= 0 && columnRotate < 8){
+				if(lineRotate >= 0 && lineRotate < LINENUM && columnRotate >= 0 && columnRotate < COLUMNNUM){
 					rotateLineAndColumn = -1;
 					lineRotate = -2;
 					columnRotate = -2;
@@ -902,7 +902,7 @@ public partial class DiamondCore : MonoBehaviour {
 				column1 = columnRotate;
 				line2 = line;
 				column2 = column;
-				if(lineRotate >= 0 && lineRotate < 8 && columnRotate >= 0 && columnRotate < 8){
+				if(lineRotate >= 0 && lineRotate < LINENUM && columnRotate >= 0 && columnRotate < COLUMNNUM){
 					rotateLineAndColumn = -1;
 					lineRotate = -2;
 					columnRotate = -2;
@@ -914,7 +914,7 @@ public partial class DiamondCore : MonoBehaviour {
 				isAccept = false;
 				if(lineRotate == line && Mathf.Abs(columnRotate - column) == 1
 					|| columnRotate == column && Mathf.Abs(lineRotate - line) == 1){
-					if(lineRotate >= 0 && lineRotate < 8 && columnRotate >= 0 && columnRotate < 8){
+					if(lineRotate >= 0 && lineRotate < LINENUM && columnRotate >= 0 && columnRotate < COLUMNNUM){
 						rotateLineAndColumn = -1;
 					}
 					line1 = lineRotate;
@@ -965,7 +965,7 @@ public partial class DiamondCore : MonoBehaviour {
 					}
 				}else{
 					isAccept = true;
-					if(lineRotate >= 0 && lineRotate < 8 && columnRotate >= 0 && columnRotate < 8){
+					if(lineRotate >= 0 && lineRotate < LINENUM && columnRotate >= 0 && columnRotate < COLUMNNUM){
 						rotateLineAndColumn = -1;
 					}
 					lineRotate = line;

@@ -1306,7 +1306,7 @@ public partial class DiamondCore : MonoBehaviour {
 			}
 			else
 			{
-				m[7,Random.Range(0,8)] |= WITHMONSTER;
+				m[7,Random.Range(0,COLUMNNUM)] |= WITHMONSTER;
 			}
 		}
 
