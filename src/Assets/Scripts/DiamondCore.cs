@@ -20,7 +20,7 @@ public partial class DiamondCore : MonoBehaviour {
 		level1 = l1 - 1;
 		level2 = l2 - 1;
 
-		if(l2 == 8)
+		if(l2 == BOSSCHIP)
 		{
 			isBossMode = true;
 		}
