@@ -131,7 +131,7 @@ public class Effect : MonoBehaviour {
             goDialog.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
             goDialog.GetComponent<Dialog>().Text = StringTable.OnLock[PlayerPrefs.GetInt("Language")];
             goDialog.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            goDialog.GetComponent<Dialog>().Mode = 1;
+            goDialog.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
      		goDialog.GetComponentInChildren<TextMesh>().characterSize-=0.01f;
 			goDialog.transform.localScale = Vector3.one;
 			goDialog.transform.parent = transform;
@@ -228,7 +228,7 @@ public class Effect : MonoBehaviour {
             go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
             go.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
             go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            go.GetComponent<Dialog>().Mode = 1;
+            go.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
             go.transform.parent = transform;
             go.transform.localScale = Vector3.one;
 			DisableAllButton();
@@ -277,7 +277,7 @@ public class Effect : MonoBehaviour {
             go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
             go.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
             go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            go.GetComponent<Dialog>().Mode = 1;
+            go.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
             go.transform.parent = transform;
             go.transform.localScale = Vector3.one;
 			DisableAllButton();
@@ -320,7 +320,7 @@ public class Effect : MonoBehaviour {
             go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
             go.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
             go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            go.GetComponent<Dialog>().Mode = 1;
+            go.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
             go.transform.parent = transform;
             go.transform.localScale = Vector3.one;
 			DisableAllButton();
@@ -363,7 +363,7 @@ public class Effect : MonoBehaviour {
             go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
             go.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
             go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            go.GetComponent<Dialog>().Mode = 1;
+            go.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
             go.transform.parent = transform;
             go.transform.localScale = Vector3.one;
 			DisableAllButton();
@@ -406,7 +406,7 @@ public class Effect : MonoBehaviour {
             go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
             go.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
             go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            go.GetComponent<Dialog>().Mode = 1;
+            go.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
 			DisableAllButton();
             go.transform.parent = transform;
             go.transform.localScale = Vector3.one;
@@ -450,7 +450,7 @@ public class Effect : MonoBehaviour {
             go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
             go.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
             go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            go.GetComponent<Dialog>().Mode = 1;
+            go.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
             go.transform.parent = transform;
             go.transform.localScale = Vector3.one;
 			DisableAllButton();
@@ -493,7 +493,7 @@ public class Effect : MonoBehaviour {
             go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
             go.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
             go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            go.GetComponent<Dialog>().Mode = 1;
+            go.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
 			DisableAllButton();
             go.transform.parent = transform;
             go.transform.localScale = Vector3.one;
@@ -537,7 +537,7 @@ public class Effect : MonoBehaviour {
             go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
             go.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
             go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            go.GetComponent<Dialog>().Mode = 1;
+            go.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
             go.transform.parent = transform;
             go.transform.localScale = Vector3.one;
 			DisableAllButton();
@@ -583,7 +583,7 @@ public class Effect : MonoBehaviour {
             go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
             go.GetComponent<Dialog>().Text = StringTable.TipMystical[PlayerPrefs.GetInt("Language")];
             go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-			go.GetComponent<Dialog>().Mode = 1;
+			go.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
             go.transform.parent = transform;
 			go.transform.localScale = Vector3.one;
 			DisableAllButton();
@@ -595,7 +595,7 @@ public class Effect : MonoBehaviour {
             go.GetComponent<ObjectMove>().AddTarger(new Vector3(0, 0, -5));
             go.GetComponent<Dialog>().Text = StringTable.LittleLevelTip[PlayerPrefs.GetInt("Language")];
             go.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            go.GetComponent<Dialog>().Mode = 1;
+            go.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
             go.transform.parent = transform;
             go.transform.localScale = Vector3.one;
 			DisableAllButton();

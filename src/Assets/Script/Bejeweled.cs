@@ -2404,7 +2404,7 @@ public partial class Bejeweled : MonoBehaviour {
                 dialog.GetComponent<Dialog>().Text = StringTable.monsterGuideAgain[language, 0];
             }
             dialog.GetComponent<Dialog>().ScriptWithMethodToInvoke = gameObject;
-            dialog.GetComponent<Dialog>().Mode = 1;
+            dialog.GetComponent<Dialog>().Mode = (int)Dialog.DialogMode.PERFORMANCE;
             dialog.GetComponent<Dialog>().Metoth_Cancel = "ReplayGuide";
             dialog.transform.localScale = new Vector3(5, 5, 1);
             BroadcastMessage("DisableButton");
