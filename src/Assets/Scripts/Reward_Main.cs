@@ -12,7 +12,6 @@ public class Reward_Main : MonoBehaviour {
 	public Color rightColor = new Color(0.8392158f,0.8000003f,0.7372551f);
 	
 	void Start () {
-		int time = (int)(System.DateTime.Now.ToFileTime()/(60f*60f*10000000));
 		
 		rightWord[0].GetComponent<TextMesh>().text = ""+ PlayerPrefs.GetInt("BastDepth")+"M";
 		rightWord[1].GetComponent<TextMesh>().text = ""+ PlayerPrefs.GetInt("BastRecord");

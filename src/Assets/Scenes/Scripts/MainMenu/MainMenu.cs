@@ -58,7 +58,6 @@ public class MainMenu : MonoBehaviour
                 {
                     clickable = false;
                     GameObject tmp = (GameObject)Instantiate(Evaluation[PlayerPrefs.GetInt("Language")]);
-                    Vector3 p = tmp.transform.position;
                     tmp.GetComponent<ObjectMove>().AddTarger(new Vector3(0f, 1.7f, -5f));
                     tmp.transform.parent = transform;
                     tmp.GetComponent<ObjectMove>().ScriptWithMethodToInvoke = gameObject;
