@@ -1683,7 +1683,6 @@ public partial class Bejeweled : MonoBehaviour {
         PlayerPrefs.SetInt("StarGem", PlayerPrefs.GetInt("StarGem") + Diamond_core.makeThunderNum);
         PlayerPrefs.SetInt("EnergyGem", PlayerPrefs.GetInt("EnergyGem") + Diamond_core.makeSuperEnergyNum);
 
-        int GLevel = PlayerPrefs.GetInt("Level", 1) * 10 + PlayerPrefs.GetInt("chip", 1);
         PlayerPrefs.SetInt("BastDepth", Mathf.Max(Diamond_core.GetDepth(), PlayerPrefs.GetInt("BastDepth")));
             if(PlayerPrefs.GetInt("ChallengeMode") == 1)
             {
