@@ -101,9 +101,9 @@ public static class Game
 			int[,] dust = Bejeweled.Diamond_core.GetBossArray();
 			// The relic's cells, laid out when the round starts (the core drops their mark from the dust left on them).
 			int line = Core<int>("beginDustL"), column = Core<int>("beginDustC"), lines = Core<int>("dustLineNum"), columns = Core<int>("dustColumnNum");
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < DiamondCore.LINENUM; i++)
 			{
-				for (int j = 0; j < 8; j++)
+				for (int j = 0; j < DiamondCore.COLUMNNUM; j++)
 				{
 					// After the shape: i an insect; over a relic, the dust left on it (r when none).
 					bool relic = i >= line && i < line + lines && j >= column && j < column + columns;
