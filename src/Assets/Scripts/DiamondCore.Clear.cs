@@ -123,11 +123,9 @@ public partial class DiamondCore : MonoBehaviour {
 	private void MonsterDiamondFly(int line, int column)
 	{
 		if ((m [line, column] & WITHMONSTER) == WITHMONSTER && (m [line, column] & WITHFLY) != WITHFLY) {
-			if((m [line, column] & WITHFLY)!=WITHFLY){
-				killMonsterNum++;
-				gameTime=gameTime+1;
-				currentTotalKillMonster++;
-			}
+			killMonsterNum++;
+			gameTime=gameTime+1;
+			currentTotalKillMonster++;
 			if((m [line, column] & 0xff)==MONSTERBOSSDIAMOND){
 				gameState=3;
 				m [line, column] = (m [line, column] & CLEARSHAPE) | 0;
