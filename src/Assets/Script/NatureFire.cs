@@ -17,8 +17,9 @@ public class NatureFire : MonoBehaviour {
 			mColor.g = rgb/255f;
 			mColor.b = rgb/255f;
 		}
-		if (mColor != Color.Lerp(GetComponent<Light>().color,mColor,0.001f)){	//变化到目标颜色
-			GetComponent<Light>().color = Color.Lerp(GetComponent<Light>().color,mColor,0.001f);
+		Color nextColor = Color.Lerp(GetComponent<Light>().color,mColor,0.001f);
+		if (mColor != nextColor){	//变化到目标颜色
+			GetComponent<Light>().color = nextColor;
 		}else{//变化黑体色
 			GetComponent<Light>().color = Color.Lerp(mColor,Color.black,0.001f);
 		}
